@@ -1498,14 +1498,15 @@ if(IsGameStarted==true){
 
 
 
-		public enum PropSpeed
-		{
-
-				Normal,
-				Fast,
-				Speed
-		}
 
 
 
+}
+
+public enum PropSpeed
+{
+
+		Normal,
+		Fast,
+		Speed
 }

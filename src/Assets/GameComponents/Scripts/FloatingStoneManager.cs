@@ -4,7 +4,7 @@ using Holoville.HOTween;
 public class FloatingStoneManager : MonoBehaviour {
 
 	// animation inspector
-	public Direction_Crossy _animatTo = Direction_Crossy.Left; // getOverWritten to right if start _direction
+	public Direction_Crossy _animatTo = Direction_Crossy.LEFT; // getOverWritten to right if start _direction
 	
 	private bool skyMonsterIsSummonen;
 	private bool _player_IsOnThe_Stone;
@@ -21,7 +21,7 @@ public class FloatingStoneManager : MonoBehaviour {
 		str_leftId = gameObject.GetHashCode().ToString() + "L";
 		str_rightId = gameObject.GetHashCode().ToString() + "R";
 		
-		if(_animatTo == Direction_Crossy.Left){
+		if(_animatTo == Direction_Crossy.LEFT){
 			goingLeft();	
 		}else{	goingRight(); }
 		

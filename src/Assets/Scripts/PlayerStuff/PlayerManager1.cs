@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Random = UnityEngine.Random;
-using RandomSupport;
 using Holoville.HOTween;
 
 public class PlayerManager1: TouchManagerLogic {

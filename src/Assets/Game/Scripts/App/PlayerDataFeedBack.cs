@@ -228,7 +228,7 @@ public class PlayerDataFeedBack : MonoBehaviour {
 
     private void PWR_Manager_On_PlayerMovment(TOUCH_DIR movingToward)
     {
-        if (movingToward == TOUCH_DIR.UP || movingToward == TOUCH_DIR.NONE)
+        if (movingToward == TOUCH_DIR.Up || movingToward == TOUCH_DIR.NONE)
         {
             _isgoingStraight = true;
         }

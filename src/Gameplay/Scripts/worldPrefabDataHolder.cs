@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class worldPrefabDataHolder : MonoBehaviour
+{
+		public int GoldPrice;
+		public string Name;
+}

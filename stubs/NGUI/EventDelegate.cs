@@ -1,0 +1,89 @@
+// Stand-in of NGUI for Kingdom Crossing: EventDelegate, a call of a named method on a MonoBehaviour (found by reflection,
+// any access level) with the values of its parameters[]; used by UITweener.onFinished. Not NGUI's code.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class EventDelegate
+{
+	public class Parameter
+	{
+		public object value { get; set; }
+	}
+
+	MonoBehaviour mTarget;
+	string mMethodName;
+	MethodInfo mMethod;
+	Parameter[] mParameters;
+
+	public EventDelegate (MonoBehaviour target, string methodName)
+	{
+		mTarget = target;
+		mMethodName = methodName;
+		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		for (Type t = ((object)target != null) ? target.GetType() : null; t != null && mMethod == null; t = t.BaseType)
+		{
+			foreach (MethodInfo m in t.GetMethods(flags))
+			{
+				if (m.Name == methodName)
+				{
+					mMethod = m;
+					break;
+				}
+			}
+		}
+		if (mMethod == null)
+		{
+			Debug.LogError("EventDelegate: no method " + methodName + " on " + (((object)target != null) ? target.GetType().Name : "null"));
+			mParameters = new Parameter[0];
+			return;
+		}
+		mParameters = new Parameter[mMethod.GetParameters().Length];
+		for (int i = 0; i < mParameters.Length; ++i) mParameters[i] = new Parameter();
+	}
+
+	// One entry per parameter of the method; their values are passed on Execute.
+	public Parameter[] parameters
+	{
+		get { return mParameters; }
+	}
+
+	// Calls the method; false when there is nothing to call (no such method, target destroyed).
+	// An exception in the method is logged as an error, as NGUI does.
+	public bool Execute ()
+	{
+		if (mMethod == null || mTarget == null) return false;
+		object[] args = new object[mParameters.Length];
+		for (int i = 0; i < args.Length; ++i) args[i] = mParameters[i].value;
+		try
+		{
+			mMethod.Invoke(mTarget, args);
+		}
+		catch (TargetInvocationException ex)
+		{
+			Debug.LogError(ex.InnerException != null ? ex.InnerException.ToString() : ex.ToString());
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError("EventDelegate " + mMethodName + ": " + ex);
+		}
+		return true;
+	}
+
+	// Makes del the list's only entry.
+	public static void Set (List<EventDelegate> list, EventDelegate del)
+	{
+		if (list == null) return;
+		list.Clear();
+		list.Add(del);
+	}
+
+	// Executes every entry (of the list as it is when called).
+	public static void Execute (List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate del in list.ToArray())
+			if (del != null) del.Execute();
+	}
+}
