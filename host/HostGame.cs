@@ -92,8 +92,7 @@ public static class HostGame
 		GameObject target = GameObject.Find(objectName);
 		if (target == null) throw new ArgumentException("no object " + objectName);
 		Vector3 point = target.GetComponent<Collider>() != null ? target.GetComponent<Collider>().bounds.center : target.transform.position;
-		Vector3 view = Camera.main.WorldToViewportPoint(point);
-		Tap(new Vector2(view.x * Screen.width, view.y * Screen.height));
+		Tap(Camera.main.WorldToScreenPoint(point));
 	}
 
 	public static string Show()

@@ -14,6 +14,7 @@ public static class TestKit
 		EngineHost.PrefsFile = Path.Combine(Path.GetTempPath(), "kingdom-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 		foreach (FieldInfo field in typeof(CrossingEvents).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			if (typeof(Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
+		NativeToolkit.Shown.Clear();
 		HostGame.Boot();
 	}
 

@@ -1,10 +1,12 @@
 // Stand-in of NGUI for Kingdom Crossing: EventDelegate, a call of a named method on a MonoBehaviour (found by reflection,
-// any access level) with the values of its parameters[]; used by UITweener.onFinished. Not NGUI's code.
+// any access level) with the values of its parameters[]; used by UITweener.onFinished. As in NGUI, target and method
+// name are serialized (kept by Instantiate); parameter values set in code are not. Not NGUI's code.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	public class Parameter
@@ -12,8 +14,8 @@ public class EventDelegate
 		public object value { get; set; }
 	}
 
-	MonoBehaviour mTarget;
-	string mMethodName;
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 	MethodInfo mMethod;
 	Parameter[] mParameters;
 
@@ -21,12 +23,19 @@ public class EventDelegate
 	{
 		mTarget = target;
 		mMethodName = methodName;
+		Cache();
+	}
+
+	// Finds the method (on the target's class or a base class) and sizes parameters from it.
+	void Cache ()
+	{
+		if (mParameters != null) return;
 		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		for (Type t = ((object)target != null) ? target.GetType() : null; t != null && mMethod == null; t = t.BaseType)
+		for (Type t = ((object)mTarget != null) ? mTarget.GetType() : null; t != null && mMethod == null; t = t.BaseType)
 		{
 			foreach (MethodInfo m in t.GetMethods(flags))
 			{
-				if (m.Name == methodName)
+				if (m.Name == mMethodName)
 				{
 					mMethod = m;
 					break;
@@ -35,7 +44,7 @@ public class EventDelegate
 		}
 		if (mMethod == null)
 		{
-			Debug.LogError("EventDelegate: no method " + methodName + " on " + (((object)target != null) ? target.GetType().Name : "null"));
+			Debug.LogError("EventDelegate: no method " + mMethodName + " on " + (((object)mTarget != null) ? mTarget.GetType().Name : "null"));
 			mParameters = new Parameter[0];
 			return;
 		}
@@ -46,13 +55,18 @@ public class EventDelegate
 	// One entry per parameter of the method; their values are passed on Execute.
 	public Parameter[] parameters
 	{
-		get { return mParameters; }
+		get
+		{
+			Cache();
+			return mParameters;
+		}
 	}
 
 	// Calls the method; false when there is nothing to call (no such method, target destroyed).
 	// An exception in the method is logged as an error, as NGUI does.
 	public bool Execute ()
 	{
+		Cache();
 		if (mMethod == null || mTarget == null) return false;
 		object[] args = new object[mParameters.Length];
 		for (int i = 0; i < args.Length; ++i) args[i] = mParameters[i].value;

@@ -8,7 +8,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	Color mColor = Color.white;
+	[SerializeField] Color mColor = Color.white;
 
 	public Color color
 	{
@@ -39,7 +39,7 @@ public class UISprite : UIBasicSprite
 
 public class UILabel : UIWidget
 {
-	string mText = "";
+	[SerializeField] string mText = "";
 
 	public string text
 	{

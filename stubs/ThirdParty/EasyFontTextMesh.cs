@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class EasyFontTextMesh : MonoBehaviour
 {
-	string mText = "";
+	[SerializeField] string mText = "";
 
 	public string Text
 	{

@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine (UnityEngine) for Kingdom Crossing: plain, host-driven; not Unity.
 // Physics: box colliders with world bounds, Physics.Raycast against those bounds, and trigger
 // messages (OnTriggerEnter/Stay/Exit) once a frame. No rigid-body dynamics.
+using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -29,19 +30,20 @@ namespace UnityEngine
 			get { return new Bounds(transform.position, Vector3.zero); }
 		}
 
-		// The Rigidbody on this collider's object or the nearest ancestor, as in Unity.
-		public Rigidbody attachedRigidbody
+		// The Rigidbody on this collider's object or the nearest ancestor (Unity's attachedRigidbody).
+		internal Rigidbody AttachedBody()
 		{
-			get
+			for (Transform t = transform; t != null; t = t.parent)
 			{
-				for (Transform t = transform; t != null; t = t.parent)
+				List<Component> parts = t.gameObject.components;
+				for (int i = 0; i < parts.Count; i++)
 				{
-					Rigidbody body = t.gameObject.GetComponent<Rigidbody>();
-					if (body != null)
+					Rigidbody body = parts[i] as Rigidbody;
+					if (body != null && !body.isDestroyed)
 						return body;
 				}
-				return null;
 			}
+			return null;
 		}
 	}
 
@@ -62,28 +64,30 @@ namespace UnityEngine
 			set { _size = value; }
 		}
 
-		// Axis-aligned box around the 8 corners of the box, put in the world by the transform.
+		// Axis-aligned box around the 8 corners of the box, put in the world by the transform:
+		// the world center plus, per world axis, the summed reach of the box's 3 half axes.
 		public override Bounds bounds
 		{
 			get
 			{
-				Transform t = transform;
-				Vector3 half = _size * 0.5f;
-				Vector3 min = new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
-				Vector3 max = new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
-				for (int i = 0; i < 8; i++)
+				Vector3 c = _center;
+				Vector3 ax = new Vector3(_size.x * 0.5f, 0f, 0f);
+				Vector3 ay = new Vector3(0f, _size.y * 0.5f, 0f);
+				Vector3 az = new Vector3(0f, 0f, _size.z * 0.5f);
+				for (Transform t = transform; t != null; t = t.parent)
 				{
-					Vector3 local = new Vector3(
-						_center.x + ((i & 1) == 0 ? -half.x : half.x),
-						_center.y + ((i & 2) == 0 ? -half.y : half.y),
-						_center.z + ((i & 4) == 0 ? -half.z : half.z));
-					Vector3 p = t.TransformPoint(local);
-					min = Vector3.Min(min, p);
-					max = Vector3.Max(max, p);
+					Quaternion r = t.localRotation;
+					Vector3 sc = t.localScale;
+					c = t.localPosition + r * Vector3.Scale(sc, c);
+					ax = r * Vector3.Scale(sc, ax);
+					ay = r * Vector3.Scale(sc, ay);
+					az = r * Vector3.Scale(sc, az);
 				}
-				Bounds b = new Bounds();
-				b.SetMinMax(min, max);
-				return b;
+				Vector3 extents = new Vector3(
+					System.Math.Abs(ax.x) + System.Math.Abs(ay.x) + System.Math.Abs(az.x),
+					System.Math.Abs(ax.y) + System.Math.Abs(ay.y) + System.Math.Abs(az.y),
+					System.Math.Abs(ax.z) + System.Math.Abs(ay.z) + System.Math.Abs(az.z));
+				return new Bounds(c, extents * 2f);
 			}
 		}
 	}
@@ -110,20 +114,17 @@ namespace UnityEngine
 	{
 		Collider _collider;
 		Vector3 _point;
-		Vector3 _normal;
 		float _distance;
 
 		public Collider collider { get { return _collider; } }
 		public Transform transform { get { return _collider != null ? _collider.transform : null; } }
 		public Vector3 point { get { return _point; } }
-		public Vector3 normal { get { return _normal; } }
 		public float distance { get { return _distance; } }
 
-		internal RaycastHit(Collider collider, Vector3 point, Vector3 normal, float distance)
+		internal RaycastHit(Collider collider, Vector3 point, float distance)
 		{
 			_collider = collider;
 			_point = point;
-			_normal = normal;
 			_distance = distance;
 		}
 	}
@@ -153,7 +154,7 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			Vector3 origin = ray.origin;
 			Vector3 dir = ray.direction.normalized;
-			if (dir == Vector3.zero)
+			if (dir.x == 0f && dir.y == 0f && dir.z == 0f)
 				return false;
 			bool found = false;
 			float best = maxDistance;
@@ -165,15 +166,14 @@ namespace UnityEngine
 				for (int i = 0; i < parts.Count; i++)
 				{
 					Collider c = parts[i] as Collider;
-					if (c == null || !c.enabled)
+					if (c == null || c.isDestroyed || !c.enabled)
 						continue;
 					float enter;
-					Vector3 normal;
-					if (RayBox(origin, dir, c.bounds, out enter, out normal) && enter <= best && (!found || enter < best))
+					if (RayBox(origin, dir, c.bounds, out enter) && (found ? enter < best : enter <= best))
 					{
 						found = true;
 						best = enter;
-						hitInfo = new RaycastHit(c, origin + dir * enter, normal, enter);
+						hitInfo = new RaycastHit(c, origin + dir * enter, enter);
 					}
 				}
 			}
@@ -182,49 +182,51 @@ namespace UnityEngine
 
 		// Slab test: distance to where the ray enters the box; false when the origin is inside
 		// or the box is missed.
-		static bool RayBox(Vector3 origin, Vector3 dir, Bounds b, out float enter, out Vector3 normal)
+		static bool RayBox(Vector3 origin, Vector3 dir, Bounds b, out float enter)
 		{
 			Vector3 min = b.min, max = b.max;
 			float tNear = float.NegativeInfinity, tFar = float.PositiveInfinity;
-			int axisNear = -1;
-			float signNear = 0f;
 			enter = 0f;
-			normal = Vector3.zero;
 			for (int axis = 0; axis < 3; axis++)
 			{
-				float o = origin[axis], d = dir[axis], lo = min[axis], hi = max[axis];
-				if (Mathf.Abs(d) < 1e-8f)
+				float o = axis == 0 ? origin.x : axis == 1 ? origin.y : origin.z;
+				float d = axis == 0 ? dir.x : axis == 1 ? dir.y : dir.z;
+				float lo = axis == 0 ? min.x : axis == 1 ? min.y : min.z;
+				float hi = axis == 0 ? max.x : axis == 1 ? max.y : max.z;
+				if (System.Math.Abs(d) < 1e-8f)
 				{
 					if (o < lo || o > hi)
 						return false;
 					continue;
 				}
 				float t1 = (lo - o) / d, t2 = (hi - o) / d;
-				float s = -1f;
 				if (t1 > t2)
 				{
 					float tmp = t1; t1 = t2; t2 = tmp;
-					s = 1f;
 				}
 				if (t1 > tNear)
-				{
 					tNear = t1;
-					axisNear = axis;
-					signNear = s;
-				}
 				if (t2 < tFar)
 					tFar = t2;
 				if (tNear > tFar)
 					return false;
 			}
-			if (axisNear < 0 || tNear < 0f)
+			if (tNear < 0f)
 				return false;
 			enter = tNear;
-			normal[axisNear] = signNear;
 			return true;
 		}
 
 		// ---- triggers ----
+
+		sealed class Entry
+		{
+			public Collider collider;
+			public int index;                   // creation order this step
+			public bool trigger;
+			public Rigidbody body;
+			public float minX, minY, minZ, maxX, maxY, maxZ;
+		}
 
 		struct Pair
 		{
@@ -251,71 +253,97 @@ namespace UnityEngine
 			}
 		}
 
-		struct Entry
-		{
-			public Collider collider;
-			public Bounds bounds;
-			public Rigidbody body;
-		}
-
 		static readonly PairComparer comparer = new PairComparer();
 		static List<Pair> touching = new List<Pair>();
 		static HashSet<Pair> touchingSet = new HashSet<Pair>(comparer);
+		static readonly List<Entry> pool = new List<Entry>();
 		static readonly List<Entry> entries = new List<Entry>();
-		static readonly List<int> triggerIndexes = new List<int>();
+		static readonly List<long> found = new List<long>();
+		static readonly Comparison<Entry> byMinX = (p, q) => p.minX.CompareTo(q.minX);
 
-		// Once a frame, after FixedUpdate: pairs of strictly overlapping colliders where one is a
-		// trigger and one has a Rigidbody (its own or an ancestor's) get OnTriggerEnter the first
-		// step, OnTriggerStay later steps, OnTriggerExit when they part or one is disabled,
-		// deactivated or destroyed. Both objects get the message with the other collider.
+		// Once a frame, after FixedUpdate: pairs of strictly overlapping colliders (touching faces do
+		// not count) where one is a trigger and one has a Rigidbody (on its object or an ancestor)
+		// get OnTriggerExit when they part or one is disabled, deactivated or destroyed, then
+		// OnTriggerEnter the first step they overlap, then OnTriggerStay the later steps. Both
+		// objects get the message with the other collider.
 		internal static void Step()
 		{
 			entries.Clear();
-			triggerIndexes.Clear();
+			bool anyTrigger = false, anyBodyTrigger = false;
 			foreach (GameObject go in EngineHost.LiveObjects)
 			{
-				if (!go.activeInHierarchy)
-					continue;
 				List<Component> parts = go.components;
 				for (int i = 0; i < parts.Count; i++)
 				{
 					Collider c = parts[i] as Collider;
-					if (c == null || !c.enabled)
+					if (c == null || c.isDestroyed || !c.enabled || !go.activeInHierarchy)
 						continue;
-					Entry e;
+					if (entries.Count == pool.Count)
+						pool.Add(new Entry());
+					Entry e = pool[entries.Count];
 					e.collider = c;
-					e.bounds = c.bounds;
-					e.body = c.attachedRigidbody;
-					if (c.isTrigger)
-						triggerIndexes.Add(entries.Count);
+					e.index = entries.Count;
+					e.trigger = c.isTrigger;
+					e.body = c.AttachedBody();
+					anyTrigger |= e.trigger;
+					anyBodyTrigger |= e.trigger && e.body != null;
 					entries.Add(e);
 				}
 			}
 
-			List<Pair> now = new List<Pair>();
-			HashSet<Pair> nowSet = new HashSet<Pair>(comparer);
-			for (int ti = 0; ti < triggerIndexes.Count; ti++)
+			// Only colliders that can make a pair need their box: with no trigger none can, and a
+			// collider with neither trigger nor body needs a trigger with a body.
+			found.Clear();
+			if (anyTrigger)
 			{
-				int i = triggerIndexes[ti];
-				Entry t = entries[i];
-				for (int j = 0; j < entries.Count; j++)
+				int n = 0;
+				for (int i = 0; i < entries.Count; i++)
 				{
-					if (j == i)
+					Entry e = entries[i];
+					if (!e.trigger && e.body == null && !anyBodyTrigger)
 						continue;
-					Entry o = entries[j];
-					if (o.collider.isTrigger && j < i)
-						continue;   // trigger-trigger pair: seen from the lower index
-					if (t.body == null && o.body == null)
-						continue;
-					if (t.body != null && ReferenceEquals(t.body, o.body))
-						continue;   // parts of one rigid body do not touch each other
-					if (!Overlap(t.bounds, o.bounds))
-						continue;
-					Pair p = i < j ? new Pair(t.collider, o.collider) : new Pair(o.collider, t.collider);
-					if (nowSet.Add(p))
-						now.Add(p);
+					Bounds b = e.collider.bounds;
+					Vector3 min = b.min, max = b.max;
+					e.minX = min.x; e.minY = min.y; e.minZ = min.z;
+					e.maxX = max.x; e.maxY = max.y; e.maxZ = max.z;
+					entries[n++] = e;
 				}
+				entries.RemoveRange(n, entries.Count - n);
+				entries.Sort(byMinX);
+				for (int i = 0; i < entries.Count; i++)
+				{
+					Entry a = entries[i];
+					for (int j = i + 1; j < entries.Count; j++)
+					{
+						Entry b = entries[j];
+						if (b.minX >= a.maxX)
+							break;          // sorted by minX: no later box reaches a
+						if (!a.trigger && !b.trigger)
+							continue;
+						if (a.body == null && b.body == null)
+							continue;
+						if (a.body != null && ReferenceEquals(a.body, b.body))
+							continue;       // parts of one rigid body do not touch each other
+						if (a.minX < b.maxX && a.minY < b.maxY && b.minY < a.maxY && a.minZ < b.maxZ && b.minZ < a.maxZ)
+						{
+							int lo = a.index < b.index ? a.index : b.index, hi = a.index < b.index ? b.index : a.index;
+							found.Add(((long)lo << 32) | (uint)hi);
+						}
+					}
+				}
+				found.Sort();   // creation order, whatever the sweep order was
+				entries.Sort((p, q) => p.index.CompareTo(q.index));
 			}
+
+			List<Pair> now = new List<Pair>(found.Count);
+			HashSet<Pair> nowSet = new HashSet<Pair>(comparer);
+			for (int k = 0; k < found.Count; k++)
+			{
+				Pair p = new Pair(ByIndex((int)(found[k] >> 32)), ByIndex((int)(found[k] & 0xffffffff)));
+				now.Add(p);
+				nowSet.Add(p);
+			}
+			entries.Clear();
 
 			List<Pair> before = touching;
 			HashSet<Pair> beforeSet = touchingSet;
@@ -333,12 +361,22 @@ namespace UnityEngine
 					Send(now[k], "OnTriggerStay");
 		}
 
-		static bool Overlap(Bounds a, Bounds b)
+		static Collider ByIndex(int index)
 		{
-			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
-			return amin.x < bmax.x && bmin.x < amax.x
-				&& amin.y < bmax.y && bmin.y < amax.y
-				&& amin.z < bmax.z && bmin.z < amax.z;
+			// entries are back in creation order, but only the candidates are left: search.
+			int lo = 0, hi = entries.Count - 1;
+			while (lo <= hi)
+			{
+				int mid = (lo + hi) >> 1;
+				int v = entries[mid].index;
+				if (v == index)
+					return entries[mid].collider;
+				if (v < index)
+					lo = mid + 1;
+				else
+					hi = mid - 1;
+			}
+			return null;
 		}
 
 		static void Send(Pair p, string message)
@@ -354,7 +392,7 @@ namespace UnityEngine
 				return;   // destroyed or deactivated: no message
 			GameObject go = to.gameObject;
 			EngineHost.SendMessageToObject(go, message, other);
-			Rigidbody body = to.attachedRigidbody;
+			Rigidbody body = to.AttachedBody();
 			if (body != null && !ReferenceEquals(body.gameObject, go) && body.gameObject.activeInHierarchy)
 				EngineHost.SendMessageToObject(body.gameObject, message, other);
 		}
