@@ -1,6 +1,10 @@
-// Boots the host's game for a test: its own temporary prefs file, the event bus cleared, the scenes registered.
+// Boots the host's game for a test as a fresh program: its own temporary prefs file, the game's static
+// fields (the event bus included) as they start, the device and store records cleared, the scenes registered.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -9,12 +13,18 @@ using Xunit;
 
 public static class TestKit
 {
+	static readonly Dictionary<FieldInfo, object> startValues = typeof(CrossingEvents).Assembly.GetTypes()
+		.Where(type => !type.ContainsGenericParameters)
+		.SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(field => !field.IsLiteral && !field.IsInitOnly)
+		.ToDictionary(field => field, field => field.GetValue(null));
+
 	public static void Boot()
 	{
 		EngineHost.PrefsFile = Path.Combine(Path.GetTempPath(), "kingdom-test-" + Guid.NewGuid().ToString("N") + ".prefs");
-		foreach (FieldInfo field in typeof(CrossingEvents).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-			if (typeof(Delegate).IsAssignableFrom(field.FieldType)) field.SetValue(null, null);
+		foreach (KeyValuePair<FieldInfo, object> start in startValues) start.Key.SetValue(null, start.Value);
 		NativeToolkit.Shown.Clear();
+		((IDictionary)typeof(KingdomStore).GetField("purchases", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 		HostGame.Boot();
 	}
 

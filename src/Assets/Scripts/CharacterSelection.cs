@@ -57,7 +57,7 @@ public class CharacterSelection : TouchManagerLogic {
     private int currentGoldPriceTag=0;
     private string itemID=string.Empty;
 
-    private int currentCenter=0;
+    private int currentCenter=3;
 
     public GameObject GoldCoinAmountNum;
     private EasyFontTextMesh _gold_scriptEasyFont;
@@ -150,6 +150,7 @@ public class CharacterSelection : TouchManagerLogic {
         CrossingEvents.OnSetActiveCamera+=OnSetActiveCamera;
 
 		CrossingEvents.OnBackKeyPress+=OnBackKeyPressed;
+		CrossingEvents.OnBackButtonCharacterSel+=OnBackKeyPressed;
 
 		Func_ActionArr=new List<System.Action>(new System.Action[] {createSpawnPosition, populateaCharacterList,loadItemsData, setClassIsReady});
 
@@ -240,6 +241,7 @@ public class CharacterSelection : TouchManagerLogic {
         CrossingEvents.OnRightArrowCharacterSel-=OnRightArrowCharacterSel;
         CrossingEvents.OnRestorePurchases_BTNCharacterSel-=OnRestorePurchases_BTNCharacterSel;
 		CrossingEvents.OnBackKeyPress-=OnBackKeyPressed;
+		CrossingEvents.OnBackButtonCharacterSel-=OnBackKeyPressed;
     }
 
 
@@ -340,9 +342,9 @@ public class CharacterSelection : TouchManagerLogic {
 
     void selectTheHero(string charPath){
         if(!button_anim_isOn){
-            button_anim_isOn=true;
             _dataManager.SetSelectCurrentCharacter(charPath);
             CrossingEvents.OnBackButtonCharacterSelFunc();
+            button_anim_isOn=true;
         }
     }
 

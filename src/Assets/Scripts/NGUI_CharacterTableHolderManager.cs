@@ -191,6 +191,7 @@ public class NGUI_CharacterTableHolderManager : MonoBehaviour {
 					_gameDataManager.UseGameGold(currentSelectedCharacterGoldPrice);
 					CrossingEvents.OnGoldCoinUsedFunc("GoldUsed",_gameDataManager.GetGameGold());
 					_is_buying = false;
+					currentSelectedCharacterGoldPrice = 0;
 				}
 				else
 				{

@@ -151,11 +151,13 @@ public class AudioManager : MonoBehaviour
     {
         if (ON)
         {
+            _isMusicOn = true;
             On_MusicThemeMainAudio(true,0.342f,2f);
         }
         else
         {
             On_MusicThemeMainAudio(false, 0.342f, 0.2f);
+            _isMusicOn = false;
         }
     }
 

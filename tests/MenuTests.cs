@@ -1,0 +1,279 @@
+// The splash and the start menu's jobs (issue 7), played through the host's scenes and bindings.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests
+{
+	public MenuTests()
+	{
+		TestKit.Boot();
+	}
+
+	static GameObject Obj(string name) { return EngineHost.LiveObjects.First(o => o.name == name); }
+
+	static string Label(string name) { return Obj(name).GetComponent<UILabel>().text; }
+
+	static startMenuManager Menu() { return Obj("MenuManager").GetComponent<startMenuManager>(); }
+
+	static AudioSource Music() { return Obj("AudioManager").GetComponents<AudioSource>()[5]; }
+
+	static void OpenMenu()
+	{
+		TestKit.Load("game_startMenu");
+		HostGame.Wait(0.5f);
+	}
+
+	[Fact]
+	public void SplashFadesThenLoadsTheStartMenu()
+	{
+		HostGame.Start();
+		HostGame.Wait(2.9f);
+		Assert.Equal("splash", EngineHost.CurrentScene);
+		Assert.False(Obj("black").GetComponent<TweenAlpha>().enabled);
+		HostGame.Wait(0.2f);
+		Assert.True(Obj("black").GetComponent<TweenAlpha>().enabled);
+		HostGame.Wait(0.5f);
+		Assert.Equal("game_startMenu", EngineHost.CurrentScene);
+	}
+
+	[Fact]
+	public void MenuShowsSavedDataSpawnsTheHeroPlaysMusicAndShowsTheDueLotto()
+	{
+		GameDataManager data = new GameDataManager();
+		data.SetGameGold(1234);
+		data.SetGameScore(56);
+		data.SetSelectCurrentCharacter("/setHero01/Princes");
+		OpenMenu();
+		Assert.Equal("1234", Label("GoldCoinNum"));
+		Assert.Equal("56", Label("BestScoreNum"));
+		Assert.Equal("1234", Obj("Gold3D").GetComponent<EasyFontTextMesh>().Text);
+		Assert.Equal("56", Obj("Best3D").GetComponent<EasyFontTextMesh>().Text);
+		GameObject hero = EngineHost.LiveObjects.First(o => o.name == "Princes(Clone)" && o.transform.parent == null);
+		Assert.Equal(Obj("SpawnCube").transform.position, hero.transform.position);
+		Assert.Equal(8, hero.layer);
+		Assert.True(Music().isPlaying);
+		Assert.True(Menu().Lotto_NGUILebel.activeSelf);
+	}
+
+	[Fact]
+	public void LottoPlayedTodayHidesTheBadgeAndTheButtonStaysIdle()
+	{
+		new GameDataManager().SetLottoPlay_DateTime("/setHero01/sheep");
+		OpenMenu();
+		Assert.False(Menu().Lotto_NGUILebel.activeSelf);
+		HostGame.Click("Lotto");
+		HostGame.Wait(0.1f);
+		Assert.Equal("game_startMenu", EngineHost.CurrentScene);
+	}
+
+	[Fact]
+	public void PlayTurnsTheButtonThenLoadsTheGame()
+	{
+		OpenMenu();
+		HostGame.Click("Play");
+		HostGame.Wait(0.2f);
+		Assert.NotEqual(0f, Obj("Play_BTN").transform.eulerAngles.y);
+		Assert.Equal("game_startMenu", EngineHost.CurrentScene);
+		HostGame.Wait(0.5f);
+		Assert.Equal("game_scene", EngineHost.CurrentScene);
+	}
+
+	[Fact]
+	public void Play3DTurnsTheButtonThenLoadsTheGame()
+	{
+		OpenMenu();
+		HostGame.Click("Play3D");
+		HostGame.Wait(0.2f);
+		Assert.NotEqual(0f, Obj("Play3D").transform.eulerAngles.y);
+		HostGame.Wait(0.5f);
+		Assert.Equal("game_scene", EngineHost.CurrentScene);
+	}
+
+	[Fact]
+	public void SettingsToggleSoundAndMusicSaveThemAndDriveTheAudio()
+	{
+		OpenMenu();
+		GameDataManager data = new GameDataManager();
+		HostGame.Click("Settings");
+		HostGame.Wait(0.6f);
+		Assert.True(Menu().Game_Setting_G.gameObject.activeSelf);
+		HostGame.Click("Music");
+		Assert.False(data.GetAllGameMusicSetting());
+		Assert.False(Music().isPlaying);
+		HostGame.Click("Music");
+		Assert.True(data.GetAllGameMusicSetting());
+		Assert.True(Music().isPlaying);
+		AudioSource effects = Obj("AudioManager").GetComponents<AudioSource>()[4];
+		HostGame.Click("Sound");
+		Assert.False(data.GetAllGameAudioSetting());
+		CrossingEvents.OnWaterSplash_AudioFunc();
+		Assert.False(effects.isPlaying);
+		HostGame.Click("Sound");
+		Assert.True(data.GetAllGameAudioSetting());
+		CrossingEvents.OnWaterSplash_AudioFunc();
+		Assert.True(effects.isPlaying);
+		HostGame.Click("SettingsClose");
+		Assert.False(Menu().Game_Setting_G.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MusicSavedOffStaysSilentUntilTurnedOnInSettings()
+	{
+		new GameDataManager().SetAllGameMusicSetting(false);
+		OpenMenu();
+		Assert.False(Music().isPlaying);
+		HostGame.Click("Settings");
+		HostGame.Click("Music");
+		Assert.True(new GameDataManager().GetAllGameMusicSetting());
+		Assert.True(Music().isPlaying);
+	}
+
+	[Fact]
+	public void HeroTableHighlightsUnlocksAndSelects()
+	{
+		new GameDataManager().SetGameGold(1500);
+		OpenMenu();
+		GameDataManager data = new GameDataManager();
+		string[] paths = NGUI_CharacterItemS.chracterArrayList_Path;
+		Transform princes = Obj("hero_item" + System.Array.IndexOf(paths, "/setHero01/Princes")).transform;
+		Transform bunny = Obj("hero_item" + System.Array.IndexOf(paths, "/setHero01/Bunny_pink")).transform;
+		UILabel message = Obj("MessageBox_label").GetComponent<UILabel>();
+
+		HostGame.Click("Hero Princes");
+		Assert.NotEqual(Color.clear, princes.FindChild("blue_highlight").GetComponent<UISprite>().color);
+		Assert.Equal(Color.clear, bunny.FindChild("blue_highlight").GetComponent<UISprite>().color);
+		HostGame.Click("Unlock");
+		Assert.Equal(500, data.GetGameGold());
+		Assert.Equal("500", Label("GoldCoinNum"));
+		Assert.Equal("Select", princes.FindChild("UILabel_gold").GetComponent<UILabel>().text);
+
+		HostGame.Click("Hero Bunny_pink");
+		HostGame.Click("Unlock");
+		Assert.Equal("Not enough Gold,get some from Market", message.text);
+		Assert.False(data.getThisCharacterUnlockedState("/setHero01/Bunny_pink"));
+
+		HostGame.Click("Hero Princes");
+		Assert.Equal("/setHero01/Princes", data.GetSelectCurrentCharacter());
+		HostGame.Wait(0.1f);
+		Assert.Contains(EngineHost.LiveObjects, o => o.name == "Princes(Clone)" && o.transform.parent == null);
+		Assert.DoesNotContain(EngineHost.LiveObjects, o => o.name == "Viking_main(Clone)" && o.transform.parent == null);
+		HostGame.Click("Unlock");
+		Assert.Equal("It is Already Unlocked,Click on \"Select Warrior\"", message.text);
+		Assert.Equal(500, data.GetGameGold());
+	}
+
+	[Fact]
+	public void UnlockPressedTwiceSpendsThePriceOnce()
+	{
+		new GameDataManager().SetGameGold(2500);
+		OpenMenu();
+		HostGame.Click("Hero Princes");
+		HostGame.Click("Unlock");
+		HostGame.Click("Unlock");
+		Assert.Equal(1500, new GameDataManager().GetGameGold());
+		Assert.Equal("It is Already Unlocked,Click on \"Select Warrior\"", Label("MessageBox_label"));
+	}
+
+	[Fact]
+	public void WorldTableSavesTheFreeWorldsAndRefusesThePricedOne()
+	{
+		OpenMenu();
+		GameDataManager data = new GameDataManager();
+		HostGame.Click("World Motor City");
+		Assert.Equal("Motor City", Label("CurrentWorld"));
+		Assert.Equal(LEVEL_TYPE.MOTOR_CITY, data.GetCurrentWorld());
+		HostGame.Click("World " + MenuScene.PricedWorld);
+		Assert.Equal("Motor City", Label("CurrentWorld"));
+		Assert.Equal(LEVEL_TYPE.MOTOR_CITY, data.GetCurrentWorld());
+		HostGame.Click("World Kingdom City");
+		Assert.Equal(LEVEL_TYPE.KINGDOM_CITY, data.GetCurrentWorld());
+	}
+
+	[Fact]
+	public void MarketSwitchesTheViewAndTheUnpaidStoreAddsNoGold()
+	{
+		OpenMenu();
+		Camera market = Menu().BigMarketCamera;
+		HostGame.Click("Market");
+		HostGame.Wait(0.2f);
+		Assert.False(Obj("Camera_3D").GetComponent<Camera>().enabled);
+		Assert.False(Obj("menu_bg").activeSelf);
+		Assert.True(market.enabled && market.gameObject.activeSelf);
+		Assert.True(Obj("Market").activeSelf);
+		HostGame.Click("Buy gold1000");
+		HostGame.Wait(0.2f);
+		Assert.Equal(0, new GameDataManager().GetGameGold());
+		Assert.Equal("00", Label("GoldCoinNum"));
+		HostGame.Click("MarketClose");
+		HostGame.Wait(0.2f);
+		Assert.True(Obj("Camera_3D").GetComponent<Camera>().enabled);
+		Assert.True(Obj("menu_bg").activeSelf);
+		Assert.False(market.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void RatingOpensTheStoreAndLaterGivesGoldOnce()
+	{
+		OpenMenu();
+		HostGame.Click("Rate");
+		Assert.Contains("https://apps.example/details?id=com.example.kingdomCrossing", EngineHost.OpenedUrls);
+		HostGame.Wait(4.3f);
+		GameDataManager data = new GameDataManager();
+		Assert.Equal(20000, data.GetGameGold());
+		Assert.Equal("20000", Label("GoldCoinNum"));
+		Assert.False(Menu().RatingButton.activeSelf);
+		Assert.True(data.GetRatingGiven());
+	}
+
+	[Fact]
+	public void OtherGamesAndTheRotatingAdOpenTheirPages()
+	{
+		OpenMenu();
+		HostGame.Click("OtherGames");
+		Assert.Contains("https://apps.example/details?id=com.example.evilclowns.demo", EngineHost.OpenedUrls);
+		Assert.False(Obj("logo_amz").activeSelf);
+		Assert.True(Obj("1s").activeSelf);
+		HostGame.Wait(2.2f);
+		Assert.False(Obj("1s").activeSelf);
+		Assert.True(Obj("2s").activeSelf);
+		EngineHost.OpenedUrls.Clear();
+		HostGame.Click("Ad");
+		Assert.Single(EngineHost.OpenedUrls);
+		Assert.DoesNotContain(EngineHost.LiveObjects, o => o.name == "Galnorix_AD");
+	}
+
+	[Fact]
+	public void BackKeyQuits()
+	{
+		OpenMenu();
+		HostGame.Key("Escape");
+		Assert.True(EngineHost.QuitCalled);
+	}
+
+	[Fact]
+	public void ExitQuits()
+	{
+		OpenMenu();
+		HostGame.Click("Exit");
+		Assert.True(EngineHost.QuitCalled);
+	}
+
+	[Fact]
+	public void DueLottoButtonLoadsTheLottoScene()
+	{
+		OpenMenu();
+		HostGame.Click("Lotto");
+		HostGame.Wait(0.1f);
+		Assert.Equal("lotto_gift_scene", EngineHost.CurrentScene);
+	}
+
+	[Fact]
+	public void HeroButtonLoadsHeroSelection()
+	{
+		OpenMenu();
+		HostGame.Click("Heroes3D");
+		HostGame.Wait(0.1f);
+		Assert.Equal("character_selection", EngineHost.CurrentScene);
+	}
+}
