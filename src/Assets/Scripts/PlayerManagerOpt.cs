@@ -370,7 +370,7 @@ public class PlayerManagerOpt : MonoBehaviour {
 	{
 		curDisDeltaX 			= _transformMain.position - startMarker;
 
-		if (Math.Round(curDisDeltaX.x) > DistanceForwardCovered.x)
+		if (Math.Round(curDisDeltaX.x) > Math.Round(DistanceForwardCovered.x))
 		{
 			CrossingEvents.OnOneStepAheadFunc();
 			DistanceForwardCovered 	= _transformMain.position - startMarker;
