@@ -89,20 +89,3 @@ public static class CharacterSelectionScene
 		return go.transform;
 	}
 }
-
-// The app store's part on CharacterSelection's object (it receives the scene's purchaseThisItem and restoreAllItems
-// messages): no store here. A purchase answers unpaid; a restore tells the game to reload the purchases from
-// KingdomStore, which has none unless a test marked one.
-public class KingdomStoreAgent : MonoBehaviour
-{
-	void purchaseThisItem(string itemId)
-	{
-		Debug.Log("store: " + itemId + " not purchased (no store here)");
-	}
-
-	void restoreAllItems()
-	{
-		Debug.Log("store: restore purchases");
-		CrossingEvents.OnRestorePurchases_BTNCharacterSelFunc();
-	}
-}

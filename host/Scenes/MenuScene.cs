@@ -23,6 +23,7 @@ public static class MenuScene
 		Camera marketCamera = Cam("Camera_market", ui);
 
 		startMenuManager menu = SceneKit.Add<startMenuManager>("MenuManager");
+		menu.gameObject.AddComponent<KingdomStoreAgent>();
 		menu.GUI_TextureTouch = new GUITexture[0];
 		menu.StoreTypeCur = Store_Type.Google;
 		menu.SceneCameraList = cameras;
