@@ -16,6 +16,7 @@ public static class Heroes
 			string name = path.Substring(path.LastIndexOf('/') + 1);
 			GameObject root = EngineHost.NewPrefab(name);
 			GameObject model = SceneKit.Obj("model", root.transform);
+			model.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);   // as the models come from the modeller: forward is up, the jump's way
 			PlayerPrefabDataHolder data = model.AddComponent<PlayerPrefabDataHolder>();
 			data.Name = name;
 			data.GoldPrice = path == Free ? 0 : PlaceholderPrice;

@@ -27,7 +27,6 @@ public class GameSceneTests
 	{
 		TestKit.Boot();
 		if (before != null) before();
-		UnityEngine.Random.seed = int.Parse(Environment.GetEnvironmentVariable("SEED") ?? "0");
 		TestKit.Load("game_scene");
 		HostGame.Wait(1.2f);
 	}
@@ -37,7 +36,6 @@ public class GameSceneTests
 	{
 		TestKit.Boot();
 		if (before != null) before();
-		UnityEngine.Random.seed = int.Parse(Environment.GetEnvironmentVariable("SEED") ?? "0");
 		EngineHost.LoadScene("game_scene");
 		GameManagerScript level = EngineHost.LiveObjects.First(o => o.name == "KingdomCity").GetComponent<GameManagerScript>();
 		level.GroundTilesList.RemoveAll(Hazard);
@@ -84,16 +82,14 @@ public class GameSceneTests
 		return false;
 	}
 
+	const float StepTime = 0.35f;
+
 	// a swipe and the time the move takes
-	static bool Move(string dir)
+	static void Move(string dir)
 	{
-		Vector3 at = Player.position;
 		HostGame.Swipe(dir);
 		HostGame.Wait(StepTime - 4 * EngineHost.FrameStep);
-		return (Player.position - at).magnitude > 1f;
 	}
-
-	const float StepTime = 0.35f;
 
 	// the road lanes right ahead of the row at x
 	static int Lanes(float x)
@@ -129,6 +125,7 @@ public class GameSceneTests
 		for (int tries = 0; tries < 100; tries++)
 		{
 			List<Car> cars = Cars();
+			if (cars.Any(c => c.X > x - 1f && c.X < x + lanes * GameScene.Step + 1f && (Mathf.Abs(c.Speed) < 1f || Mathf.Abs(c.Speed) > 300f))) continue;   // one at its lane's end: it starts again
 			Func<int, float, float, bool> free = (row, from, to) => row > lanes || !Meets(cars, x + row * GameScene.Step, z, from, to);
 			int[,] came = new int[lanes + 2, Slots + StepSlots + 1];   // how a row was reached at a slot: 1 waiting, 2 stepping
 			came[0, 0] = 1;
@@ -160,7 +157,7 @@ public class GameSceneTests
 	// forward until the player is rows ahead of the start, round the trees, across the roads
 	static void Walk(int rows)
 	{
-		for (int i = 0; i < 60 && Player.position.x < rows * GameScene.Step - 1f; i++)
+		for (int i = 0; i < 60 && Player.position.x < rows * GameScene.Step - 1f && !GameManagerScript.PLAYER_IS_HIT; i++)
 		{
 			float x = Player.position.x;
 			int lanes = Lanes(x);
@@ -168,6 +165,26 @@ public class GameSceneTests
 			Cross(lanes);
 		}
 		Assert.False(GameManagerScript.PLAYER_IS_HIT);
+	}
+
+	// seven rows straight up from a place with no tree in the way (walking on to find one), or until done
+	static void StraightRun(Func<bool> done)
+	{
+		for (int i = 0; i < 10 && !done() && !GameManagerScript.PLAYER_IS_HIT; i++)
+		{
+			float x = Player.position.x;
+			if (!Column(c => Enumerable.Range(1, 7).All(row => !Tree(x + row * GameScene.Step, c))))
+			{
+				Walk((int)(x / GameScene.Step) + 1);
+				continue;
+			}
+			for (int k = 0; k < 7 && !done() && Player.position.x < x + 7 * GameScene.Step - 1f; k++)
+			{
+				int lanes = Lanes(Player.position.x);
+				if (Tree(Player.position.x + (lanes + 1) * GameScene.Step, Player.position.z)) break;
+				Cross(lanes);
+			}
+		}
 	}
 
 	// a tree in the row at x, at z
@@ -461,19 +478,7 @@ public class GameSceneTests
 		Assert.Equal(13f * GameScene.Step, best.transform.position.x);
 		Assert.StartsWith("Best Score", best.transform.GetChild(0).GetComponent<TextMesh>().text);
 
-		// seven rows straight up from a place with no tree in the way (walking on to find one)
-		for (int i = 0; i < 10 && motivate.text == ""; i++)
-		{
-			float x = Player.position.x;
-			if (!Column(c => Enumerable.Range(1, 7).All(row => !Tree(x + row * GameScene.Step, c)))) Walk((int)(x / GameScene.Step) + 1);
-			else
-				for (int k = 0; k < 7 && motivate.text == "" && Player.position.x < x + 7 * GameScene.Step - 1f; k++)
-				{
-					int lanes = Lanes(Player.position.x);
-					if (Tree(Player.position.x + (lanes + 1) * GameScene.Step, Player.position.z)) break;
-					Cross(lanes);
-				}
-		}
+		StraightRun(() => motivate.text != "");
 
 		Assert.Contains(motivate.text, PlayerDataFeedBack._motivateArr_Level01);
 		Assert.True(motivate.alpha > 0f);

@@ -1,5 +1,5 @@
 // Boots the host's game for a test as a fresh program: its own temporary prefs file, the game's static
-// fields (the event bus included) as they start, the device and store records cleared, the scenes registered.
+// fields (the event buses included) as they start, the device and store records cleared, the scenes registered.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ using Xunit;
 
 public static class TestKit
 {
-	static readonly Dictionary<FieldInfo, object> startValues = typeof(CrossingEvents).Assembly.GetTypes()
+	static readonly Dictionary<FieldInfo, object> startValues = typeof(CrossingEvents).Assembly.GetTypes().Append(typeof(ChartboostSDK.Chartboost))
 		.Where(type => !type.ContainsGenericParameters)
 		.SelectMany(type => type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 		.Where(field => !field.IsLiteral && !field.IsInitOnly)
