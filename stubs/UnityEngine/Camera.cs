@@ -26,7 +26,6 @@ namespace UnityEngine
 		public float nearClipPlane
 		{
 			get { return _nearClipPlane; }
-			set { _nearClipPlane = value; }
 		}
 
 		// The first enabled camera on an active live object tagged "MainCamera".

@@ -41,7 +41,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return _go.tag; }
-			set { _go.tag = value; }
 		}
 
 		// Unity 4's obsolete `active`: the owner's active state.
@@ -49,11 +48,6 @@ namespace UnityEngine
 		{
 			get { return _go.activeInHierarchy; }
 			set { _go.SetActive(value); }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return _go.CompareTag(tag);
 		}
 
 		public Rigidbody rigidbody
@@ -76,16 +70,6 @@ namespace UnityEngine
 			return _go.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return _go.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>() where T : Component
-		{
-			return _go.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			return _go.GetComponentInChildren<T>();
@@ -96,21 +80,6 @@ namespace UnityEngine
 			return _go.GetComponentsInChildren<T>(false);
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-		{
-			return _go.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			_go.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			_go.SendMessage(methodName, value);
-		}
-
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
 			_go.SendMessage(methodName, options);
@@ -119,16 +88,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			_go.SendMessage(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			_go.BroadcastMessage(methodName);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			_go.BroadcastMessage(methodName, parameter);
 		}
 
 		public void BroadcastMessage(string methodName, SendMessageOptions options)

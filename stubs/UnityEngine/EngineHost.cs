@@ -154,7 +154,7 @@ namespace UnityEngine
 			Frames(n);
 		}
 
-		// One touch (fingerId 0) seen by the next frame that has none queued before it.
+		// One touch seen by the next frame that has none queued before it.
 		public static void Touch(Vector2 screenPos, TouchPhase phase)
 		{
 			Input.QueueTouch(screenPos, phase);
@@ -619,12 +619,6 @@ namespace UnityEngine
 				if (kv.Value == name)
 					return kv.Key;
 			return -1;
-		}
-
-		internal static string LayerName(int layer)
-		{
-			string name;
-			return layers.TryGetValue(layer, out name) ? name : "";
 		}
 
 		// ================= messages for physics =================

@@ -16,10 +16,6 @@ namespace UnityEngine
 		int _layer;
 		bool _isStatic;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -72,13 +68,6 @@ namespace UnityEngine
 						return false;
 				return true;
 			}
-		}
-
-		// Unity 4's obsolete `active`: reads activeInHierarchy, sets activeSelf.
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
 		}
 
 		public void SetActive(bool value)
@@ -207,21 +196,11 @@ namespace UnityEngine
 			get { return GetComponent<Collider>(); }
 		}
 
-		public Renderer renderer
-		{
-			get { return GetComponent<Renderer>(); }
-		}
-
 		// ---- messages ----
 
 		public void SendMessage(string methodName)
 		{
 			Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
@@ -232,16 +211,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			Messages.Send(this, methodName, value, true, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			Messages.Broadcast(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			Messages.Broadcast(this, methodName, parameter, true, SendMessageOptions.RequireReceiver);
 		}
 
 		public void BroadcastMessage(string methodName, SendMessageOptions options)
@@ -290,11 +259,6 @@ namespace UnityEngine
 				if (go._tag == tag && go.activeInHierarchy)
 					return go;
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)

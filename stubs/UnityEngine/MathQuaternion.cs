@@ -77,7 +77,6 @@ namespace UnityEngine
 				}
 				return new Vector3(MakePositive(ex), MakePositive(ey), MakePositive(ez));
 			}
-			set { this = Euler(value); }
 		}
 
 		// Radians to degrees in 0..360; like Unity, values a hair below 0 stay (not 359.99).
@@ -169,46 +168,6 @@ namespace UnityEngine
 		}
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-		// t clamped to 0..1; shortest path.
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			double cos = (double)a.x * b.x + (double)a.y * b.y + (double)a.z * b.z + (double)a.w * b.w;
-			double bx = b.x, by = b.y, bz = b.z, bw = b.w;
-			if (cos < 0.0)
-			{
-				cos = -cos;
-				bx = -bx; by = -by; bz = -bz; bw = -bw;
-			}
-			double k0, k1;
-			if (cos > 0.9995)
-			{
-				k0 = 1.0 - t;
-				k1 = t;
-			}
-			else
-			{
-				double theta = System.Math.Acos(cos);
-				double sin = System.Math.Sin(theta);
-				k0 = System.Math.Sin((1.0 - t) * theta) / sin;
-				k1 = System.Math.Sin(t * theta) / sin;
-			}
-			return Normalize(new Quaternion(
-				(float)(a.x * k0 + bx * k1),
-				(float)(a.y * k0 + by * k1),
-				(float)(a.z * k0 + bz * k1),
-				(float)(a.w * k0 + bw * k1)));
-		}
-
-		// t clamped to 0..1; normalized, shortest path.
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			float sign = Dot(a, b) < 0f ? -1f : 1f;
-			float k0 = 1f - t, k1 = t * sign;
-			return Normalize(new Quaternion(a.x * k0 + b.x * k1, a.y * k0 + b.y * k1, a.z * k0 + b.z * k1, a.w * k0 + b.w * k1));
-		}
 
 		// Not public in Unity 4; for the engine stand-in (Transform keeps its rotations unit length).
 		internal static Quaternion Normalize(Quaternion q)

@@ -5,13 +5,9 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextInstanceId = 1;
-
 		string _name = "";
 		[System.NonSerialized]
 		internal bool isDestroyed;
-		[System.NonSerialized]
-		internal int instanceId = nextInstanceId++;
 
 		public string name
 		{
@@ -29,22 +25,12 @@ namespace UnityEngine
 			_name = value;
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		// Removes the object at the end of the frame (a GameObject with its children and components).
 		public static void Destroy(Object obj)
 		{
 			if (IsNull(obj))
 				return;
 			EngineHost.QueueDestroy(obj);
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -63,12 +49,10 @@ namespace UnityEngine
 			go.transform.root.gameObject.dontDestroyOnLoad = true;
 		}
 
-		// A plain copy of an asset (material, clip...) with its own id.
+		// A plain copy of an asset (material, clip...).
 		internal Object CloneAsset()
 		{
-			Object o = (Object)MemberwiseClone();
-			o.instanceId = nextInstanceId++;
-			return o;
+			return (Object)MemberwiseClone();
 		}
 
 		internal static bool IsNull(Object o)

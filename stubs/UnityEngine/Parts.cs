@@ -80,15 +80,6 @@ namespace UnityEngine
 		{
 			_playing = false;
 		}
-
-		// A one-shot sound does not change clip or isPlaying.
-		public void PlayOneShot(AudioClip clip)
-		{
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-		}
 	}
 
 	public class ParticleSystem : Component
@@ -129,8 +120,7 @@ namespace UnityEngine
 	public enum LightShadows
 	{
 		None = 0,
-		Hard = 1,
-		Soft = 2
+		Hard = 1
 	}
 
 	public class Light : Behaviour
@@ -160,10 +150,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Material()
-		{
-		}
-
 		public Material(Shader shader)
 		{
 		}
@@ -238,11 +224,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-
 		public HeaderAttribute(string header)
 		{
-			this.header = header;
 		}
 	}
 

@@ -113,19 +113,12 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		Collider _collider;
-		Vector3 _point;
-		float _distance;
 
 		public Collider collider { get { return _collider; } }
-		public Transform transform { get { return _collider != null ? _collider.transform : null; } }
-		public Vector3 point { get { return _point; } }
-		public float distance { get { return _distance; } }
 
-		internal RaycastHit(Collider collider, Vector3 point, float distance)
+		internal RaycastHit(Collider collider)
 		{
 			_collider = collider;
-			_point = point;
-			_distance = distance;
 		}
 	}
 
@@ -173,7 +166,7 @@ namespace UnityEngine
 					{
 						found = true;
 						best = enter;
-						hitInfo = new RaycastHit(c, origin + dir * enter, enter);
+						hitInfo = new RaycastHit(c);
 					}
 				}
 			}

@@ -92,12 +92,6 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			values[key] = value;
-			Save();
-		}
-
 		public static void SetString(string key, string value)
 		{
 			values[key] = value ?? "";
@@ -105,54 +99,16 @@ namespace UnityEngine
 		}
 
 		// A key stored with another type reads as the default, as in Unity.
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			object v;
 			return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
 		}
 
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			object v;
-			return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
-		}
-
 		public static string GetString(string key, string defaultValue)
 		{
 			object v;
 			return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return values.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (values.Remove(key))
-				Save();
-		}
-
-		public static void DeleteAll()
-		{
-			values.Clear();
-			Save();
 		}
 	}
 }

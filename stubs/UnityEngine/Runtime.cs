@@ -58,20 +58,13 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		int m_FingerId;
 		Vector2 m_Position;
 		TouchPhase m_Phase;
 
-		internal Touch(int fingerId, Vector2 position, TouchPhase phase)
+		internal Touch(Vector2 position, TouchPhase phase)
 		{
-			m_FingerId = fingerId;
 			m_Position = position;
 			m_Phase = phase;
-		}
-
-		public int fingerId
-		{
-			get { return m_FingerId; }
 		}
 
 		public Vector2 position
@@ -134,7 +127,7 @@ namespace UnityEngine
 
 		internal static void QueueTouch(Vector2 position, TouchPhase phase)
 		{
-			touchQueue.Enqueue(new Touch(0, position, phase));
+			touchQueue.Enqueue(new Touch(position, phase));
 		}
 
 		internal static void QueueMouse(Vector2 position, bool down, bool up)
@@ -215,12 +208,6 @@ namespace UnityEngine
 			return key != KeyCode.None && s_KeyUp == key;
 		}
 
-		// Held: a key is held on its GetKeyDown frame only.
-		public static bool GetKey(KeyCode key)
-		{
-			return GetKeyDown(key);
-		}
-
 		// A key or the mouse button is held.
 		public static bool anyKey
 		{
@@ -237,13 +224,10 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
 		OSXPlayer = 1,
 		WindowsPlayer = 2,
 		WindowsEditor = 7,
-		IPhonePlayer = 8,
 		Android = 11,
-		LinuxPlayer = 13,
 		MetroPlayerX86 = 18,
 		WSAPlayerX86 = 18
 	}
