@@ -33,7 +33,7 @@ public static class HostGame
 
 	static void Scene(string name, Action build)
 	{
-		EngineHost.RegisterScene(name, () => { buttons.Clear(); build(); });
+		EngineHost.RegisterScene(name, () => { buttons.Clear(); build(); SceneKit.Add<BackKeyListener>("BackKey"); });   // the phone's back key in every scene
 	}
 
 	// the scene's button binding: the public handler the button would call

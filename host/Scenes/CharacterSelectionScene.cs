@@ -21,7 +21,6 @@ public static class CharacterSelectionScene
 
 		// first in creation order: its Start reads Camera.main before FrameManager's Start hides the camera
 		CharacterSelection selection = SceneKit.Add<CharacterSelection>("CharacterSelection");
-		selection.gameObject.AddComponent<BackKeyListener>();
 		selection.gameObject.AddComponent<KingdomStoreAgent>();
 		selection.GUI_TextureTouch = new GUITexture[0];
 		selection.AllCharData = new List<PlayerPrefabDataHolder>();

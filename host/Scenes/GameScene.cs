@@ -104,7 +104,6 @@ public static partial class GameScene
 		Chartboost_GalnorixAd ads = SceneKit.Add<Chartboost_GalnorixAd>("Chartboost_GalnorixAd");
 		ads.ChartboostPrefab = EngineHost.NewPrefab("Chartboost");
 		ads.ChartboostPrefab.AddComponent<ChartboostSDK.Chartboost>();
-		SceneKit.Add<BackKeyListener>("BackKeyListener");
 
 		tapToStart.Press = head.Start_MainGame;
 		HostGame.Bind("start", head.Start_MainGame);

@@ -1,7 +1,7 @@
 // The lotto gift scene (lotto_gift_scene): LottoManager with what it reads: the coloured gift box that opens to a gold
 // prize, the lotto card, the doors, the machine (handle, arrow, a column of boxes the arrow's ray always meets while
 // it runs), the gift with a door, the NGUI sprites, label and play button (its tween, on enable, ends by calling
-// setPlayButtonReady). Blank placeholders for the art. Nothing in the lotto listens to the back key.
+// setPlayButtonReady). Blank placeholders for the art.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -90,7 +90,6 @@ public static class MenuScene
 
 		Chartboost_GalnorixAd ads = SceneKit.Add<Chartboost_GalnorixAd>("Chartboost");
 		ads.ChartboostPrefab = EngineHost.NewPrefab("ChartboostSDK");
-		SceneKit.Add<BackKeyListener>("BackKey");
 
 		HostGame.Bind("Play", menu.OnStartMenuPlayButton);
 		HostGame.Bind("Settings", menu.OnStartMenuSettingButton);

@@ -16,6 +16,5 @@ public static class SplashScene
 		fade.enabled = false;
 		EventDelegate.Set(fade.onFinished, new EventDelegate(splash, "LoadStartMenu"));
 		splash.TwAlphaBlack = fade;
-		SceneKit.Add<BackKeyListener>("BackKey");
 	}
 }
