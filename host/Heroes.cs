@@ -6,7 +6,6 @@ using UnityEngine;
 
 public static class Heroes
 {
-	public const string Free = "/setHero01/Viking_main";
 	public const int PlaceholderPrice = 1000;
 
 	public static void Register()
@@ -19,7 +18,7 @@ public static class Heroes
 			model.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);   // as the models come from the modeller: forward is up, the jump's way
 			PlayerPrefabDataHolder data = model.AddComponent<PlayerPrefabDataHolder>();
 			data.Name = name;
-			data.GoldPrice = path == Free ? 0 : PlaceholderPrice;
+			data.GoldPrice = path == GameDataManager.FREE_CHARACTER ? 0 : PlaceholderPrice;
 			data.billing_id = name;
 			model.AddComponent<Renderer>();
 			EngineHost.RegisterPrefab("GameHeros" + path, root);

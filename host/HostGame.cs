@@ -39,8 +39,6 @@ public static class HostGame
 	// the scene's button binding: the public handler the button would call
 	public static void Bind(string button, Action handler) { buttons[button] = handler; }
 
-	public static IEnumerable<string> Buttons { get { return buttons.Keys; } }
-
 	public static void Click(string button)
 	{
 		Action handler;

@@ -1,4 +1,5 @@
 // Small builders for the host's scenes: blank placeholder objects with the components the scripts look up.
+using System.Reflection;
 using UnityEngine;
 
 public static class SceneKit
@@ -41,4 +42,30 @@ public static class SceneKit
 	}
 
 	public static int Layer(string name) { return LayerMask.NameToLayer(name); }
+
+	// a blank named clip in every AudioClip field
+	public static void Clips(MonoBehaviour owner)
+	{
+		foreach (FieldInfo field in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			if (field.FieldType == typeof(AudioClip)) field.SetValue(owner, new AudioClip(field.Name, 1f));
+	}
+
+	// AudioManager (tag main_audioSource) with its six AudioSources and blank clips
+	public static AudioManager Audio()
+	{
+		GameObject audio = Obj("AudioManager", null, Vector3.zero, "main_audioSource");
+		for (int i = 0; i < 6; i++) audio.AddComponent<AudioSource>();
+		AudioManager manager = audio.AddComponent<AudioManager>();
+		Clips(manager);
+		return manager;
+	}
+
+	// the ad service: Chartboost_GalnorixAd with the SDK's prefab
+	public static Chartboost_GalnorixAd Ads()
+	{
+		Chartboost_GalnorixAd ads = Add<Chartboost_GalnorixAd>("Chartboost_GalnorixAd");
+		ads.ChartboostPrefab = EngineHost.NewPrefab("Chartboost");
+		ads.ChartboostPrefab.AddComponent<ChartboostSDK.Chartboost>();
+		return ads;
+	}
 }

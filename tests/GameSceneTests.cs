@@ -402,7 +402,7 @@ public class GameSceneTests
 	[Fact]
 	public void AfterALottoTheGameOverCountsDownToTheNextOne()
 	{
-		Play(() => new GameDataManager().SetLottoPlay_DateTime(Heroes.Free));
+		Play(() => new GameDataManager().SetLottoPlay_DateTime(GameDataManager.FREE_CHARACTER));
 		HostGame.Tap();
 
 		WaitForGameOver();

@@ -5,7 +5,6 @@
 // Geometry: the player starts at the origin facing +x; a tile row is 32 units along +x; roads run along z; the
 // orthographic camera looks down with +x up the screen and -z to its right.
 using System;
-using System.Reflection;
 using UnityEngine;
 
 public static partial class GameScene
@@ -61,7 +60,7 @@ public static partial class GameScene
 		SceneKit.Label("StepTimeLabel", stepGold.transform);
 		GameFX_Manager fx = SceneKit.Add<GameFX_Manager>("GameFX_Manager", ui.transform);
 		fx.gameObject.AddComponent<AudioSource>();
-		Clips(fx);
+		SceneKit.Clips(fx);
 		fx.GoldCoin_Small_FX = SceneKit.Add<ParticleSystem>("GoldCoin_Small_FX", fx.transform);
 		fx.GoldCoin_Small_FX.gameObject.SetActive(false);
 
@@ -98,12 +97,8 @@ public static partial class GameScene
 		MotorCity(head.MotorCity.GetComponent<GameManagerScript>());
 		EventDelegate.Set(panelTween.onFinished, new EventDelegate(head, "DoCalculateFinalGoldEarned"));
 
-		GameObject audio = SceneKit.Obj("AudioManager", null, Vector3.zero, "main_audioSource");
-		for (int i = 0; i < 6; i++) audio.AddComponent<AudioSource>();
-		Clips(audio.AddComponent<AudioManager>());
-		Chartboost_GalnorixAd ads = SceneKit.Add<Chartboost_GalnorixAd>("Chartboost_GalnorixAd");
-		ads.ChartboostPrefab = EngineHost.NewPrefab("Chartboost");
-		ads.ChartboostPrefab.AddComponent<ChartboostSDK.Chartboost>();
+		SceneKit.Audio();
+		SceneKit.Ads();
 
 		tapToStart.Press = head.Start_MainGame;
 		HostGame.Bind("start", head.Start_MainGame);
@@ -144,13 +139,6 @@ public static partial class GameScene
 	{
 		SceneKit.Body(go);
 		return SceneKit.Box(go, new Vector3(20f, 400f, 1000f), true);
-	}
-
-	// a blank named clip in every AudioClip field
-	static void Clips(MonoBehaviour owner)
-	{
-		foreach (FieldInfo field in owner.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-			if (field.FieldType == typeof(AudioClip)) field.SetValue(owner, new AudioClip(field.Name, 1f));
 	}
 
 	// an on-screen button: it can only be clicked while it is shown

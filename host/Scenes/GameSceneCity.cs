@@ -72,10 +72,16 @@ public static partial class GameScene
 			GameObject lane = SceneKit.Obj("lane" + i, tile.transform, new Vector3(x, 0f, z));
 			lane.transform.localRotation = Quaternion.Euler(0f, lanes[i] == 'L' ? 0f : 180f, 0f);
 			lane.AddComponent<RoadManager>();
-			GameObject end = SceneKit.Obj("end_of_road", tile.transform, new Vector3(x, 0f, -z), "end_of_road");
-			SceneKit.Box(end, new Vector3(10f, 40f, 20f), true).center = new Vector3(0f, 20f, 0f);
+			EndOfRoad(tile, x, -z);
 		}
 		return tile;
+	}
+
+	// where a lane's vehicles wrap
+	static void EndOfRoad(GameObject tile, float x, float z)
+	{
+		GameObject end = SceneKit.Obj("end_of_road", tile.transform, new Vector3(x, 0f, z), "end_of_road");
+		SceneKit.Box(end, new Vector3(10f, 40f, 20f), true).center = new Vector3(0f, 20f, 0f);
 	}
 
 	static GameObject Car(string name, Vector3 size)

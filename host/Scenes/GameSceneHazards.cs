@@ -49,14 +49,19 @@ public static partial class GameScene
 	static GameObject TrainLane(string name)
 	{
 		GameObject tile = Tile(EngineHost.NewPrefab(name), 1, "train_tile");
-		GameObject signal = SceneKit.Obj("train_signal", tile.transform, new Vector3(0f, 0f, Step * 1.5f));
-		signal.AddComponent<TrainSignalManager>();
-		SceneKit.Add<Light>("signal_light", signal.transform, new Vector3(0f, 40f, -8f));
-		SceneKit.Add<Light>("signal_light", signal.transform, new Vector3(0f, 40f, 8f));
+		GameObject signal = Lights<TrainSignalManager>("train_signal", tile.transform, new Vector3(0f, 40f, Step * 1.5f));
 		SceneKit.Add<TrainSpawnManager>("train_lane", tile.transform, new Vector3(Step / 2f, 0f, -RoadHalf)).TrainSignal = signal;
-		GameObject end = SceneKit.Obj("end_of_road", tile.transform, new Vector3(Step / 2f, 0f, RoadHalf), "end_of_road");
-		SceneKit.Box(end, new Vector3(10f, 40f, 20f), true).center = new Vector3(0f, 20f, 0f);
+		EndOfRoad(tile, Step / 2f, RoadHalf);
 		return tile;
+	}
+
+	// a signal (TrainSignalManager or Sp_Veh_LightManager) with two lights under it
+	static GameObject Lights<T>(string name, Transform parent, Vector3 position) where T : TrainSignalManager
+	{
+		GameObject lights = SceneKit.Add<T>(name, parent, position).gameObject;
+		SceneKit.Add<Light>("light", lights.transform, new Vector3(0f, 0f, -8f));
+		SceneKit.Add<Light>("light", lights.transform, new Vector3(0f, 0f, 8f));
+		return lights;
 	}
 
 	static GameObject Train(string name, float centerY)

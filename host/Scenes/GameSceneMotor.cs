@@ -25,24 +25,14 @@ public static partial class GameScene
 		float z = dir == 'L' ? -RoadHalf : RoadHalf;
 		GameObject lane = SceneKit.Obj("streetTrain_lane", tile.transform, new Vector3(Step / 2f, 0f, z));
 		lane.transform.localRotation = Quaternion.Euler(0f, dir == 'L' ? 0f : 180f, 0f);
-		lane.AddComponent<StreetTrainManager>().TrainSignal = Lights("streetTrain_signal", tile.transform, new Vector3(0f, 40f, Step * 1.5f));
-		GameObject end = SceneKit.Obj("end_of_road", tile.transform, new Vector3(Step / 2f, 0f, -z), "end_of_road");
-		SceneKit.Box(end, new Vector3(10f, 40f, 20f), true).center = new Vector3(0f, 20f, 0f);
+		lane.AddComponent<StreetTrainManager>().TrainSignal = Lights<Sp_Veh_LightManager>("streetTrain_signal", tile.transform, new Vector3(0f, 40f, Step * 1.5f));
+		EndOfRoad(tile, Step / 2f, -z);
 		return tile;
 	}
 
 	static GameObject Lit(GameObject vehicle)
 	{
-		Lights("emergency_lights", vehicle.transform, new Vector3(0f, vehicle.GetComponent<BoxCollider>().size.y, 0f));
+		Lights<Sp_Veh_LightManager>("emergency_lights", vehicle.transform, new Vector3(0f, vehicle.GetComponent<BoxCollider>().size.y, 0f));
 		return vehicle;
-	}
-
-	// a Sp_Veh_LightManager with two lights under it
-	static GameObject Lights(string name, Transform parent, Vector3 position)
-	{
-		GameObject lights = SceneKit.Add<Sp_Veh_LightManager>(name, parent, position).gameObject;
-		SceneKit.Add<Light>("light", lights.transform, new Vector3(0f, 0f, -8f));
-		SceneKit.Add<Light>("light", lights.transform, new Vector3(0f, 0f, 8f));
-		return lights;
 	}
 }

@@ -16,9 +16,7 @@ public static class LottoScene
 		GameObject manager = SceneKit.Obj("LottoManager");
 		manager.AddComponent<AudioSource>();
 		LottoManager lotto = manager.AddComponent<LottoManager>();
-		lotto.MagicShort01_Clip = Clip("MagicShort01");
-		lotto.MagicLong01_Clip = Clip("MagicLong01");
-		lotto.Gear_Clip = Clip("Gear");
+		SceneKit.Clips(lotto);
 
 		SceneKit.Add<Camera>("CameraMaskOverNGUI", null, new Vector3(2.259052f, 3.141462f, -17f)).orthographic = true;
 		SceneKit.Add<ParticleSystem>("celeb_red_yellow_fx");
@@ -62,13 +60,6 @@ public static class LottoScene
 		Hidden(lotto.GoldCoin_FX.gameObject);
 
 		HostGame.Bind("Play", lotto.PlayPrizedCharacter);
-	}
-
-	static AudioClip Clip(string name)
-	{
-		AudioClip clip = new AudioClip();
-		clip.name = name;
-		return clip;
 	}
 
 	static GameObject GiftBox(string name)

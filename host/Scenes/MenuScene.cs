@@ -77,19 +77,8 @@ public static class MenuScene
 		WorldTable(ui);
 		CornerInfo();
 
-		AudioManager audio = SceneKit.Add<AudioManager>("AudioManager", null, Vector3.zero, "main_audioSource");
-		for (int i = 0; i < 6; i++) audio.gameObject.AddComponent<AudioSource>();
-		audio.musicMainTheme_Clip = Clip("musicMainTheme");
-		audio.CityCrowd_Clip = Clip("CityCrowd");
-		audio.RiverStream_Clip = Clip("RiverStream");
-		audio.TrainWhistle_Clip = Clip("TrainWhistle");
-		audio.floatingWood_Clip = Clip("floatingWood");
-		audio.waterSplash_Clip = Clip("waterSplash");
-		audio.SkyCreature = Clip("SkyCreature");
-		audio.PoppingSound = Clip("PoppingSound");
-
-		Chartboost_GalnorixAd ads = SceneKit.Add<Chartboost_GalnorixAd>("Chartboost");
-		ads.ChartboostPrefab = EngineHost.NewPrefab("ChartboostSDK");
+		SceneKit.Audio();
+		SceneKit.Ads();
 
 		HostGame.Bind("Play", menu.OnStartMenuPlayButton);
 		HostGame.Bind("Settings", menu.OnStartMenuSettingButton);
@@ -205,10 +194,5 @@ public static class MenuScene
 	static Material Mat(string name)
 	{
 		return new Material(Shader.Find("Diffuse")) { name = name };
-	}
-
-	static AudioClip Clip(string name)
-	{
-		return new AudioClip { name = name };
 	}
 }

@@ -14,10 +14,6 @@ namespace UnityEngine
 			this.length = length;
 		}
 
-		public AudioClip() : this("", 0f)
-		{
-		}
-
 		public float length { get; private set; }
 	}
 
