@@ -7,15 +7,21 @@ public class CharacterSelectionTests
 {
 	const string Locked = "1000 coins\n To Unlock";
 
-	static GameDataManager Open(int gold = 0, string unlocked = null)
+	static GameDataManager Open(int gold = 0, string unlocked = null, string selected = null)
 	{
 		TestKit.Boot();
 		GameDataManager data = new GameDataManager();
+		if (selected != null) data.SetSelectCurrentCharacter(selected);
 		data.SetGameGold(gold);
 		if (unlocked != null) data.UnlockACharacter(unlocked);
+		Enter();
+		return data;
+	}
+
+	static void Enter()
+	{
 		TestKit.Load("character_selection");
 		HostGame.Wait(1f);
-		return data;
 	}
 
 	static string Text(string name) { return GameObject.Find(name).GetComponent<EasyFontTextMesh>().Text; }
@@ -29,11 +35,7 @@ public class CharacterSelectionTests
 	[Fact]
 	public void Opens_WithTheFrameTheSelectedHeroAndTwelveHeroes()
 	{
-		TestKit.Boot();
-		new GameDataManager().SetSelectCurrentCharacter("/setHero01/Bruno");
-		new GameDataManager().SetGameGold(120);
-		TestKit.Load("character_selection");
-		HostGame.Wait(1f);
+		Open(120, selected: "/setHero01/Bruno");
 
 		Vector3 left = Camera.main.ViewportToWorldPoint(new Vector3(0f, 0.5f));
 		Assert.Equal(left.x + 2f, GameObject.Find("Left_SideBar").transform.position.x, 3);
@@ -106,8 +108,7 @@ public class CharacterSelectionTests
 		Tap("BackBTN");
 		Assert.Equal("game_startMenu", EngineHost.CurrentScene);
 
-		TestKit.Load("character_selection");
-		HostGame.Wait(1f);
+		Enter();
 		HostGame.Key("Escape");
 		Assert.Equal("game_startMenu", EngineHost.CurrentScene);
 	}

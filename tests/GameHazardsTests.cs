@@ -8,77 +8,49 @@ using Xunit;
 
 public class GameHazardsTests
 {
-	static readonly string[] Hazards = { "kc_railRoad", "kc_spikeTrap", "kc_trainLane", "kc_river", "kc_creatureLane", "kc_road_PWR" };
-	const float LogLevel = 8f;   // the logs' height
-
-	static Transform Player { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
-
-	static PlayerManagerOpt Hero { get { return Player.GetComponent<PlayerManagerOpt>(); } }
-
-	static string Gold { get { return GameObject.Find("GoldLabel").GetComponent<UILabel>().text; } }
+	static PlayerManagerOpt Hero { get { return TestKit.Player.GetComponent<PlayerManagerOpt>(); } }
 
 	static GameObject Panel { get { return GameObject.Find("GameOverPanel"); } }
 
 	// the clip the audio manager's effects source (its fifth) was asked to play
 	static string Sound { get { return GameObject.FindGameObjectWithTag("main_audioSource").GetComponents<AudioSource>()[4].clip.name; } }
 
-	static IEnumerable<T> Live<T>() where T : Component
-	{
-		return EngineHost.LiveObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null);
-	}
-
 	// the nearest one ahead of the player (the first road is two rows ahead)
-	static T First<T>() where T : Component { return Live<T>().OrderBy(c => c.transform.position.x).First(); }
-
-	// the scene loaded with the level's tile lists arranged before its Start, the hero spawned
-	static void Play(Action<GameManagerScript> arrange)
-	{
-		TestKit.Boot();
-		EngineHost.LoadScene("game_scene");
-		arrange(GameObject.Find("GameHeadManager").GetComponent<GameHeadManagerS>().KingdomCity.GetComponent<GameManagerScript>());
-		EngineHost.Frames(1);
-		HostGame.Wait(1.2f);
-	}
+	static T First<T>() where T : Component { return TestKit.Live<T>().OrderBy(c => c.transform.position.x).First(); }
 
 	static List<GameObject> Only(List<GameObject> tiles, string name)
 	{
 		return Enumerable.Repeat(tiles.Single(t => t.name == name), tiles.Count).ToList();
 	}
 
-	static List<GameObject> Plain(List<GameObject> tiles) { return tiles.Where(t => !Hazards.Contains(t.name)).ToList(); }
-
-	static bool Until(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds / EngineHost.FrameStep && !done(); i++) EngineHost.Frames(1);
-		return done();
-	}
+	static List<GameObject> Plain(List<GameObject> tiles) { return tiles.Where(t => !TestKit.Hazard(t)).ToList(); }
 
 	[Fact]
 	public void AfterSevenToElevenStepsAnEmergencyOrPartyVehicleIsCalledOntoARoadAheadWithItsSiren()
 	{
-		Play(level => { level.GroundTilesList = Plain(level.GroundTilesList); level.RoadTileList = Plain(level.RoadTileList); });
+		TestKit.PlayGame(arrange: level => { level.GroundTilesList = Plain(level.GroundTilesList); level.RoadTileList = Plain(level.RoadTileList); });
 		HostGame.Tap();
 		GameManagerScript.PLAYER_IS_HIT = true;   // the cars pass the player by
 		int calledAt = 0;
 		VehicleManager special = null;
 		for (int i = 0; i < 40 && special == null; i++)
 		{
-			float x = Player.position.x;
+			float x = TestKit.Player.position.x;
 			HostGame.Swipe("up");
 			HostGame.Wait(0.3f);
-			if (Player.position.x == x)   // a tree: round it
+			if (TestKit.Player.position.x == x)   // a tree: round it
 			{
-				HostGame.Swipe(Player.position.z > 0f ? "right" : "left");
+				HostGame.Swipe(TestKit.Player.position.z > 0f ? "right" : "left");
 				HostGame.Wait(0.3f);
 			}
-			if (calledAt == 0 && Live<RoadManager>().Any(r => r.can_SpecialEvent)) calledAt = int.Parse(GameObject.Find("ScoreLabel").GetComponent<UILabel>().text);
-			special = Live<VehicleManager>().FirstOrDefault(v => v.VehicleType != Vehicle_type.REGULAR);
+			if (calledAt == 0 && TestKit.Live<RoadManager>().Any(r => r.can_SpecialEvent)) calledAt = int.Parse(TestKit.Label("ScoreLabel"));
+			special = TestKit.Live<VehicleManager>().FirstOrDefault(v => v.VehicleType != Vehicle_type.REGULAR);
 		}
 
 		Assert.InRange(calledAt, 7, 11);
 		Assert.NotNull(special);
 		Assert.NotNull(special.transform.parent.GetComponent<RoadManager>());
-		float ahead = special.transform.parent.position.x - Player.position.x;
+		float ahead = special.transform.parent.position.x - TestKit.Player.position.x;
 		Assert.True(ahead > 32f && ahead <= 95f, "ahead " + ahead);
 		Assert.Equal(special.VehicleType == Vehicle_type.EMERGENCY ? "Police02" : "Disco", Sound);
 	}
@@ -86,20 +58,20 @@ public class GameHazardsTests
 	[Fact]
 	public void TheRailTileWarnsAndSendsItsTrainAcross()
 	{
-		Play(level => { level.GroundTilesList = Only(level.GroundTilesList, "kc_railRoad"); level.RoadTileList = Only(level.RoadTileList, "kc_trainLane"); });
+		TestKit.PlayGame(arrange: level => { level.GroundTilesList = Only(level.GroundTilesList, "kc_railRoad"); level.RoadTileList = Only(level.RoadTileList, "kc_trainLane"); });
 		RailRoadManager rail = First<RailRoadManager>();
 		Light light = rail.GetComponentInChildren<Light>();
 		ParticleSystem flame = rail.GetComponentInChildren<ParticleSystem>();
 		Transform train = rail.transform.parent.Find("red_train(Clone)");
 		Assert.Equal(0f, light.intensity);
 
-		Assert.True(Until(() => light.intensity > 0f, 3f));
+		Assert.True(TestKit.Until(() => light.intensity > 0f, 3f));
 		Assert.Equal(7f, light.intensity);
 		Assert.True(flame.isPlaying);
 		Assert.Equal("TrainWhistle_Clip", Sound);   // a train tile passed the camera's start sound trigger
-		Assert.True(Until(() => train.localPosition.z > 0f, 3f));   // across the player's line
+		Assert.True(TestKit.Until(() => train.localPosition.z > 0f, 3f));   // across the player's line
 
-		Assert.True(Until(() => light.intensity == 0f, 2f));
+		Assert.True(TestKit.Until(() => light.intensity == 0f, 2f));
 		Assert.False(flame.isPlaying);
 		Assert.Equal(-900f, train.localPosition.z);
 	}
@@ -107,88 +79,88 @@ public class GameHazardsTests
 	[Fact]
 	public void TheTrainLaneSignalsWhileItsTrainRunsAndTheTrainKillsThePlayer()
 	{
-		Play(level => level.RoadTileList = Only(level.RoadTileList, "kc_trainLane"));
+		TestKit.PlayGame(arrange: level => level.RoadTileList = Only(level.RoadTileList, "kc_trainLane"));
 		TrainSpawnManager lane = First<TrainSpawnManager>();
 		Light[] lights = lane.TrainSignal.GetComponentsInChildren<Light>(true);
 		HostGame.Tap();
 		HostGame.Wait(0.3f);
 		HostGame.Swipe("up");
 		HostGame.Wait(0.3f);
-		Assert.Equal(lane.transform.position.x, Player.position.x, 3);
+		Assert.Equal(lane.transform.position.x, TestKit.Player.position.x, 3);
 
-		Assert.True(Until(() => GameManagerScript.PLAYER_IS_HIT, 8f));
+		Assert.True(TestKit.Until(() => GameManagerScript.PLAYER_IS_HIT, 8f));
 		Assert.All(lights, l => Assert.True(l.gameObject.activeSelf && l.intensity > 0f));
-		Assert.Equal(0.1f, Player.GetChild(0).localScale.y, 3);   // squashed
+		Assert.Equal(0.1f, TestKit.Player.GetChild(0).localScale.y, 3);   // squashed
 		Assert.False(Hero.IS_PLAYER_ALIVE);
 
-		Assert.True(Until(() => !lights[0].gameObject.activeSelf, 2f));   // the train at its end of road
+		Assert.True(TestKit.Until(() => !lights[0].gameObject.activeSelf, 2f));   // the train at its end of road
 		Assert.All(lights, l => Assert.Equal(0f, l.intensity));
-		Assert.True(Until(() => Panel != null, 3f));
+		Assert.True(TestKit.Until(() => Panel != null, 3f));
 	}
 
 	[Fact]
 	public void LogsDriftAndWrapTheLogCarriesThePlayerAndTheWaterDrownsIt()
 	{
-		Play(level => level.RoadTileList = Only(level.RoadTileList, "kc_river"));
+		TestKit.PlayGame(arrange: level => level.RoadTileList = Only(level.RoadTileList, "kc_river"));
 		RiverLaneManager river = First<RiverLaneManager>();   // flows to +z
 		Transform ahead = river.TrunkListTransform.OrderByDescending(t => t.position.z).First();
 		float z = ahead.position.z;
 		HostGame.Wait(0.2f);
 		Assert.True(ahead.position.z > z);
-		Assert.True(Until(() => ahead.position.z < z, 10f));   // back at the lane's start
+		Assert.True(TestKit.Until(() => ahead.position.z < z, 10f));   // back at the lane's start
 
 		HostGame.Tap();
 		HostGame.Wait(0.3f);
 		Func<Transform> end = () => river.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.tag == "tree_trunk" && t.localPosition.z < 0f && Mathf.Abs(t.position.z) < 8f);
-		Assert.True(Until(() => end() != null, 5f));   // a log's -z end in front of the player (before the camera leaves it)
+		Assert.True(TestKit.Until(() => end() != null, 5f));   // a log's -z end in front of the player (before the camera leaves it)
 		Transform log = end().parent;
 		HostGame.Swipe("up");
 		float low = log.position.y;
 		for (int i = 0; i < 30; i++, EngineHost.Frames(1)) low = Mathf.Min(low, log.position.y);
-		Assert.Same(log, Player.parent);
-		Assert.True(low < LogLevel - 4f);   // its bounce
-		z = Player.position.z;
+		Assert.Same(log, TestKit.Player.parent);
+		Assert.True(low < GameScene.LogY - 4f);   // its bounce
+		z = TestKit.Player.position.z;
 		HostGame.Wait(0.2f);
-		Assert.True(Player.position.z > z);   // carried
+		Assert.True(TestKit.Player.position.z > z);   // carried
 
 		HostGame.Swipe("right");   // off the log's end
 		HostGame.Wait(0.4f);
-		Assert.Null(Player.parent);
-		Assert.True(Live<ParticleSystem>().Single(p => p.name == "WaterSplash(Clone)").isPlaying);
+		Assert.Null(TestKit.Player.parent);
+		Assert.True(TestKit.Live<ParticleSystem>().Single(p => p.name == "WaterSplash(Clone)").isPlaying);
 		Assert.False(Hero.IS_PLAYER_ALIVE);
-		float y = Player.position.y;
+		float y = TestKit.Player.position.y;
 		HostGame.Wait(0.2f);
-		Assert.True(Player.position.y < y);   // sinking
-		Assert.True(Until(() => Panel != null, 2f));
+		Assert.True(TestKit.Player.position.y < y);   // sinking
+		Assert.True(TestKit.Until(() => Panel != null, 2f));
 	}
 
 	[Fact]
 	public void ACreatureReachingThePlayerKillsItAndDances()
 	{
-		Play(level => level.RoadTileList = Only(level.RoadTileList, "kc_creatureLane"));
+		TestKit.PlayGame(arrange: level => level.RoadTileList = Only(level.RoadTileList, "kc_creatureLane"));
 		creatureManager creature = First<creatureManager>();
 		HostGame.Tap();
 		HostGame.Wait(0.3f);
-		Assert.True(Until(() => Mathf.Abs(creature.transform.position.z) > 60f, 5f));
+		Assert.True(TestKit.Until(() => Mathf.Abs(creature.transform.position.z) > 60f, 5f));
 		HostGame.Swipe("up");
 		HostGame.Wait(0.3f);
 		float z = creature.transform.position.z;
 		HostGame.Wait(0.2f);
 		Assert.NotEqual(z, creature.transform.position.z);   // patrolling
 
-		Assert.True(Until(() => GameManagerScript.PLAYER_IS_HIT, 5f));
+		Assert.True(TestKit.Until(() => GameManagerScript.PLAYER_IS_HIT, 5f));
 		z = creature.transform.position.z;
 		Assert.InRange(z, -25f, 25f);
 		HostGame.Wait(0.3f);
 		Assert.Equal(z, creature.transform.position.z);   // stopped
 		Assert.NotEqual(Vector3.one, creature.transform.localScale);   // dancing
-		Assert.True(Until(() => Panel != null, 2f));
+		Assert.True(TestKit.Until(() => Panel != null, 2f));
 	}
 
 	[Fact]
 	public void ASpikeTrapPushesItsSpikesUpUnderThePlayerAndItFliesOff()
 	{
-		Play(level => { level.GroundTilesList = Only(level.GroundTilesList, "kc_spikeTrap"); level.RoadTileList = Plain(level.RoadTileList); });
+		TestKit.PlayGame(arrange: level => { level.GroundTilesList = Only(level.GroundTilesList, "kc_spikeTrap"); level.RoadTileList = Plain(level.RoadTileList); });
 		SpikeTrapHeadManager trap = First<SpikeTrapHeadManager>();
 		SpikeManager[] spikes = trap.GetComponentsInChildren<SpikeManager>();
 		float rest = spikes[0].transform.position.y;
@@ -197,22 +169,22 @@ public class GameHazardsTests
 		for (int i = 0; i < 8 && Hero.IS_PLAYER_ALIVE; i++)
 		{
 			HostGame.Swipe("up");
-			Until(() => !Hero.IS_PLAYER_ALIVE, 0.3f);
+			TestKit.Until(() => !Hero.IS_PLAYER_ALIVE, 0.3f);
 		}
 
 		Assert.False(Hero.IS_PLAYER_ALIVE);
 		Assert.True(spikes.Max(s => s.transform.position.y) > rest + 2f);
-		Assert.InRange(Player.position.x, trap.transform.position.x - 24f, trap.transform.position.x);
+		Assert.InRange(TestKit.Player.position.x, trap.transform.position.x - 24f, trap.transform.position.x);
 		HostGame.Wait(0.3f);
-		Assert.True(Player.position.y > 100f);   // off to the screen's corner
-		Assert.All(spikes, s => Assert.True(Until(() => Mathf.Abs(s.transform.position.y - rest) < 0.01f, 1f)));   // down once it is gone
-		Assert.True(Until(() => Panel != null, 2f));
+		Assert.True(TestKit.Player.position.y > 100f);   // off to the screen's corner
+		Assert.All(spikes, s => Assert.True(TestKit.Until(() => Mathf.Abs(s.transform.position.y - rest) < 0.01f, 1f)));   // down once it is gone
+		Assert.True(TestKit.Until(() => Panel != null, 2f));
 	}
 
 	// the first road's power-up box, its pick made the given one on the player's way (z 0); the player on it
 	static PWR Touch(PWR_TYPE type)
 	{
-		Play(level => level.RoadTileList = Only(level.RoadTileList, "kc_road_PWR"));
+		TestKit.PlayGame(arrange: level => level.RoadTileList = Only(level.RoadTileList, "kc_road_PWR"));
 		PWR box = First<PWR>();
 		for (int i = 0; i < 300 && !(box.GetComponentInChildren<PWR_ChildManager>()._curPWR == type && box.GetComponent<BoxCollider>().center.z == 0f); i++)
 		{
@@ -223,10 +195,10 @@ public class GameHazardsTests
 		HostGame.Tap();
 		GameManagerScript.PLAYER_IS_HIT = true;   // the cars pass the player by
 		HostGame.Wait(0.3f);
-		Assert.Equal("02", Gold);   // the start row's coin
+		Assert.Equal("02", TestKit.Label("GoldLabel"));   // the start row's coin
 		HostGame.Swipe("up");
 		HostGame.Wait(0.3f);
-		Assert.Equal(0f, (box.transform.position - Player.position).magnitude, 3);
+		Assert.Equal(0f, (box.transform.position - TestKit.Player.position).magnitude, 3);
 		return box;
 	}
 
@@ -242,7 +214,7 @@ public class GameHazardsTests
 			EngineHost.Frames(1);
 			return cars.Select((c, i) => c.transform.position.z - before[i]).All(dz => Mathf.Abs(dz - 20f * EngineHost.FrameStep) < 0.01f);
 		};
-		Assert.True(Until(slow, 10f));   // from the first car through the box
+		Assert.True(TestKit.Until(slow, 10f));   // from the first car through the box
 	}
 
 	[Fact]
@@ -250,16 +222,16 @@ public class GameHazardsTests
 	{
 		Touch(PWR_TYPE.STEP_GOLD);
 		Assert.NotNull(GameObject.Find("StepGold_FX_G"));
-		Assert.Equal("04", GameObject.Find("StepTimeLabel").GetComponent<UILabel>().text);
+		Assert.Equal("04", TestKit.Label("StepTimeLabel"));
 		HostGame.Swipe("down");
 		HostGame.Wait(0.3f);
-		Assert.Equal("04", Gold);
+		Assert.Equal("04", TestKit.Label("GoldLabel"));
 
 		HostGame.Wait(5f);
 		Assert.Null(GameObject.Find("StepGold_FX_G"));
 		HostGame.Swipe("up");
 		HostGame.Wait(0.3f);
-		Assert.Equal("04", Gold);
+		Assert.Equal("04", TestKit.Label("GoldLabel"));
 	}
 
 	[Fact]
@@ -270,6 +242,6 @@ public class GameHazardsTests
 		Assert.True(box.GetComponentsInChildren<GameResourceManager>().Length >= 10);
 		HostGame.Swipe("down");   // onto the coin laid on the row behind
 		HostGame.Wait(0.3f);
-		Assert.Equal("04", Gold);
+		Assert.Equal("04", TestKit.Label("GoldLabel"));
 	}
 }

@@ -8,46 +8,20 @@ using Xunit;
 
 public class GameSceneTests
 {
-	static Transform Player { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
-
 	static void At(float row, float side)
 	{
-		Assert.True((Player.position - new Vector3(row, 0f, -side) * GameScene.Step).magnitude < 0.01f, "player at " + Player.position);
+		Assert.True((TestKit.Player.position - new Vector3(row, 0f, -side) * GameScene.Step).magnitude < 0.01f, "player at " + TestKit.Player.position);
 	}
 
-	static string Text(string label) { return GameObject.Find(label).GetComponent<UILabel>().text; }
-
-	static IEnumerable<T> Live<T>() where T : Component
-	{
-		return EngineHost.LiveObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null);
-	}
-
-	// the scene loaded (after the saved data set by before), the hero spawned, the player feedback set up
-	static void Play(Action before = null)
-	{
-		TestKit.Boot();
-		if (before != null) before();
-		TestKit.Load("game_scene");
-		HostGame.Wait(1.2f);
-	}
-
-	// Play in Kingdom City as issue 9 has it: its sidewalks and roads only (the hazards have their own tests)
+	// the game played in Kingdom City as issue 9 has it: its sidewalks and roads only (the hazards have their own tests)
 	static void PlayCity(Action before = null)
 	{
-		TestKit.Boot();
-		if (before != null) before();
-		EngineHost.LoadScene("game_scene");
-		GameManagerScript level = EngineHost.LiveObjects.First(o => o.name == "KingdomCity").GetComponent<GameManagerScript>();
-		level.GroundTilesList.RemoveAll(Hazard);
-		level.RoadTileList.RemoveAll(Hazard);
-		level.SpecialVehicleList.Clear();
-		EngineHost.Frames(1);
-		HostGame.Wait(1.2f);
-	}
-
-	static bool Hazard(GameObject tile)
-	{
-		return tile.GetComponentsInChildren<MonoBehaviour>().Any(c => !(c is GroundTile || c is RoadManager || c is GameResourceManager));
+		TestKit.PlayGame(before, level =>
+		{
+			level.GroundTilesList.RemoveAll(TestKit.Hazard);
+			level.RoadTileList.RemoveAll(TestKit.Hazard);
+			level.SpecialVehicleList.Clear();
+		});
 	}
 
 	sealed class Car
@@ -58,7 +32,7 @@ public class GameSceneTests
 	// the cars, with their speed along z seen over one frame
 	static List<Car> Cars()
 	{
-		List<VehicleManager> found = Live<VehicleManager>().ToList();
+		List<VehicleManager> found = TestKit.Live<VehicleManager>().ToList();
 		List<float> before = found.Select(v => v.transform.position.z).ToList();
 		EngineHost.Frames(1);
 		return found.Select((v, i) => new Car { X = v.transform.position.x, Z = v.transform.position.z,
@@ -95,21 +69,21 @@ public class GameSceneTests
 	static int Lanes(float x)
 	{
 		int lanes = 0;
-		while (Live<RoadManager>().Any(r => Mathf.Abs(r.transform.position.x - x - (lanes + 1) * GameScene.Step) < 1f)) lanes++;
+		while (TestKit.Live<RoadManager>().Any(r => Mathf.Abs(r.transform.position.x - x - (lanes + 1) * GameScene.Step) < 1f)) lanes++;
 		return lanes;
 	}
 
 	// along the row to the nearest place, two steps at most from the middle, that suits; false when no tree-free way leads to one
 	static bool Column(Func<float, bool> suits)
 	{
-		float x = Player.position.x, z = Player.position.z;
+		float x = TestKit.Player.position.x, z = TestKit.Player.position.z;
 		for (int d = 0; d <= 4; d++)
 			foreach (float side in new[] { -1f, 1f })
 			{
 				float c = z + side * d * GameScene.Step;
 				if (Mathf.Abs(c) > 2f * GameScene.Step + 1f || !suits(c)) continue;
 				if (Enumerable.Range(1, d).Any(k => Tree(x, z + side * k * GameScene.Step))) continue;
-				while (Mathf.Abs(Player.position.z - c) > 1f) Move(c > Player.position.z ? "left" : "right");
+				while (Mathf.Abs(TestKit.Player.position.z - c) > 1f) Move(c > TestKit.Player.position.z ? "left" : "right");
 				return true;
 			}
 		return false;
@@ -121,7 +95,7 @@ public class GameSceneTests
 	{
 		const int Slots = 100, StepSlots = 7;
 		const float Slot = 0.05f;
-		float x = Player.position.x, z = Player.position.z;
+		float x = TestKit.Player.position.x, z = TestKit.Player.position.z;
 		for (int tries = 0; tries < 100; tries++)
 		{
 			List<Car> cars = Cars();
@@ -157,9 +131,9 @@ public class GameSceneTests
 	// forward until the player is rows ahead of the start, round the trees, across the roads
 	static void Walk(int rows)
 	{
-		for (int i = 0; i < 60 && Player.position.x < rows * GameScene.Step - 1f && !GameManagerScript.PLAYER_IS_HIT; i++)
+		for (int i = 0; i < 60 && TestKit.Player.position.x < rows * GameScene.Step - 1f && !GameManagerScript.PLAYER_IS_HIT; i++)
 		{
-			float x = Player.position.x;
+			float x = TestKit.Player.position.x;
 			int lanes = Lanes(x);
 			Column(c => !Tree(x + (lanes + 1) * GameScene.Step, c));
 			Cross(lanes);
@@ -172,16 +146,16 @@ public class GameSceneTests
 	{
 		for (int i = 0; i < 10 && !done() && !GameManagerScript.PLAYER_IS_HIT; i++)
 		{
-			float x = Player.position.x;
+			float x = TestKit.Player.position.x;
 			if (!Column(c => Enumerable.Range(1, 7).All(row => !Tree(x + row * GameScene.Step, c))))
 			{
 				Walk((int)(x / GameScene.Step) + 1);
 				continue;
 			}
-			for (int k = 0; k < 7 && !done() && Player.position.x < x + 7 * GameScene.Step - 1f; k++)
+			for (int k = 0; k < 7 && !done() && TestKit.Player.position.x < x + 7 * GameScene.Step - 1f; k++)
 			{
-				int lanes = Lanes(Player.position.x);
-				if (Tree(Player.position.x + (lanes + 1) * GameScene.Step, Player.position.z)) break;
+				int lanes = Lanes(TestKit.Player.position.x);
+				if (Tree(TestKit.Player.position.x + (lanes + 1) * GameScene.Step, TestKit.Player.position.z)) break;
 				Cross(lanes);
 			}
 		}
@@ -197,9 +171,8 @@ public class GameSceneTests
 	// until the game-over panel shows (a player standing still is left behind by the camera)
 	static GameObject WaitForGameOver()
 	{
-		GameObject panel = EngineHost.LiveObjects.First(o => o.name == "GameOverPanel");
-		for (int i = 0; i < 200 && !panel.activeSelf; i++) HostGame.Wait(0.1f);
-		Assert.True(panel.activeSelf);
+		GameObject panel = TestKit.Obj("GameOverPanel");
+		Assert.True(TestKit.Until(() => panel.activeSelf, 20f));
 		return panel;
 	}
 
@@ -226,18 +199,18 @@ public class GameSceneTests
 	[Fact]
 	public void StartLaysTheTilesSpawnsTheHeroAndATapStartsTheCamera()
 	{
-		Play();
+		TestKit.PlayGame();
 		Assert.NotNull(GameObject.Find("KingdomCity"));
 		Assert.Null(GameObject.Find("MotorCity"));
 		float edge = 2f * GameScene.Step - GameScene.Step / 2f;
-		List<GroundTile> laid = Live<GroundTile>().Where(t => t.tag != "start_side_walk").OrderBy(t => t.transform.position.x).ToList();
+		List<GroundTile> laid = TestKit.Live<GroundTile>().Where(t => t.tag != "start_side_walk").OrderBy(t => t.transform.position.x).ToList();
 		Assert.Equal(11, laid.Count);
 		foreach (GroundTile tile in laid)
 		{
 			Assert.Equal(edge, tile.transform.position.x, 3);
 			edge = tile.GetComponent<Collider>().bounds.max.x;
 		}
-		Assert.Equal("Viking_main(Clone)", Player.GetChild(0).name);
+		Assert.Equal("Viking_main(Clone)", TestKit.Player.GetChild(0).name);
 		Assert.True(HOTween.IsTweening("startGameCharacterBounce"));
 		UISprite hand = GameObject.Find("HandSprite").GetComponent<UISprite>();
 		float alpha = hand.alpha;
@@ -261,12 +234,12 @@ public class GameSceneTests
 	{
 		PlayCity();
 		HostGame.Tap();
-		Transform model = Player.GetComponentInChildren<PlayerPrefabDataHolder>().transform;
+		Transform model = TestKit.Player.GetComponentInChildren<PlayerPrefabDataHolder>().transform;
 		Assert.NotEqual(Vector3.zero, model.localPosition);   // in its jump
 		HostGame.Wait(0.3f);
 		At(1, 0);
 		Assert.True(model.localPosition.magnitude < 0.01f);
-		Assert.Equal("01", Text("ScoreLabel"));
+		Assert.Equal("01", TestKit.Label("ScoreLabel"));
 
 		HostGame.Swipe("left");   // the start row's tree
 		HostGame.Wait(0.3f);
@@ -274,14 +247,14 @@ public class GameSceneTests
 		HostGame.Swipe("right");
 		HostGame.Wait(0.3f);
 		At(1, 1);
-		Assert.Equal("01", Text("ScoreLabel"));
+		Assert.Equal("01", TestKit.Label("ScoreLabel"));
 
 		GameObject start = GameObject.FindGameObjectWithTag("start_side_walk");
-		float laidTo = Live<GroundTile>().Max(t => t.GetComponent<Collider>().bounds.max.x);
+		float laidTo = TestKit.Live<GroundTile>().Max(t => t.GetComponent<Collider>().bounds.max.x);
 		Walk(16);
-		Assert.Equal((Player.position.x / GameScene.Step).ToString("00"), Text("ScoreLabel"));
+		Assert.Equal((TestKit.Player.position.x / GameScene.Step).ToString("00"), TestKit.Label("ScoreLabel"));
 		Assert.False(start.activeSelf);   // freed behind
-		Assert.True(Live<GroundTile>().Max(t => t.GetComponent<Collider>().bounds.max.x) > laidTo);   // placed ahead
+		Assert.True(TestKit.Live<GroundTile>().Max(t => t.GetComponent<Collider>().bounds.max.x) > laidTo);   // placed ahead
 	}
 
 	[Fact]
@@ -297,17 +270,16 @@ public class GameSceneTests
 			if (!Meets(cars, lane, 0f, 0f, 0.3f) && Meets(cars, lane, 0f, 0.4f, 1.5f)) break;   // one is coming
 		}
 		HostGame.Swipe("up");
-		for (int i = 0; i < 100 && !GameManagerScript.PLAYER_IS_HIT; i++) HostGame.Wait(0.05f);
 
-		Assert.True(GameManagerScript.PLAYER_IS_HIT);
-		Assert.Equal(new Vector3(1.4f, 0.1f, 1.4f), Player.GetChild(0).localScale);
+		Assert.True(TestKit.Until(() => GameManagerScript.PLAYER_IS_HIT, 5f));
+		Assert.Equal(new Vector3(1.4f, 0.1f, 1.4f), TestKit.Player.GetChild(0).localScale);
 		HostGame.Wait(1.5f);
 		Assert.Equal(60f, Camera.main.orthographicSize);
 		Assert.True(GameObject.Find("GameOverPanel").activeSelf);
-		Assert.Equal(int.Parse(Text("ScoreLabel")), new GameDataManager().GetGameScore());
+		Assert.Equal(int.Parse(TestKit.Label("ScoreLabel")), new GameDataManager().GetGameScore());
 		Assert.True(new GameDataManager().GetGameScore() > 0);
 
-		Transform car = Live<VehicleManager>().First(v => Mathf.Abs(v.transform.position.x - lane) < 1f).transform;
+		Transform car = TestKit.Live<VehicleManager>().First(v => Mathf.Abs(v.transform.position.x - lane) < 1f).transform;
 		float last = car.position.z, heading = -car.forward.z;
 		bool wrapped = false;
 		for (int i = 0; i < 300 && !wrapped; i++)
@@ -324,11 +296,11 @@ public class GameSceneTests
 	[Fact]
 	public void AGoldCoinAddsTwoAndTheGameSavesIt()
 	{
-		Play();
-		Assert.Equal("00", Text("GoldLabel"));
+		TestKit.PlayGame();
+		Assert.Equal("00", TestKit.Label("GoldLabel"));
 		HostGame.Tap();   // onto the start row's coin
 		HostGame.Wait(0.5f);
-		Assert.Equal("02", Text("GoldLabel"));
+		Assert.Equal("02", TestKit.Label("GoldLabel"));
 		Assert.Equal(0, new GameDataManager().GetGameGold());
 
 		WaitForGameOver();
@@ -344,10 +316,10 @@ public class GameSceneTests
 		HostGame.Tap();
 		HostGame.Wait(0.3f);
 		Walk(2);   // over the first road
-		int gold = int.Parse(Text("GoldLabel")), bonus = int.Parse(Text("ScoreLabel")) / 2;
+		int gold = int.Parse(TestKit.Label("GoldLabel")), bonus = int.Parse(TestKit.Label("ScoreLabel")) / 2;
 
 		Assert.Equal("video", AdsAsked(() => WaitForGameOver()));
-		Assert.Equal("Best Score 50", Text("BestScoreLabel"));
+		Assert.Equal("Best Score 50", TestKit.Label("BestScoreLabel"));
 		Assert.Null(GameObject.Find("TimeLeft_Lotto_Label"));
 		Assert.NotNull(GameObject.Find("Play_Lotto_Label"));
 		HostGame.Wait(1.1f);   // the panel's tween, then the count
@@ -356,23 +328,23 @@ public class GameSceneTests
 		Assert.Same(fx.Coin_soundClip, fx.GetComponent<AudioSource>().clip);
 		Assert.True(fx.GetComponent<AudioSource>().isPlaying);
 		HostGame.Wait(1f);
-		Assert.Equal(gold.ToString("00"), Text("GoldCollectedLabel"));
-		Assert.Equal(bonus.ToString("00"), Text("GoldScoreBonusLabel"));
-		Assert.Equal((gold + bonus).ToString("00"), Text("TotalGoldRewardLabel"));
+		Assert.Equal(gold.ToString("00"), TestKit.Label("GoldCollectedLabel"));
+		Assert.Equal(bonus.ToString("00"), TestKit.Label("GoldScoreBonusLabel"));
+		Assert.Equal((gold + bonus).ToString("00"), TestKit.Label("TotalGoldRewardLabel"));
 		Assert.False(fx.GoldCoin_Small_FX.loop);
 		Assert.Equal(gold + bonus, new GameDataManager().GetGameGold());
 
 		HostGame.Click("restart");
 
 		Assert.Equal("game_scene", EngineHost.CurrentScene);
-		Assert.Equal("00", Text("ScoreLabel"));
+		Assert.Equal("00", TestKit.Label("ScoreLabel"));
 		At(0, 0);
 	}
 
 	[Fact]
 	public void TheThirdGameAsksForARatingAndNoAdAndHomeGoesToTheMenu()
 	{
-		Play(() =>
+		TestKit.PlayGame(() =>
 		{
 			new GameDataManager().SetNumberOfGame_Played();
 			new GameDataManager().SetNumberOfGame_Played();
@@ -392,7 +364,7 @@ public class GameSceneTests
 	[Fact]
 	public void TheFifthAdCountAsksForAnInterstitial()
 	{
-		Play();
+		TestKit.PlayGame();
 		Chartboost_GalnorixAd.curAmountOfPlay = 4;
 		HostGame.Tap();
 
@@ -402,12 +374,12 @@ public class GameSceneTests
 	[Fact]
 	public void AfterALottoTheGameOverCountsDownToTheNextOne()
 	{
-		Play(() => new GameDataManager().SetLottoPlay_DateTime(GameDataManager.FREE_CHARACTER));
+		TestKit.PlayGame(() => new GameDataManager().SetLottoPlay_DateTime(GameDataManager.FREE_CHARACTER));
 		HostGame.Tap();
 
 		WaitForGameOver();
 
-		Assert.Matches("^Lotto Is Coming 23 59 [0-5][0-9]$", Text("TimeLeft_Lotto_Label"));
+		Assert.Matches("^Lotto Is Coming 23 59 [0-5][0-9]$", TestKit.Label("TimeLeft_Lotto_Label"));
 		Assert.Null(GameObject.Find("Play_Lotto_Label"));
 		Assert.Throws<ArgumentException>(() => HostGame.Click("lotto"));
 	}
@@ -415,7 +387,7 @@ public class GameSceneTests
 	[Fact]
 	public void TheBackKeyReturnsToTheMenu()
 	{
-		Play();
+		TestKit.PlayGame();
 		HostGame.Tap();
 
 		HostGame.Key("Escape");
@@ -426,9 +398,9 @@ public class GameSceneTests
 	[Fact]
 	public void StandingStillTheSkyCreatureCarriesThePlayerOffAndTheGameEnds()
 	{
-		Play();
+		TestKit.PlayGame();
 		HostGame.Tap();
-		Transform player = Player;
+		Transform player = TestKit.Player;
 
 		WaitForGameOver();
 		HostGame.Wait(1f);
@@ -440,10 +412,10 @@ public class GameSceneTests
 	[Fact]
 	public void LeavingByTheSideEndsTheGame()
 	{
-		Play();
+		TestKit.PlayGame();
 		HostGame.Tap();
 		HostGame.Wait(0.3f);
-		Transform player = Player;
+		Transform player = TestKit.Player;
 		HostGame.Swipe("right");
 		HostGame.Wait(0.3f);
 		HostGame.Swipe("right");

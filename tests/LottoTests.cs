@@ -15,8 +15,6 @@ public class LottoTests
 			if (path != Hero) data.UnlockACharacter(path);
 	}
 
-	static GameObject Obj(string name) { return EngineHost.LiveObjects.First(o => o.name == name); }
-
 	// the taps of a whole lotto: the gift box opens to the gold, the card goes in, the handle, the gift with a door
 	static int PlayTheLotto()
 	{
@@ -24,7 +22,7 @@ public class LottoTests
 		HostGame.Wait(3f);
 		HostGame.Tap();
 		HostGame.Wait(5f);
-		int gold = int.Parse(Obj("Gold_Label").GetComponent<UILabel>().text);
+		int gold = int.Parse(TestKit.Label("Gold_Label"));
 		HostGame.Tap();
 		HostGame.Wait(3f);
 		HostGame.Tap();
@@ -41,7 +39,7 @@ public class LottoTests
 		int gold = PlayTheLotto();
 		GameDataManager data = new GameDataManager();
 		Assert.Contains(gold, new[] { 500, 400, 450, 350, 375, 425 });
-		Assert.Equal("Princes", Obj("Character_NameLabel").GetComponent<UILabel>().text);
+		Assert.Equal("Princes", TestKit.Label("Character_NameLabel"));
 		Assert.Equal(gold, data.GetGameGold());
 		Assert.True(data.getThisCharacterUnlockedState(Hero));
 		Assert.Equal(Hero, data.GetSelectCurrentCharacter());
@@ -57,6 +55,6 @@ public class LottoTests
 		HostGame.Click("Play");
 		HostGame.Wait(1f);
 		Assert.Equal("game_scene", EngineHost.CurrentScene);
-		Assert.Equal("Princes", GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<PlayerPrefabDataHolder>().Name);
+		Assert.Equal("Princes", TestKit.Player.GetComponentInChildren<PlayerPrefabDataHolder>().Name);
 	}
 }

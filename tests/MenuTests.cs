@@ -10,13 +10,9 @@ public class MenuTests
 		TestKit.Boot();
 	}
 
-	static GameObject Obj(string name) { return EngineHost.LiveObjects.First(o => o.name == name); }
+	static startMenuManager Menu() { return TestKit.Obj("MenuManager").GetComponent<startMenuManager>(); }
 
-	static string Label(string name) { return Obj(name).GetComponent<UILabel>().text; }
-
-	static startMenuManager Menu() { return Obj("MenuManager").GetComponent<startMenuManager>(); }
-
-	static AudioSource Music() { return Obj("AudioManager").GetComponents<AudioSource>()[5]; }
+	static AudioSource Music() { return TestKit.Obj("AudioManager").GetComponents<AudioSource>()[5]; }
 
 	static void OpenMenu()
 	{
@@ -30,9 +26,9 @@ public class MenuTests
 		HostGame.Start();
 		HostGame.Wait(2.9f);
 		Assert.Equal("splash", EngineHost.CurrentScene);
-		Assert.False(Obj("black").GetComponent<TweenAlpha>().enabled);
+		Assert.False(TestKit.Obj("black").GetComponent<TweenAlpha>().enabled);
 		HostGame.Wait(0.2f);
-		Assert.True(Obj("black").GetComponent<TweenAlpha>().enabled);
+		Assert.True(TestKit.Obj("black").GetComponent<TweenAlpha>().enabled);
 		HostGame.Wait(0.5f);
 		Assert.Equal("game_startMenu", EngineHost.CurrentScene);
 	}
@@ -45,12 +41,12 @@ public class MenuTests
 		data.SetGameScore(56);
 		data.SetSelectCurrentCharacter("/setHero01/Princes");
 		OpenMenu();
-		Assert.Equal("1234", Label("GoldCoinNum"));
-		Assert.Equal("56", Label("BestScoreNum"));
-		Assert.Equal("1234", Obj("Gold3D").GetComponent<EasyFontTextMesh>().Text);
-		Assert.Equal("56", Obj("Best3D").GetComponent<EasyFontTextMesh>().Text);
+		Assert.Equal("1234", TestKit.Label("GoldCoinNum"));
+		Assert.Equal("56", TestKit.Label("BestScoreNum"));
+		Assert.Equal("1234", TestKit.Obj("Gold3D").GetComponent<EasyFontTextMesh>().Text);
+		Assert.Equal("56", TestKit.Obj("Best3D").GetComponent<EasyFontTextMesh>().Text);
 		GameObject hero = EngineHost.LiveObjects.First(o => o.name == "Princes(Clone)" && o.transform.parent == null);
-		Assert.Equal(Obj("SpawnCube").transform.position, hero.transform.position);
+		Assert.Equal(TestKit.Obj("SpawnCube").transform.position, hero.transform.position);
 		Assert.Equal(8, hero.layer);
 		Assert.True(Music().isPlaying);
 		Assert.True(Menu().Lotto_NGUILebel.activeSelf);
@@ -73,7 +69,7 @@ public class MenuTests
 		OpenMenu();
 		HostGame.Click("Play");
 		HostGame.Wait(0.2f);
-		Assert.NotEqual(0f, Obj("Play_BTN").transform.eulerAngles.y);
+		Assert.NotEqual(0f, TestKit.Obj("Play_BTN").transform.eulerAngles.y);
 		Assert.Equal("game_startMenu", EngineHost.CurrentScene);
 		HostGame.Wait(0.5f);
 		Assert.Equal("game_scene", EngineHost.CurrentScene);
@@ -85,7 +81,7 @@ public class MenuTests
 		OpenMenu();
 		HostGame.Click("Play3D");
 		HostGame.Wait(0.2f);
-		Assert.NotEqual(0f, Obj("Play3D").transform.eulerAngles.y);
+		Assert.NotEqual(0f, TestKit.Obj("Play3D").transform.eulerAngles.y);
 		HostGame.Wait(0.5f);
 		Assert.Equal("game_scene", EngineHost.CurrentScene);
 	}
@@ -104,7 +100,7 @@ public class MenuTests
 		HostGame.Click("Music");
 		Assert.True(data.GetAllGameMusicSetting());
 		Assert.True(Music().isPlaying);
-		AudioSource effects = Obj("AudioManager").GetComponents<AudioSource>()[4];
+		AudioSource effects = TestKit.Obj("AudioManager").GetComponents<AudioSource>()[4];
 		HostGame.Click("Sound");
 		Assert.False(data.GetAllGameAudioSetting());
 		CrossingEvents.OnWaterSplash_AudioFunc();
@@ -136,16 +132,16 @@ public class MenuTests
 		OpenMenu();
 		GameDataManager data = new GameDataManager();
 		string[] paths = NGUI_CharacterItemS.chracterArrayList_Path;
-		Transform princes = Obj("hero_item" + System.Array.IndexOf(paths, "/setHero01/Princes")).transform;
-		Transform bunny = Obj("hero_item" + System.Array.IndexOf(paths, "/setHero01/Bunny_pink")).transform;
-		UILabel message = Obj("MessageBox_label").GetComponent<UILabel>();
+		Transform princes = TestKit.Obj("hero_item" + System.Array.IndexOf(paths, "/setHero01/Princes")).transform;
+		Transform bunny = TestKit.Obj("hero_item" + System.Array.IndexOf(paths, "/setHero01/Bunny_pink")).transform;
+		UILabel message = TestKit.Obj("MessageBox_label").GetComponent<UILabel>();
 
 		HostGame.Click("Hero Princes");
 		Assert.NotEqual(Color.clear, princes.FindChild("blue_highlight").GetComponent<UISprite>().color);
 		Assert.Equal(Color.clear, bunny.FindChild("blue_highlight").GetComponent<UISprite>().color);
 		HostGame.Click("Unlock");
 		Assert.Equal(500, data.GetGameGold());
-		Assert.Equal("500", Label("GoldCoinNum"));
+		Assert.Equal("500", TestKit.Label("GoldCoinNum"));
 		Assert.Equal("Select", princes.FindChild("UILabel_gold").GetComponent<UILabel>().text);
 
 		HostGame.Click("Hero Bunny_pink");
@@ -172,7 +168,7 @@ public class MenuTests
 		HostGame.Click("Unlock");
 		HostGame.Click("Unlock");
 		Assert.Equal(1500, new GameDataManager().GetGameGold());
-		Assert.Equal("It is Already Unlocked,Click on \"Select Warrior\"", Label("MessageBox_label"));
+		Assert.Equal("It is Already Unlocked,Click on \"Select Warrior\"", TestKit.Label("MessageBox_label"));
 	}
 
 	[Fact]
@@ -181,10 +177,10 @@ public class MenuTests
 		OpenMenu();
 		GameDataManager data = new GameDataManager();
 		HostGame.Click("World Motor City");
-		Assert.Equal("Motor City", Label("CurrentWorld"));
+		Assert.Equal("Motor City", TestKit.Label("CurrentWorld"));
 		Assert.Equal(LEVEL_TYPE.MOTOR_CITY, data.GetCurrentWorld());
 		HostGame.Click("World " + MenuScene.PricedWorld);
-		Assert.Equal("Motor City", Label("CurrentWorld"));
+		Assert.Equal("Motor City", TestKit.Label("CurrentWorld"));
 		Assert.Equal(LEVEL_TYPE.MOTOR_CITY, data.GetCurrentWorld());
 		HostGame.Click("World Kingdom City");
 		Assert.Equal(LEVEL_TYPE.KINGDOM_CITY, data.GetCurrentWorld());
@@ -197,18 +193,18 @@ public class MenuTests
 		Camera market = Menu().BigMarketCamera;
 		HostGame.Click("Market");
 		HostGame.Wait(0.2f);
-		Assert.False(Obj("Camera_3D").GetComponent<Camera>().enabled);
-		Assert.False(Obj("menu_bg").activeSelf);
+		Assert.False(TestKit.Obj("Camera_3D").GetComponent<Camera>().enabled);
+		Assert.False(TestKit.Obj("menu_bg").activeSelf);
 		Assert.True(market.enabled && market.gameObject.activeSelf);
-		Assert.True(Obj("Market").activeSelf);
+		Assert.True(TestKit.Obj("Market").activeSelf);
 		HostGame.Click("Buy gold1000");
 		HostGame.Wait(0.2f);
 		Assert.Equal(0, new GameDataManager().GetGameGold());
-		Assert.Equal("00", Label("GoldCoinNum"));
+		Assert.Equal("00", TestKit.Label("GoldCoinNum"));
 		HostGame.Click("MarketClose");
 		HostGame.Wait(0.2f);
-		Assert.True(Obj("Camera_3D").GetComponent<Camera>().enabled);
-		Assert.True(Obj("menu_bg").activeSelf);
+		Assert.True(TestKit.Obj("Camera_3D").GetComponent<Camera>().enabled);
+		Assert.True(TestKit.Obj("menu_bg").activeSelf);
 		Assert.False(market.gameObject.activeSelf);
 	}
 
@@ -221,7 +217,7 @@ public class MenuTests
 		HostGame.Wait(4.3f);
 		GameDataManager data = new GameDataManager();
 		Assert.Equal(20000, data.GetGameGold());
-		Assert.Equal("20000", Label("GoldCoinNum"));
+		Assert.Equal("20000", TestKit.Label("GoldCoinNum"));
 		Assert.False(Menu().RatingButton.activeSelf);
 		Assert.True(data.GetRatingGiven());
 	}
@@ -232,11 +228,11 @@ public class MenuTests
 		OpenMenu();
 		HostGame.Click("OtherGames");
 		Assert.Contains("https://apps.example/details?id=com.example.evilclowns.demo", EngineHost.OpenedUrls);
-		Assert.False(Obj("logo_amz").activeSelf);
-		Assert.True(Obj("1s").activeSelf);
+		Assert.False(TestKit.Obj("logo_amz").activeSelf);
+		Assert.True(TestKit.Obj("1s").activeSelf);
 		HostGame.Wait(2.2f);
-		Assert.False(Obj("1s").activeSelf);
-		Assert.True(Obj("2s").activeSelf);
+		Assert.False(TestKit.Obj("1s").activeSelf);
+		Assert.True(TestKit.Obj("2s").activeSelf);
 		EngineHost.OpenedUrls.Clear();
 		HostGame.Click("Ad");
 		Assert.Single(EngineHost.OpenedUrls);

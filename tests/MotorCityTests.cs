@@ -5,18 +5,10 @@ using Xunit;
 
 public class MotorCityTests
 {
-	static GameObject Obj(string name) { return EngineHost.LiveObjects.First(o => o.name == name); }
-
-	static AudioSource[] Audio() { return Obj("AudioManager").GetComponents<AudioSource>(); }
+	static AudioSource[] Audio() { return TestKit.Obj("AudioManager").GetComponents<AudioSource>(); }
 
 	// Motor City saved, the game scene loaded and set up
-	static void Play()
-	{
-		TestKit.Boot();
-		new GameDataManager().SetCurrentWorld(LEVEL_TYPE.MOTOR_CITY);
-		TestKit.Load("game_scene");
-		HostGame.Wait(1.2f);
-	}
+	static void Play() { TestKit.PlayGame(() => new GameDataManager().SetCurrentWorld(LEVEL_TYPE.MOTOR_CITY)); }
 
 	[Fact]
 	public void MotorCityChosenInTheMenuRunsItsLevelWithItsMusicAndCitySound()
@@ -29,9 +21,9 @@ public class MotorCityTests
 		HostGame.Wait(2f);
 
 		Assert.Equal("game_scene", EngineHost.CurrentScene);
-		Assert.False(Obj("KingdomCity").activeSelf);
-		Assert.True(Obj("MotorCity").activeSelf);
-		Assert.True(Obj("MotorCity_Start").activeSelf);
+		Assert.False(TestKit.Obj("KingdomCity").activeSelf);
+		Assert.True(TestKit.Obj("MotorCity").activeSelf);
+		Assert.True(TestKit.Obj("MotorCity_Start").activeSelf);
 		Assert.All(EngineHost.LiveObjects.Where(o => o.activeInHierarchy && o.tag == "game_tile"), tile => Assert.StartsWith("mc_", tile.name));
 		AudioSource[] audio = Audio();
 		Assert.Equal("ModernCity", audio[0].clip.name);
@@ -42,15 +34,15 @@ public class MotorCityTests
 
 		HostGame.Tap();
 		HostGame.Wait(0.3f);
-		Assert.Equal(GameScene.Step, GameObject.FindGameObjectWithTag("Player").transform.position.x, 3);
-		Assert.Equal("01", Obj("ScoreLabel").GetComponent<UILabel>().text);
+		Assert.Equal(GameScene.Step, TestKit.Player.position.x, 3);
+		Assert.Equal("01", TestKit.Label("ScoreLabel"));
 	}
 
 	[Fact]
 	public void AStreetTrainLaneWaitsSignalsAndRunsItsTramAndSpecialVehiclesFlashTheirLights()
 	{
 		Play();
-		StreetTrainManager lane = EngineHost.LiveObjects.Select(o => o.GetComponent<StreetTrainManager>()).First(l => l != null);
+		StreetTrainManager lane = TestKit.Live<StreetTrainManager>().First();
 		GroundTile tile = lane.transform.parent.GetComponent<GroundTile>();
 		tile.Is_Free = true;   // the pool takes the tile back and lays it, as it does ahead of the player
 		tile.Is_Free = false;
@@ -67,9 +59,9 @@ public class MotorCityTests
 		float speed = Vector3.Dot(tram.position - before, lane.transform.forward) / (6 * EngineHost.FrameStep);
 		Assert.InRange(speed, 428f, 678f);
 
-		GameManagerScript level = Obj("MotorCity").GetComponent<GameManagerScript>();
+		GameManagerScript level = TestKit.Obj("MotorCity").GetComponent<GameManagerScript>();
 		CrossingEvents.On_Call_SP_VehicleFunc(Vehicle_type.EMERGENCY);   // the game's call after 7-11 steps
-		RoadManager road = EngineHost.LiveObjects.Select(o => o.GetComponent<RoadManager>()).First(r => r != null && r.can_SpecialEvent);
+		RoadManager road = TestKit.Live<RoadManager>().First(r => r.can_SpecialEvent);
 		CrossingEvents.On_PlayerMoveToNewPositionFunc(road.transform.position.x - 1.5f * GameScene.Step);   // a step that nears that lane
 		GameObject car = level._emergencyVehicleList.Single(v => v.activeSelf);
 		Assert.Equal(road.transform, car.transform.parent);
@@ -85,17 +77,16 @@ public class MotorCityTests
 	public void OffScreenSummonsTheEagleWhichTakesThePlayerOutAndTheGameEnds()
 	{
 		Play();
-		GameObject player = GameObject.FindGameObjectWithTag("Player");
-		GameObject panel = Obj("GameOverPanel");
+		GameObject player = TestKit.Player.gameObject;
+		GameObject panel = TestKit.Obj("GameOverPanel");
 		HostGame.Tap();
-		for (int i = 0; i < 100 && !panel.activeSelf; i++) HostGame.Wait(0.1f);
-		Assert.True(panel.activeSelf);
+		Assert.True(TestKit.Until(() => panel.activeSelf, 10f));
 		Assert.Equal("Eagle", Audio()[1].clip.name);
 		HostGame.Wait(0.5f);
 
 		Assert.False(player.activeSelf);
 		Assert.True(EngineHost.LiveObjects.Single(o => o.name.StartsWith("SkyCreature")).transform.position.x < player.transform.position.x);
-		Assert.Equal("Best Score 01", Obj("BestScoreLabel").GetComponent<UILabel>().text);
+		Assert.Equal("Best Score 01", TestKit.Label("BestScoreLabel"));
 		Assert.Equal(1, new GameDataManager().GetGameScore());
 	}
 }

@@ -1,5 +1,6 @@
 // Boots the host's game for a test as a fresh program: its own temporary prefs file, the game's static
 // fields (the event buses included) as they start, the device and store records cleared, the scenes registered.
+// Loads a scene or plays the game scene, and has the scene queries and the wait-until the tests share.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,9 +29,51 @@ public static class TestKit
 		HostGame.Boot();
 	}
 
-	public static void Load(string scene)
+	// the scene loaded, beforeStart run on it before its first frame
+	public static void Load(string scene, Action beforeStart = null)
 	{
 		EngineHost.LoadScene(scene);
+		if (beforeStart != null) beforeStart();
 		EngineHost.Frames(1);
+	}
+
+	// the game scene loaded after before (the saved data), with arrange applied to Kingdom City's level before its Start;
+	// the hero spawned, the player feedback set up
+	public static void PlayGame(Action before = null, Action<GameManagerScript> arrange = null)
+	{
+		Boot();
+		if (before != null) before();
+		Load("game_scene", () =>
+		{
+			if (arrange != null) arrange(Obj("GameHeadManager").GetComponent<GameHeadManagerS>().KingdomCity.GetComponent<GameManagerScript>());
+		});
+		HostGame.Wait(1.2f);
+	}
+
+	// a tile with more than ground, road and coins: a hazard or a power-up
+	public static bool Hazard(GameObject tile)
+	{
+		return tile.GetComponentsInChildren<MonoBehaviour>().Any(c => !(c is GroundTile || c is RoadManager || c is GameResourceManager));
+	}
+
+	public static Transform Player { get { return GameObject.FindGameObjectWithTag("Player").transform; } }
+
+	// the scene's object of that name, active or not
+	public static GameObject Obj(string name) { return EngineHost.LiveObjects.First(o => o.name == name); }
+
+	// the text of the active label of that name
+	public static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
+
+	// the T components of the active objects
+	public static IEnumerable<T> Live<T>() where T : Component
+	{
+		return EngineHost.LiveObjects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null);
+	}
+
+	// frame by frame until done, at most the seconds; whether it is done
+	public static bool Until(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds / EngineHost.FrameStep && !done(); i++) EngineHost.Frames(1);
+		return done();
 	}
 }

@@ -1,5 +1,4 @@
 // The valley level's jobs (issue 11 B), played through the host's valley scene with swipes.
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,10 +10,8 @@ public class ValleyTests
 	{
 		TestKit.Boot();
 		TestKit.Load("valley");
-		player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerManager>();
+		player = TestKit.Player.GetComponent<PlayerManager>();
 	}
-
-	static Transform Obj(string name) { return EngineHost.LiveObjects.First(o => o.name == name).transform; }
 
 	static void Near(Vector3 expected, Vector3 actual) { Assert.True(Vector3.Distance(expected, actual) < 0.01f, actual.ToString()); }
 
@@ -34,7 +31,7 @@ public class ValleyTests
 	[Fact]
 	public void AFloatingStoneCarriesThePlayerAndBouncesAndLeavingTheValleySnapsItToTheGrid()
 	{
-		Transform stone = Obj("FloatingStone"), look = Obj("floatingStone01");
+		Transform stone = TestKit.Obj("FloatingStone").transform, look = TestKit.Obj("floatingStone01").transform;
 		HostGame.Swipe("up");
 		float lowest = 0f;
 		for (int i = 0; i < 20; i++)
@@ -69,8 +66,8 @@ public class ValleyTests
 		Assert.Contains(EngineHost.LiveObjects, o => o.name == "WaterSplash(Clone)");
 
 		TestKit.Load("valley");
-		player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerManager>();
-		Transform log = Obj("log");
+		player = TestKit.Player.GetComponent<PlayerManager>();
+		Transform log = TestKit.Obj("log").transform;
 		HostGame.Wait(3.6f);
 		HostGame.Swipe("down");
 		HostGame.Wait(0.3f);

@@ -17,7 +17,7 @@ public static partial class GameScene
 {
 	const float RiverScale = 6000f;   // world units in a river lane's local unit
 	const float RiverZ = -90f;        // where a lane's local y is 0: the logs move at their normal speed over the view
-	const float LogY = 8f;            // a log's height: its bounce ends back there (TreeTrunkManager)
+	public const float LogY = 8f;     // a log's height: its bounce ends back there (TreeTrunkManager)
 	const float SpikeScale = 250f;    // a spike rises 0.08 * SpikeScale
 
 	static void KingdomHazards(GameManagerScript level)
