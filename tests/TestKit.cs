@@ -1,8 +1,8 @@
 // Boots the host's game for a test as a fresh program: its own temporary prefs file, the game's static
-// fields (the event buses included) as they start, the device and store records cleared, the scenes registered.
+// fields (the event buses included) as they start, the scenes registered (the engine's reset clears the device and
+// store records).
 // Loads a scene or plays the game scene, and has the scene queries and the wait-until the tests share.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -24,8 +24,6 @@ public static class TestKit
 	{
 		EngineHost.PrefsFile = Path.Combine(Path.GetTempPath(), "kingdom-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 		foreach (KeyValuePair<FieldInfo, object> start in startValues) start.Key.SetValue(null, start.Value);
-		NativeToolkit.Shown.Clear();
-		((IDictionary)typeof(KingdomStore).GetField("purchases", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 		HostGame.Boot();
 	}
 

@@ -190,7 +190,7 @@ namespace Holoville.HOTween
 		{
 			CheckDriver();
 			foreach (Tween t in tweens) {
-				if (!t.dead && !t.paused && t.parms.id == p_id && t.TargetAlive()) {
+				if (!t.paused && t.parms.id == p_id && t.TargetAlive()) {
 					return true;
 				}
 			}
@@ -229,7 +229,7 @@ namespace Holoville.HOTween
 			CheckDriver();
 			int n = 0;
 			foreach (Tween t in tweens.ToArray()) {
-				if (!t.dead && match(t)) {
+				if (match(t)) {
 					Remove(t);
 					n++;
 				}
@@ -242,16 +242,10 @@ namespace Holoville.HOTween
 			CheckDriver();
 			int n = 0;
 			foreach (Tween t in tweens.ToArray()) {
-				if (t.dead || !match(t) || t.parms.loops < 0) {
+				if (!match(t) || t.parms.loops < 0 || !Usable(t)) {
 					continue;
 				}
-				if (!t.TargetAlive()) {
-					Remove(t);
-					continue;
-				}
-				if (!t.started) {
-					t.Startup();
-				}
+				t.EnsureStarted();
 				t.Finish();
 				n++;
 			}
@@ -263,7 +257,7 @@ namespace Holoville.HOTween
 			CheckDriver();
 			int n = 0;
 			foreach (Tween t in tweens) {
-				if (!t.dead && t.parms.id == p_id) {
+				if (t.parms.id == p_id) {
 					t.paused = paused;
 					n++;
 				}
@@ -277,33 +271,44 @@ namespace Holoville.HOTween
 			tweens.Remove(t);
 		}
 
+		// A tween of a snapshot still to run: not killed since the snapshot, and its target not destroyed
+		// (a tween whose target is gone is removed).
+		static bool Usable(Tween t)
+		{
+			if (t.dead) {
+				return false;
+			}
+			if (!t.TargetAlive()) {
+				Remove(t);
+				return false;
+			}
+			return true;
+		}
+
 		// HOTween calls OnComplete after it has updated every tween of the frame.
 		internal static void CallOnComplete(Tween t)
 		{
 			if (updating) {
 				pendingCompletes.Add(t);
-			} else if (t.parms.onComplete != null) {
+			} else {
+				RunOnComplete(t);
+			}
+		}
+
+		static void RunOnComplete(Tween t)
+		{
+			if (t.parms.onComplete != null) {
 				t.parms.onComplete();
 			}
 		}
 
-		internal static void Update(GameObject from, float dt)
+		internal static void Update(float dt)
 		{
-			if (!ReferenceEquals(from, driverObject)) {
-				return;
-			}
 			updating = true;
 			try {
 				// A callback may start or kill tweens: run over a copy.
 				foreach (Tween t in tweens.ToArray()) {
-					if (t.dead) {
-						continue;
-					}
-					if (!t.TargetAlive()) {
-						Remove(t);
-						continue;
-					}
-					if (!t.paused) {
+					if (Usable(t) && !t.paused) {
 						t.Advance(dt);
 					}
 				}
@@ -313,9 +318,7 @@ namespace Holoville.HOTween
 			while (pendingCompletes.Count > 0) {
 				Tween t = pendingCompletes[0];
 				pendingCompletes.RemoveAt(0);
-				if (t.parms.onComplete != null) {
-					t.parms.onComplete();
-				}
+				RunOnComplete(t);
 			}
 		}
 	}
@@ -325,7 +328,7 @@ namespace Holoville.HOTween
 	{
 		void Update()
 		{
-			HOTween.Update(gameObject, Time.deltaTime);
+			HOTween.Update(Time.deltaTime);
 		}
 	}
 
@@ -338,7 +341,7 @@ namespace Holoville.HOTween
 		readonly bool shake;
 		readonly float shakeAmplitude;
 		readonly float shakePeriod;
-		internal bool started;
+		bool started;
 		internal bool paused;
 		internal bool dead;
 		float delayLeft;
@@ -366,23 +369,17 @@ namespace Holoville.HOTween
 			}
 		}
 
+		// Not an engine object, or one not destroyed (destroying a GameObject destroys its components).
 		internal bool TargetAlive()
 		{
-			UnityEngine.Object o = target as UnityEngine.Object;
-			if (!ReferenceEquals(o, null)) {
-				if (o == null) {
-					return false;
-				}
-				Component c = o as Component;
-				if (!ReferenceEquals(c, null) && c.gameObject == null) {
-					return false;
-				}
-			}
-			return true;
+			return !(target is UnityEngine.Object o) || !UnityEngine.Object.IsNull(o);
 		}
 
-		internal void Startup()
+		internal void EnsureStarted()
 		{
+			if (started) {
+				return;
+			}
 			started = true;
 			foreach (TweenProp p in props) {
 				p.Startup(target);
@@ -399,22 +396,14 @@ namespace Holoville.HOTween
 				dt = -delayLeft;
 				delayLeft = 0f;
 			}
-			if (!started) {
-				Startup();
-			}
+			EnsureStarted();
 			elapsed += dt;
 			int loops = parms.loops;
 			if (loops > 0 && (duration <= 0f || elapsed >= (double)duration * loops)) {
 				// Passes skipped by a long frame still report their end, then the last one completes.
-				int lastPass = loops - 1;
-				while (passesDone < lastPass) {
-					passesDone++;
-					StepComplete();
-					if (dead) {
-						return;
-					}
+				if (ReportPassesUpTo(loops - 1)) {
+					Finish();
 				}
-				Finish();
 				return;
 			}
 			if (duration <= 0f) {
@@ -427,12 +416,8 @@ namespace Holoville.HOTween
 				t = duration - t;
 			}
 			Apply(t, false, false);
-			while (passesDone < pass) {
-				passesDone++;
-				StepComplete();
-				if (dead) {
-					return;
-				}
+			if (!ReportPassesUpTo(pass)) {
+				return;
 			}
 			if (loops < 0 && pass >= 2) {
 				// Forever: keep the clock small (an even number of passes keeps the yoyo direction).
@@ -450,6 +435,19 @@ namespace Holoville.HOTween
 			HOTween.Remove(this);
 			StepComplete();
 			HOTween.CallOnComplete(this);
+		}
+
+		// OnStepComplete for each pass ended up to pass upTo; false when a callback killed the tween.
+		bool ReportPassesUpTo(int upTo)
+		{
+			while (passesDone < upTo) {
+				passesDone++;
+				StepComplete();
+				if (dead) {
+					return false;
+				}
+			}
+			return true;
 		}
 
 		void StepComplete()

@@ -26,21 +26,15 @@ public class EventDelegate
 		Cache();
 	}
 
-	// Finds the method (on the target's class or a base class) and sizes parameters from it.
+	// Finds the method (the engine's cached lookup: the target's script class or a script base class, the most derived
+	// first) and sizes parameters from it.
 	void Cache ()
 	{
 		if (mParameters != null) return;
-		const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-		for (Type t = ((object)mTarget != null) ? mTarget.GetType() : null; t != null && mMethod == null; t = t.BaseType)
+		if ((object)mTarget != null && mMethodName != null)
 		{
-			foreach (MethodInfo m in t.GetMethods(flags))
-			{
-				if (m.Name == mMethodName)
-				{
-					mMethod = m;
-					break;
-				}
-			}
+			MethodInfo[] found = mTarget.messages.Named(mMethodName);
+			if (found.Length > 0) mMethod = found[0];
 		}
 		if (mMethod == null)
 		{

@@ -54,23 +54,10 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	public float value
-	{
-		get
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			return (w != null) ? w.alpha : 1f;
-		}
-		set
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) w.alpha = value;
-		}
-	}
-
 	protected override void Sample (float factor)
 	{
-		value = from + (to - from) * factor;
+		UIWidget w = GetComponent<UIWidget>();
+		if (w != null) w.alpha = Mathf.Lerp(from, to, factor);
 	}
 }
 
@@ -80,14 +67,8 @@ public class TweenScale : UITweener
 	public Vector3 from = new Vector3(1f, 1f, 1f);
 	public Vector3 to = new Vector3(1f, 1f, 1f);
 
-	public Vector3 value
-	{
-		get { return transform.localScale; }
-		set { transform.localScale = value; }
-	}
-
 	protected override void Sample (float factor)
 	{
-		value = from * (1f - factor) + to * factor;
+		transform.localScale = from * (1f - factor) + to * factor;
 	}
 }

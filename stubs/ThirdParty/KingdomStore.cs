@@ -22,6 +22,12 @@ public static class KingdomStore
 		return (billingId != null && purchases.TryGetValue(billingId, out count)) ? count : 0;
 	}
 
+	// Forgets every purchase (EngineHost.Reset).
+	internal static void Clear ()
+	{
+		purchases.Clear();
+	}
+
 	// Test-only: one purchase of the item.
 	public static void MarkPurchasedForTest (string billingId)
 	{

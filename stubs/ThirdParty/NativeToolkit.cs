@@ -21,6 +21,12 @@ public class NativeToolkit : MonoBehaviour
 		Record("Notification " + id + ": " + title + " | " + message);
 	}
 
+	// Forgets what was shown (EngineHost.Reset).
+	internal static void Clear ()
+	{
+		Shown.Clear();
+	}
+
 	static void Record (string entry)
 	{
 		Shown.Add(entry);

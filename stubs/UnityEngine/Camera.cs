@@ -5,15 +5,14 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		bool _orthographic = true;
 		float _orthographicSize = 5f;
 		float _nearClipPlane = 0.3f;
 
-		// Every camera of this stand-in projects orthographically.
+		// Every camera of this stand-in projects orthographically: always true; setting it changes nothing.
 		public bool orthographic
 		{
-			get { return _orthographic; }
-			set { _orthographic = value; }
+			get { return true; }
+			set { }
 		}
 
 		// Half the view height in world units (HOTween tweens it by name).
@@ -33,9 +32,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (GameObject go in EngineHost.LiveObjects)
+				foreach (GameObject go in EngineHost.ActiveObjects)
 				{
-					if (go.tag != "MainCamera" || !go.activeInHierarchy)
+					if (go.tag != "MainCamera")
 						continue;
 					Camera cam = go.GetComponent<Camera>();
 					if (cam != null && cam.enabled)

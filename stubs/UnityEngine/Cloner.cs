@@ -18,7 +18,7 @@ namespace UnityEngine
 		static readonly Dictionary<Type, FieldInfo[]> copyFields = new Dictionary<Type, FieldInfo[]>();
 		static readonly Dictionary<Type, FieldInfo[]> defaultFields = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Instantiate(Object original, bool setPose, Vector3 position, Quaternion rotation)
+		internal static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			if (Object.IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -38,17 +38,8 @@ namespace UnityEngine
 			List<GameObject> created = new List<GameObject>();
 			GameObject root = CopyObject(srcRoot, null, map, sources, created);
 			root.name = srcRoot.name + "(Clone)";
-			Transform rt = root._transform;
-			if (setPose)
-			{
-				rt.localPosition = position;
-				rt.localRotation = rotation;
-			}
-			else
-			{
-				rt.localPosition = srcRoot._transform.position;
-				rt.localRotation = srcRoot._transform.rotation;
-			}
+			root._transform.localPosition = position;
+			root._transform.localRotation = rotation;
 			for (int i = 0; i < sources.Count; i++)
 				CopyFields(sources[i], map[sources[i]], map);
 			if (!EngineHost.Building)
@@ -132,7 +123,7 @@ namespace UnityEngine
 		// one-dimensional arrays and List<T> of those, and [Serializable] classes of the game.
 		static bool IsSerializableType(Type t)
 		{
-			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType)
+			if (t.IsValueType || t == typeof(string))
 				return true;
 			if (typeof(Object).IsAssignableFrom(t))
 				return true;

@@ -8,12 +8,6 @@ namespace UnityEngine
 	{
 		[NonSerialized]
 		internal GameObject _go;
-		[NonSerialized]
-		internal bool awoken;
-		[NonSerialized]
-		internal bool started;
-		[NonSerialized]
-		internal Messages.TypeMessages messages;
 
 		internal override string GetName()
 		{
@@ -117,11 +111,6 @@ namespace UnityEngine
 				_enabled = value;
 				EngineHost.EnabledChanged(this, value);
 			}
-		}
-
-		internal bool enabledFlag
-		{
-			get { return _enabled; }
 		}
 	}
 

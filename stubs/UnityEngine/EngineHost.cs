@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -21,7 +22,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		static readonly Dictionary<int, string> layers = new Dictionary<int, string>();
 		static readonly List<string> openedUrls = new List<string>();
-		static readonly List<string> errors = new List<string>();
 		static List<string> guiLabels = new List<string>();
 		static List<string> guiDrawing;
 
@@ -40,19 +40,14 @@ namespace UnityEngine
 
 		static EngineHost()
 		{
-			FrameStep = 1f / 60f;
-			Platform = RuntimePlatform.Android;
-			Screen.width = 1080;
-			Screen.height = 1920;
-			ResetLayers();
-			Time.Reset(FrameStep);
-			PlayerPrefs.Load(PrefsFile);
+			Reset();
 		}
 
 		// ================= the host API =================
 
 		// Destroys every object (DontDestroyOnLoad ones too, without messages), forgets scenes,
-		// prefabs and layers, and puts time, input, records, Random, screen and platform back.
+		// prefabs and layers, and puts time, input, records (NativeToolkit.Shown and the store's
+		// purchases too), Random, screen and platform back.
 		public static void Reset()
 		{
 			for (int i = 0; i < objects.Count; i++)
@@ -68,7 +63,6 @@ namespace UnityEngine
 			prefabs.Clear();
 			ResetLayers();
 			openedUrls.Clear();
-			errors.Clear();
 			guiLabels = new List<string>();
 			guiDrawing = null;
 			building = false;
@@ -83,6 +77,8 @@ namespace UnityEngine
 			Platform = RuntimePlatform.Android;
 			IsEditor = false;
 			SetScreen(1080, 1920);
+			NativeToolkit.Clear();
+			KingdomStore.Clear();
 		}
 
 		// The PlayerPrefs file; default: env KINGDOM_PREFS, else "kingdom.prefs" in the working folder.
@@ -209,10 +205,10 @@ namespace UnityEngine
 			}
 		}
 
-		// Not in the contract: every Debug.LogError text and script exception since Reset.
-		public static List<string> Errors
+		// The live objects that are active in the hierarchy, in creation order.
+		internal static IEnumerable<GameObject> ActiveObjects
 		{
-			get { return errors; }
+			get { return LiveObjects.Where(go => go.activeInHierarchy); }
 		}
 
 		// ================= the frame =================
@@ -259,15 +255,13 @@ namespace UnityEngine
 				MonoBehaviour mb = queued[i];
 				if (mb.isDestroyed || mb.started)
 					continue;
-				GameObject go = mb._go;
-				if (!mb.enabledFlag || go.isTemplate || !go.activeInHierarchy)
+				if (!mb.enabled || !Live(mb._go))
 				{
 					startQueue.Add(mb);         // starts once it is enabled and active
 					continue;
 				}
 				mb.started = true;
-				if (mb.messages.Start != null)
-					Messages.Call(mb, mb.messages.Start, null);
+				Messages.Call(mb, mb.messages.Start, null);
 			}
 		}
 
@@ -277,13 +271,12 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++)
 			{
 				MonoBehaviour mb = behaviours[i];
-				if (mb.isDestroyed || !mb.started || !mb.enabledFlag)
+				if (mb.isDestroyed || !mb.started || !mb.enabled)
 					continue;
 				System.Reflection.MethodInfo m = which == 1 ? mb.messages.FixedUpdate : which == 2 ? mb.messages.Update : mb.messages.OnGUI;
 				if (m == null)
 					continue;
-				GameObject go = mb._go;
-				if (go.isTemplate || !go.activeInHierarchy)
+				if (!Live(mb._go))
 					continue;
 				Messages.Call(mb, m, null);
 			}
@@ -306,12 +299,6 @@ namespace UnityEngine
 		{
 			string text = e.GetType().Name + ": " + e.Message + " (in " + where + ")\n" + e.StackTrace;
 			Console.WriteLine(text);
-			errors.Add(text);
-		}
-
-		internal static void RecordError(string text)
-		{
-			errors.Add(text);
 		}
 
 		// ================= objects, components, activation =================
@@ -332,7 +319,7 @@ namespace UnityEngine
 			AttachQuiet(go, c);
 			Cloner.InitSerializedDefaults(c);
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && !building && !go.isTemplate && !go.isDestroyed && go.activeInHierarchy)
+			if (mb != null && !building && Live(go))
 				Awaken(mb);
 		}
 
@@ -342,19 +329,15 @@ namespace UnityEngine
 			go.components.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null)
-			{
-				mb.messages = Messages.For(mb.GetType());
 				behaviours.Add(mb);
-			}
 		}
 
 		static void Awaken(MonoBehaviour mb)
 		{
 			mb.awoken = true;
 			startQueue.Add(mb);
-			if (mb.messages.Awake != null)
-				Messages.Call(mb, mb.messages.Awake, null);
-			if (!mb.isDestroyed && mb.enabledFlag && mb.messages.OnEnable != null && mb._go.activeInHierarchy)
+			Messages.Call(mb, mb.messages.Awake, null);
+			if (!mb.isDestroyed && mb.enabled && mb._go.activeInHierarchy)
 				Messages.Call(mb, mb.messages.OnEnable, null);
 		}
 
@@ -362,21 +345,11 @@ namespace UnityEngine
 		internal static void AwakeNew(IList<GameObject> list)
 		{
 			for (int i = 0; i < list.Count; i++)
-			{
-				GameObject go = list[i];
-				if (go.isDestroyed || go.isTemplate || !go.activeInHierarchy)
-					continue;
-				Component[] comps = go.components.ToArray();
-				for (int k = 0; k < comps.Length; k++)
-				{
-					MonoBehaviour mb = comps[k] as MonoBehaviour;
-					if (!ReferenceEquals(mb, null) && !mb.isDestroyed && !mb.awoken && go.activeInHierarchy)
-						Awaken(mb);
-				}
-			}
+				if (Live(list[i]))
+					Activate(list[i], true);
 		}
 
-		static bool Live(GameObject go)
+		internal static bool Live(GameObject go)
 		{
 			return !go.isDestroyed && !go.isTemplate && go.activeInHierarchy;
 		}
@@ -401,7 +374,7 @@ namespace UnityEngine
 					Deactivate(subtree[i]);
 			for (int i = 0; i < subtree.Count; i++)
 				if (!was[i] && Live(subtree[i]))
-					Activate(subtree[i]);
+					Activate(subtree[i], false);
 		}
 
 		static void Collect(GameObject go, List<GameObject> into)
@@ -412,7 +385,9 @@ namespace UnityEngine
 				Collect(children[i]._go, into);
 		}
 
-		static void Activate(GameObject go)
+		// Awake (the first time) or OnEnable to the behaviours of a live object; wakeOnly: only
+		// to the ones not awake yet.
+		static void Activate(GameObject go, bool wakeOnly)
 		{
 			Component[] comps = go.components.ToArray();
 			for (int i = 0; i < comps.Length; i++)
@@ -422,7 +397,7 @@ namespace UnityEngine
 					continue;
 				if (!mb.awoken)
 					Awaken(mb);
-				else if (mb.enabledFlag && mb.messages.OnEnable != null)
+				else if (!wakeOnly && mb.enabled)
 					Messages.Call(mb, mb.messages.OnEnable, null);
 			}
 		}
@@ -437,7 +412,7 @@ namespace UnityEngine
 				if (ReferenceEquals(mb, null) || mb.isDestroyed)
 					continue;
 				StopCoroutines(mb, null, null);
-				if (mb.awoken && mb.enabledFlag && mb.messages.OnDisable != null)
+				if (mb.awoken && mb.enabled)
 					Messages.Call(mb, mb.messages.OnDisable, null);
 			}
 		}
@@ -447,9 +422,7 @@ namespace UnityEngine
 			MonoBehaviour mb = b as MonoBehaviour;
 			if (building || ReferenceEquals(mb, null) || mb.isDestroyed || !mb.awoken || mb._go == null || !Live(mb._go))
 				return;
-			System.Reflection.MethodInfo m = value ? mb.messages.OnEnable : mb.messages.OnDisable;
-			if (m != null)
-				Messages.Call(mb, m, null);
+			Messages.Call(mb, value ? mb.messages.OnEnable : mb.messages.OnDisable, null);
 		}
 
 		internal static void MarkTemplate(GameObject go)
@@ -505,10 +478,9 @@ namespace UnityEngine
 			if (!ReferenceEquals(mb, null))
 			{
 				StopCoroutines(mb, null, null);
-				if (mb.awoken && mb.enabledFlag && Live(mb._go) && mb.messages.OnDisable != null)
+				if (mb.awoken && mb.enabled && Live(mb._go))
 					Messages.Call(mb, mb.messages.OnDisable, null);
-				if (mb.awoken && mb.messages.OnDestroy != null)
-					Messages.Call(mb, mb.messages.OnDestroy, null);
+				SendOnDestroy(mb);
 			}
 			c.isDestroyed = true;
 			if (c._go != null)
@@ -534,8 +506,7 @@ namespace UnityEngine
 					if (!ReferenceEquals(mb, null) && !mb.isDestroyed)
 					{
 						StopCoroutines(mb, null, null);
-						if (mb.awoken && mb.messages.OnDestroy != null)
-							Messages.Call(mb, mb.messages.OnDestroy, null);
+						SendOnDestroy(mb);
 					}
 				}
 			}
@@ -545,6 +516,13 @@ namespace UnityEngine
 			go._transform._parent = null;
 			for (int i = 0; i < subtree.Count; i++)
 				MarkDestroyed(subtree[i]);
+		}
+
+		// OnDestroy goes only to behaviours that had their Awake.
+		static void SendOnDestroy(MonoBehaviour mb)
+		{
+			if (mb.awoken)
+				Messages.Call(mb, mb.messages.OnDestroy, null);
 		}
 
 		static void MarkDestroyed(GameObject go)
@@ -636,7 +614,7 @@ namespace UnityEngine
 
 		internal static bool CanRunCoroutine(MonoBehaviour mb)
 		{
-			if (mb.isDestroyed || mb._go == null || mb._go.isDestroyed || mb._go.isTemplate || !mb._go.activeInHierarchy)
+			if (mb.isDestroyed || mb._go == null || !Live(mb._go))
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return false;
@@ -775,28 +753,15 @@ namespace UnityEngine
 				return;
 			float now = Time.time;
 			int frame = Time.frameCount;
-			List<InvokeEntry> due = new List<InvokeEntry>();
-			for (int i = 0; i < invokes.Count; i++)
+			Predicate<InvokeEntry> isDue = e => e.target.isDestroyed || (e.frame < frame && now + 1e-5f >= e.due);
+			List<InvokeEntry> due = invokes.FindAll(isDue);
+			invokes.RemoveAll(isDue);
+			// Earliest first; equal times keep the order of the Invoke calls (OrderBy is stable).
+			foreach (InvokeEntry e in due.OrderBy(d => d.due))
 			{
-				InvokeEntry e = invokes[i];
-				if (e.target.isDestroyed || (e.frame < frame && now + 1e-5f >= e.due))
-					due.Add(e);
-			}
-			if (due.Count == 0)
-				return;
-			for (int i = 0; i < due.Count; i++)
-				invokes.Remove(due[i]);
-			InvokeEntry[] ordered = StableByDue(due);
-			for (int i = 0; i < ordered.Length; i++)
-			{
-				InvokeEntry e = ordered[i];
 				if (e.target.isDestroyed)
 					continue;
-				System.Reflection.MethodInfo m = null;
-				System.Reflection.MethodInfo[] all = e.target.messages.Named(e.method);
-				for (int k = 0; k < all.Length && m == null; k++)
-					if (all[k].GetParameters().Length == 0)
-						m = all[k];
+				System.Reflection.MethodInfo m = e.target.messages.NoArg(e.method);
 				if (m == null)
 				{
 					Debug.LogError("Trying to Invoke method: " + e.target.GetType().Name + "." + e.method + " couldn't be called.");
@@ -804,24 +769,6 @@ namespace UnityEngine
 				}
 				Messages.Call(e.target, m, null);
 			}
-		}
-
-		// Earliest first; equal times keep the order of the Invoke calls.
-		static InvokeEntry[] StableByDue(List<InvokeEntry> list)
-		{
-			List<InvokeEntry> sorted = new List<InvokeEntry>(list);
-			for (int i = 1; i < sorted.Count; i++)
-			{
-				InvokeEntry e = sorted[i];
-				int j = i - 1;
-				while (j >= 0 && sorted[j].due > e.due)
-				{
-					sorted[j + 1] = sorted[j];
-					j--;
-				}
-				sorted[j + 1] = e;
-			}
-			return sorted.ToArray();
 		}
 	}
 }

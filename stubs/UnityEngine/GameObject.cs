@@ -247,16 +247,16 @@ namespace UnityEngine
 				}
 				return null;
 			}
-			foreach (GameObject go in EngineHost.LiveObjects)
-				if (go.name == name && go.activeInHierarchy)
+			foreach (GameObject go in EngineHost.ActiveObjects)
+				if (go.name == name)
 					return go;
 			return null;
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			foreach (GameObject go in EngineHost.LiveObjects)
-				if (go._tag == tag && go.activeInHierarchy)
+			foreach (GameObject go in EngineHost.ActiveObjects)
+				if (go._tag == tag)
 					return go;
 			return null;
 		}
@@ -264,8 +264,8 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in EngineHost.LiveObjects)
-				if (go._tag == tag && go.activeInHierarchy)
+			foreach (GameObject go in EngineHost.ActiveObjects)
+				if (go._tag == tag)
 					found.Add(go);
 			return found.ToArray();
 		}

@@ -57,15 +57,9 @@ namespace UnityEngine
 				double m22 = 1.0 - s * (qx * qx + qy * qy);
 				double ex, ey, ez;
 				double sinX = -m12;
-				if (sinX >= 0.999999)
+				if (System.Math.Abs(sinX) >= 0.999999)
 				{
-					ex = System.Math.PI / 2.0;
-					ey = System.Math.Atan2(-m20, m00);
-					ez = 0.0;
-				}
-				else if (sinX <= -0.999999)
-				{
-					ex = -System.Math.PI / 2.0;
+					ex = System.Math.CopySign(System.Math.PI / 2.0, sinX);
 					ey = System.Math.Atan2(-m20, m00);
 					ez = 0.0;
 				}

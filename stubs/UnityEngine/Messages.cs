@@ -18,6 +18,7 @@ namespace UnityEngine
 			internal readonly Type type;
 			internal readonly MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, OnGUI, OnDisable, OnDestroy;
 			readonly Dictionary<string, MethodInfo[]> byName = new Dictionary<string, MethodInfo[]>();
+			readonly Dictionary<MethodInfo, Type[]> parameterTypes = new Dictionary<MethodInfo, Type[]>();
 
 			internal TypeMessages(Type type)
 			{
@@ -32,13 +33,20 @@ namespace UnityEngine
 				OnDestroy = NoArg("OnDestroy");
 			}
 
-			MethodInfo NoArg(string name)
+			// The method of that name with no parameter, or null.
+			internal MethodInfo NoArg(string name)
 			{
 				MethodInfo[] all = Named(name);
 				for (int i = 0; i < all.Length; i++)
-					if (all[i].GetParameters().Length == 0)
+					if (Parameters(all[i]).Length == 0)
 						return all[i];
 				return null;
+			}
+
+			// The parameter types of a method Named found (looked up once, not at every message).
+			internal Type[] Parameters(MethodInfo m)
+			{
+				return parameterTypes[m];
 			}
 
 			// Every method of that name, the most derived one per parameter list.
@@ -55,11 +63,13 @@ namespace UnityEngine
 					{
 						if (m.Name != name || m.IsGenericMethodDefinition)
 							continue;
-						string sig = Signature(m);
+						Type[] types = Array.ConvertAll(m.GetParameters(), p => p.ParameterType);
+						string sig = Signature(types);
 						if (signatures.Contains(sig))
 							continue;
 						signatures.Add(sig);
 						list.Add(m);
+						parameterTypes[m] = types;
 					}
 				}
 				found = list.ToArray();
@@ -67,12 +77,11 @@ namespace UnityEngine
 				return found;
 			}
 
-			static string Signature(MethodInfo m)
+			static string Signature(Type[] types)
 			{
-				ParameterInfo[] ps = m.GetParameters();
 				string s = "";
-				for (int i = 0; i < ps.Length; i++)
-					s += ps[i].ParameterType.FullName + ";";
+				for (int i = 0; i < types.Length; i++)
+					s += types[i].FullName + ";";
 				return s;
 			}
 		}
@@ -99,10 +108,12 @@ namespace UnityEngine
 			return tm;
 		}
 
-		// Calls a message; an exception is logged (as Unity does) and the frame goes on.
-		// A method that returns an IEnumerator runs as a coroutine.
+		// Calls a message (nothing when m is null); an exception is logged (as Unity does) and
+		// the frame goes on. A method that returns an IEnumerator runs as a coroutine.
 		internal static void Call(MonoBehaviour target, MethodInfo m, object[] args)
 		{
+			if (m == null)
+				return;
 			// Messages that send themselves without end (a stack overflow in Unity, logged there)
 			// are cut at a fixed depth: the error unwinds to the outermost message and is logged.
 			if (depth >= MaxDepth)
@@ -136,20 +147,20 @@ namespace UnityEngine
 		// the component has a method of that name.
 		internal static bool Deliver(MonoBehaviour mb, string method, object value, bool hasValue)
 		{
-			TypeMessages tm = mb.messages ?? (mb.messages = For(mb.GetType()));
+			TypeMessages tm = mb.messages;
 			MethodInfo[] all = tm.Named(method);
 			if (all.Length == 0)
 				return false;
 			MethodInfo noArg = null, oneArg = null;
 			for (int i = 0; i < all.Length; i++)
 			{
-				ParameterInfo[] ps = all[i].GetParameters();
+				Type[] ps = tm.Parameters(all[i]);
 				if (ps.Length == 0)
 				{
 					if (noArg == null)
 						noArg = all[i];
 				}
-				else if (ps.Length == 1 && hasValue && oneArg == null && Fits(ps[0].ParameterType, value))
+				else if (ps.Length == 1 && hasValue && oneArg == null && Fits(ps[0], value))
 					oneArg = all[i];
 			}
 			if (oneArg != null)
@@ -158,7 +169,7 @@ namespace UnityEngine
 				Call(mb, noArg, null);
 			else
 			{
-				ParameterInfo[] ps = all[0].GetParameters();
+				Type[] ps = tm.Parameters(all[0]);
 				string what = hasValue && value != null
 					? "with parameter of type " + value.GetType().Name + " but the function requires " + Describe(ps)
 					: "with no parameters but the function requires " + Describe(ps);
@@ -167,10 +178,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		static string Describe(ParameterInfo[] ps)
+		static string Describe(Type[] ps)
 		{
 			if (ps.Length == 1)
-				return ps[0].ParameterType.Name;
+				return ps[0].Name;
 			return ps.Length + " parameters";
 		}
 
@@ -185,7 +196,7 @@ namespace UnityEngine
 		internal static void Send(GameObject go, string method, object value, bool hasValue, SendMessageOptions options)
 		{
 			bool received = false;
-			if (!Object.IsNull(go) && !go.isTemplate && go.activeInHierarchy)
+			if (EngineHost.Live(go))
 				received = DeliverToObject(go, method, value, hasValue);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver!");
@@ -195,7 +206,7 @@ namespace UnityEngine
 		internal static void Broadcast(GameObject go, string method, object value, bool hasValue, SendMessageOptions options)
 		{
 			bool received = false;
-			if (!Object.IsNull(go) && !go.isTemplate && go.activeInHierarchy)
+			if (EngineHost.Live(go))
 				received = BroadcastTo(go, method, value, hasValue);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + method + " has no receiver!");

@@ -8,6 +8,19 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
+		// The engine's state of this behaviour, not serialized (Instantiate does not copy it).
+		[System.NonSerialized]
+		internal readonly Messages.TypeMessages messages;
+		[System.NonSerialized]
+		internal bool awoken;
+		[System.NonSerialized]
+		internal bool started;
+
+		public MonoBehaviour()
+		{
+			messages = Messages.For(GetType());
+		}
+
 		public static void print(object message)
 		{
 			Debug.Log(message);
@@ -22,21 +35,8 @@ namespace UnityEngine
 		// stopped with StopCoroutine(string).
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine(methodName, null, false);
-		}
-
-		Coroutine StartCoroutine(string methodName, object value, bool hasValue)
-		{
-			Messages.TypeMessages tm = messages ?? (messages = Messages.For(GetType()));
-			MethodInfo[] all = tm.Named(methodName);
-			MethodInfo chosen = null;
-			for (int i = 0; i < all.Length && chosen == null; i++)
-			{
-				int n = all[i].GetParameters().Length;
-				if (typeof(IEnumerator).IsAssignableFrom(all[i].ReturnType) && (n == 0 || (n == 1 && hasValue)))
-					chosen = all[i];
-			}
-			if (chosen == null)
+			MethodInfo chosen = messages.NoArg(methodName);
+			if (chosen == null || !typeof(IEnumerator).IsAssignableFrom(chosen.ReturnType))
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
@@ -46,8 +46,7 @@ namespace UnityEngine
 			IEnumerator routine;
 			try
 			{
-				object[] args = chosen.GetParameters().Length == 1 ? new object[] { value } : null;
-				routine = (IEnumerator)chosen.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
+				routine = (IEnumerator)chosen.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
 			}
 			catch (System.Exception e)
 			{

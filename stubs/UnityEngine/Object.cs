@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Cloner.Instantiate(original, true, position, rotation);
+			return Cloner.Instantiate(original, position, rotation);
 		}
 
 		// Keeps the object's whole hierarchy (from its root) alive through scene loads.

@@ -35,13 +35,9 @@ namespace UnityEngine
 		{
 			for (Transform t = transform; t != null; t = t.parent)
 			{
-				List<Component> parts = t.gameObject.components;
-				for (int i = 0; i < parts.Count; i++)
-				{
-					Rigidbody body = parts[i] as Rigidbody;
-					if (body != null && !body.isDestroyed)
-						return body;
-				}
+				Rigidbody body = t.gameObject.rigidbody;
+				if (body != null)
+					return body;
 			}
 			return null;
 		}
@@ -151,9 +147,9 @@ namespace UnityEngine
 				return false;
 			bool found = false;
 			float best = maxDistance;
-			foreach (GameObject go in EngineHost.LiveObjects)
+			foreach (GameObject go in EngineHost.ActiveObjects)
 			{
-				if ((layerMask & (1 << go.layer)) == 0 || !go.activeInHierarchy)
+				if ((layerMask & (1 << go.layer)) == 0)
 					continue;
 				List<Component> parts = go.components;
 				for (int i = 0; i < parts.Count; i++)
@@ -247,8 +243,9 @@ namespace UnityEngine
 		}
 
 		static readonly PairComparer comparer = new PairComparer();
-		static List<Pair> touching = new List<Pair>();
-		static HashSet<Pair> touchingSet = new HashSet<Pair>(comparer);
+		// The pairs overlapping this step and the last one: two buffers, swapped each step.
+		static List<Pair> now = new List<Pair>(), before = new List<Pair>();
+		static HashSet<Pair> nowSet = new HashSet<Pair>(comparer), beforeSet = new HashSet<Pair>(comparer);
 		static readonly List<Entry> pool = new List<Entry>();
 		static readonly List<Entry> entries = new List<Entry>();
 		static readonly List<long> found = new List<long>();
@@ -263,13 +260,13 @@ namespace UnityEngine
 		{
 			entries.Clear();
 			bool anyTrigger = false, anyBodyTrigger = false;
-			foreach (GameObject go in EngineHost.LiveObjects)
+			foreach (GameObject go in EngineHost.ActiveObjects)
 			{
 				List<Component> parts = go.components;
 				for (int i = 0; i < parts.Count; i++)
 				{
 					Collider c = parts[i] as Collider;
-					if (c == null || c.isDestroyed || !c.enabled || !go.activeInHierarchy)
+					if (c == null || c.isDestroyed || !c.enabled)
 						continue;
 					if (entries.Count == pool.Count)
 						pool.Add(new Entry());
@@ -325,23 +322,20 @@ namespace UnityEngine
 					}
 				}
 				found.Sort();   // creation order, whatever the sweep order was
-				entries.Sort((p, q) => p.index.CompareTo(q.index));
 			}
 
-			List<Pair> now = new List<Pair>(found.Count);
-			HashSet<Pair> nowSet = new HashSet<Pair>(comparer);
+			(before, now) = (now, before);
+			(beforeSet, nowSet) = (nowSet, beforeSet);
+			now.Clear();
+			nowSet.Clear();
 			for (int k = 0; k < found.Count; k++)
 			{
-				Pair p = new Pair(ByIndex((int)(found[k] >> 32)), ByIndex((int)(found[k] & 0xffffffff)));
+				// pool[i] is the collider collected i-th this step
+				Pair p = new Pair(pool[(int)(found[k] >> 32)].collider, pool[(int)(found[k] & 0xffffffff)].collider);
 				now.Add(p);
 				nowSet.Add(p);
 			}
 			entries.Clear();
-
-			List<Pair> before = touching;
-			HashSet<Pair> beforeSet = touchingSet;
-			touching = now;
-			touchingSet = nowSet;
 
 			for (int k = 0; k < before.Count; k++)
 				if (!nowSet.Contains(before[k]))
@@ -352,24 +346,6 @@ namespace UnityEngine
 			for (int k = 0; k < now.Count; k++)
 				if (beforeSet.Contains(now[k]))
 					Send(now[k], "OnTriggerStay");
-		}
-
-		static Collider ByIndex(int index)
-		{
-			// entries are back in creation order, but only the candidates are left: search.
-			int lo = 0, hi = entries.Count - 1;
-			while (lo <= hi)
-			{
-				int mid = (lo + hi) >> 1;
-				int v = entries[mid].index;
-				if (v == index)
-					return entries[mid].collider;
-				if (v < index)
-					lo = mid + 1;
-				else
-					hi = mid - 1;
-			}
-			return null;
 		}
 
 		static void Send(Pair p, string message)

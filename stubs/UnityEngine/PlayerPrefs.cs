@@ -1,7 +1,7 @@
 // Stand-in of the Unity engine (UnityEngine) for Kingdom Crossing: plain, host-driven; not Unity.
-// PlayerPrefs: ints, floats and strings by key, written to EngineHost.PrefsFile at every change,
+// PlayerPrefs: ints and strings by key, written to EngineHost.PrefsFile at every change,
 // so saved values survive a restart of the program. File: one "type<TAB>key<TAB>value" a line
-// (i, f or s; tabs, newlines and backslashes escaped).
+// (i or s; tabs, newlines and backslashes escaped).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,11 +34,6 @@ namespace UnityEngine
 						if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
 							values[key] = i;
 						break;
-					case "f":
-						float f;
-						if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
-							values[key] = f;
-						break;
 					case "s":
 						values[key] = value;
 						break;
@@ -53,9 +48,8 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in values)
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string value = kv.Value is float ? ((float)kv.Value).ToString("R", CultureInfo.InvariantCulture)
-					: Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+				string type = kv.Value is int ? "i" : "s";
+				string value = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
 				sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(value)).Append('\n');
 			}
 			string dir = Path.GetDirectoryName(Path.GetFullPath(file));

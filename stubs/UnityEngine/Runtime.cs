@@ -109,7 +109,7 @@ namespace UnityEngine
 		static readonly Queue<Touch> touchQueue = new Queue<Touch>();
 		static readonly Queue<MouseEvent> mouseQueue = new Queue<MouseEvent>();
 		static readonly Queue<KeyCode> keyQueue = new Queue<KeyCode>();
-		static Touch[] s_Touches = new Touch[0];
+		static Touch[] s_Touches = Array.Empty<Touch>();
 		static Vector3 s_MousePosition;
 		static bool s_MouseDown, s_MouseUp, s_MouseHeld;
 		static KeyCode s_KeyDown = KeyCode.None, s_KeyUp = KeyCode.None;
@@ -119,7 +119,7 @@ namespace UnityEngine
 			touchQueue.Clear();
 			mouseQueue.Clear();
 			keyQueue.Clear();
-			s_Touches = new Touch[0];
+			s_Touches = Array.Empty<Touch>();
 			s_MousePosition = Vector3.zero;
 			s_MouseDown = s_MouseUp = s_MouseHeld = false;
 			s_KeyDown = s_KeyUp = KeyCode.None;
@@ -147,7 +147,7 @@ namespace UnityEngine
 		// Takes the next queued touch, mouse event and key for the new frame.
 		internal static void NextFrame()
 		{
-			s_Touches = touchQueue.Count > 0 ? new Touch[] { touchQueue.Dequeue() } : new Touch[0];
+			s_Touches = touchQueue.Count > 0 ? new Touch[] { touchQueue.Dequeue() } : Array.Empty<Touch>();
 
 			if (s_MouseUp)
 				s_MouseHeld = false;
@@ -280,7 +280,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Prints to standard output; errors are also kept in EngineHost.Errors.
+	// Prints to standard output.
 	public class Debug
 	{
 		static string Text(object message)
@@ -300,9 +300,7 @@ namespace UnityEngine
 
 		public static void LogError(object message)
 		{
-			string text = Text(message);
-			Console.WriteLine("Error: " + text);
-			EngineHost.RecordError(text);
+			Console.WriteLine("Error: " + Text(message));
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color)
