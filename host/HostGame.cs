@@ -28,6 +28,7 @@ public static class HostGame
 
 	public static void Start()
 	{
+		UnityEngine.Random.seed = Environment.TickCount;   // Unity seeds its Random anew at each start
 		EngineHost.LoadScene("splash");
 	}
 
@@ -38,6 +39,16 @@ public static class HostGame
 
 	// the scene's button binding: the public handler the button would call
 	public static void Bind(string button, Action handler) { buttons[button] = handler; }
+
+	// an on-screen button: it can only be clicked while its object is shown (and the camera it is seen through is on)
+	public static void Bind(string button, GameObject shown, Action handler, Camera through = null)
+	{
+		Bind(button, () =>
+		{
+			if (shown == null || !shown.activeInHierarchy || (through != null && !through.enabled)) throw new ArgumentException(button + " is not on screen");
+			handler();
+		});
+	}
 
 	public static void Click(string button)
 	{
@@ -89,6 +100,7 @@ public static class HostGame
 	{
 		GameObject target = GameObject.Find(objectName);
 		if (target == null) throw new ArgumentException("no object " + objectName);
+		if (Camera.main == null) throw new ArgumentException("no camera to touch through");
 		Vector3 point = target.GetComponent<Collider>() != null ? target.GetComponent<Collider>().bounds.center : target.transform.position;
 		Tap(Camera.main.WorldToScreenPoint(point));
 	}

@@ -1,4 +1,6 @@
-// The splash and the start menu's jobs (issue 7), played through the host's scenes and bindings.
+// The splash and the start menu's jobs (issue 7), played through the host's scenes and bindings; a button the
+// game hides or shows through a camera it turned off is refused (issue 15).
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -83,6 +85,20 @@ public class MenuTests
 		HostGame.Wait(0.2f);
 		Assert.NotEqual(0f, TestKit.Obj("Play3D").transform.eulerAngles.y);
 		HostGame.Wait(0.5f);
+		Assert.Equal("game_scene", EngineHost.CurrentScene);
+	}
+
+	[Fact]
+	public void CornerButtonsAreRefusedWhileTheSettingsAreOpenAndPlayWorksAfterClosing()
+	{
+		OpenMenu();
+		HostGame.Click("Settings");
+		Assert.Throws<ArgumentException>(() => HostGame.Click("Heroes3D"));
+		Assert.Throws<ArgumentException>(() => HostGame.Click("Play3D"));
+		HostGame.Wait(0.6f);
+		HostGame.Click("SettingsClose");
+		HostGame.Click("Play");
+		HostGame.Wait(0.7f);
 		Assert.Equal("game_scene", EngineHost.CurrentScene);
 	}
 
@@ -197,6 +213,7 @@ public class MenuTests
 		Assert.False(TestKit.Obj("menu_bg").activeSelf);
 		Assert.True(market.enabled && market.gameObject.activeSelf);
 		Assert.True(TestKit.Obj("Market").activeSelf);
+		Assert.Equal("no camera to touch through", Assert.Throws<ArgumentException>(() => HostGame.Tap3D("Play3D")).Message);
 		HostGame.Click("Buy gold1000");
 		HostGame.Wait(0.2f);
 		Assert.Equal(0, new GameDataManager().GetGameGold());
@@ -206,6 +223,19 @@ public class MenuTests
 		Assert.True(TestKit.Obj("Camera_3D").GetComponent<Camera>().enabled);
 		Assert.True(TestKit.Obj("menu_bg").activeSelf);
 		Assert.False(market.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void RestoreUnlocksAndSavesAHeroBoughtInTheStore()
+	{
+		KingdomStore.MarkPurchasedForTest("Bunny_pink");
+		OpenMenu();
+		HostGame.Click("Market");
+		HostGame.Wait(0.2f);
+		HostGame.Click("Restore");
+		Assert.True(new GameDataManager().getThisCharacterUnlockedState("/setHero01/Bunny_pink"));
+		Transform bunny = TestKit.Obj("hero_item" + Array.IndexOf(NGUI_CharacterItemS.chracterArrayList_Path, "/setHero01/Bunny_pink")).transform;
+		Assert.Equal("Select", bunny.FindChild("UILabel_gold").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
@@ -220,6 +250,10 @@ public class MenuTests
 		Assert.Equal("20000", TestKit.Label("GoldCoinNum"));
 		Assert.False(Menu().RatingButton.activeSelf);
 		Assert.True(data.GetRatingGiven());
+		Assert.Equal("Rate is not on screen", Assert.Throws<ArgumentException>(() => HostGame.Click("Rate")).Message);
+		OpenMenu();   // the game started again
+		Assert.Throws<ArgumentException>(() => HostGame.Click("Rate"));
+		Assert.Equal(20000, data.GetGameGold());
 	}
 
 	[Fact]
@@ -237,6 +271,8 @@ public class MenuTests
 		HostGame.Click("Ad");
 		Assert.Single(EngineHost.OpenedUrls);
 		Assert.DoesNotContain(EngineHost.LiveObjects, o => o.name == "Galnorix_AD");
+		Assert.Throws<ArgumentException>(() => HostGame.Click("Ad"));
+		Assert.Single(EngineHost.OpenedUrls);
 	}
 
 	[Fact]
@@ -248,8 +284,13 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void ExitQuits()
+	public void ExitIsHiddenOnAPhoneAndQuitsOnADesktop()
 	{
+		OpenMenu();
+		Assert.Throws<ArgumentException>(() => HostGame.Click("Exit"));
+		Assert.False(EngineHost.QuitCalled);
+		TestKit.Boot();
+		EngineHost.Platform = RuntimePlatform.WindowsPlayer;
 		OpenMenu();
 		HostGame.Click("Exit");
 		Assert.True(EngineHost.QuitCalled);

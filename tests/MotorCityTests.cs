@@ -58,6 +58,9 @@ public class MotorCityTests
 		EngineHost.Frames(6);
 		float speed = Vector3.Dot(tram.position - before, lane.transform.forward) / (6 * EngineHost.FrameStep);
 		Assert.InRange(speed, 428f, 678f);
+		Assert.True(TestKit.Until(() => !signal.gameObject.activeSelf, 3f));   // off when the tram reaches the end of the road
+		Assert.Equal(0f, signal.intensity);
+		Assert.True(TestKit.Until(() => signal.intensity > 0f, 1f));   // on again before the next tram
 
 		GameManagerScript level = TestKit.Obj("MotorCity").GetComponent<GameManagerScript>();
 		CrossingEvents.On_Call_SP_VehicleFunc(Vehicle_type.EMERGENCY);   // the game's call after 7-11 steps

@@ -102,9 +102,9 @@ public static partial class GameScene
 
 		tapToStart.Press = head.Start_MainGame;
 		HostGame.Bind("start", head.Start_MainGame);
-		Button("restart", restart, hint.OnRestartButtonGameOver);
-		Button("home", home, hint.OnHomeButtonGameOver);
-		Button("lotto", playLotto.gameObject, head.Play_FreeLottoNow);
+		HostGame.Bind("restart", restart, hint.OnRestartButtonGameOver);
+		HostGame.Bind("home", home, hint.OnHomeButtonGameOver);
+		HostGame.Bind("lotto", playLotto.gameObject, head.Play_FreeLottoNow);
 	}
 
 	// an inactive level object tagged GameManagerObj, and its start sidewalk (inactive too)
@@ -139,16 +139,6 @@ public static partial class GameScene
 	{
 		SceneKit.Body(go);
 		return SceneKit.Box(go, new Vector3(20f, 400f, 1000f), true);
-	}
-
-	// an on-screen button: it can only be clicked while it is shown
-	static void Button(string name, GameObject button, Action handler)
-	{
-		HostGame.Bind(name, () =>
-		{
-			if (!button.activeInHierarchy) throw new ArgumentException(name + " is not on screen");
-			handler();
-		});
 	}
 }
 

@@ -1,8 +1,9 @@
 // The host's part of Unity for Kingdom Crossing: Motor City's own lists in the game scene (the MotorCity level object,
 // turned on when the saved world is MOTOR_CITY). Besides the roads of GameSceneCity.cs: street-train tiles (a
 // StreetTrainManager lane runs a StreetTrainVehicleList tram toward its end_of_road, after lighting its
-// Sp_Veh_LightManager signal) and the special vehicles (emergency, president, party, air plane), each carrying
-// Sp_Veh_LightManager emergency lights. Trains and special vehicles are built as Kingdom City's (GameSceneHazards.cs).
+// TrainSignalManager signal as Kingdom City's train lane does) and the special vehicles (emergency, president, party,
+// air plane), each carrying Sp_Veh_LightManager emergency lights. Trains and special vehicles are built as Kingdom
+// City's (GameSceneHazards.cs).
 using UnityEngine;
 
 public static partial class GameScene
@@ -25,7 +26,7 @@ public static partial class GameScene
 		float z = dir == 'L' ? -RoadHalf : RoadHalf;
 		GameObject lane = SceneKit.Obj("streetTrain_lane", tile.transform, new Vector3(Step / 2f, 0f, z));
 		lane.transform.localRotation = Quaternion.Euler(0f, dir == 'L' ? 0f : 180f, 0f);
-		lane.AddComponent<StreetTrainManager>().TrainSignal = Lights<Sp_Veh_LightManager>("streetTrain_signal", tile.transform, new Vector3(0f, 40f, Step * 1.5f));
+		lane.AddComponent<StreetTrainManager>().TrainSignal = Lights<TrainSignalManager>("streetTrain_signal", tile.transform, new Vector3(0f, 40f, Step * 1.5f));
 		EndOfRoad(tile, Step / 2f, -z);
 		return tile;
 	}

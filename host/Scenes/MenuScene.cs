@@ -75,36 +75,34 @@ public static class MenuScene
 
 		NGUI_CharacterTableHolderManager heroes = HeroTable(ui);
 		WorldTable(ui);
-		CornerInfo();
+		CornerInfo(main);
 
 		SceneKit.Audio();
 		SceneKit.Ads();
 
 		HostGame.Bind("Play", menu.OnStartMenuPlayButton);
 		HostGame.Bind("Settings", menu.OnStartMenuSettingButton);
-		HostGame.Bind("Sound", menu.Setting_TurnOFF_Audio);
-		HostGame.Bind("Music", menu.Setting_TurnOFF_Music);
-		HostGame.Bind("SettingsClose", menu.Setting_Hide);
+		GameObject settings = menu.Game_Setting_G.gameObject;
+		HostGame.Bind("Sound", settings, menu.Setting_TurnOFF_Audio);
+		HostGame.Bind("Music", settings, menu.Setting_TurnOFF_Music);
+		HostGame.Bind("SettingsClose", settings, menu.Setting_Hide);
 		HostGame.Bind("Market", menu.ShowMarket);
 		HostGame.Bind("MarketClose", menu.hideMarket);
 		foreach (KeyValuePair<string, int> pack in GoldPacks)
 		{
 			string id = "com.galnorix.kingdomCrossing." + pack.Key;
 			int gold = pack.Value;
-			HostGame.Bind("Buy " + pack.Key, () => CrossingEvents.OnClickGoldItemToBuyFunc(id, gold));
+			HostGame.Bind("Buy " + pack.Key, market, () => CrossingEvents.OnClickGoldItemToBuyFunc(id, gold));
 		}
-		HostGame.Bind("Restore", CrossingEvents.OnRestorePurchases_BTNCharacterSelFunc);
-		HostGame.Bind("Rate", menu.Rate5Stars);
+		HostGame.Bind("Restore", market, CrossingEvents.OnRestorePurchases_BTNCharacterSelFunc);
+		HostGame.Bind("Rate", menu.RatingButton, menu.Rate5Stars);
 		HostGame.Bind("OtherGames", menu.OpenStoreGame_URL);
-		HostGame.Bind("Ad", menu.Galnorix_AdsAction);
-		HostGame.Bind("AdClose", menu.HideGalnorix_AdsFunc);
+		HostGame.Bind("Ad", ad, menu.Galnorix_AdsAction);
+		HostGame.Bind("AdClose", ad, menu.HideGalnorix_AdsFunc);
 		HostGame.Bind("Lotto", menu.OnLottoPlayButton);
-		HostGame.Bind("Exit", menu.OnExitApplicationKeyPressed);
+		HostGame.Bind("Exit", menu.exitButtonSprite.gameObject, menu.OnExitApplicationKeyPressed);
 		HostGame.Bind("Unlock", heroes.UnlockThisCharacter);
 		HostGame.Bind("Select", heroes.SelectThisCharacter);
-		HostGame.Bind("Play3D", CrossingEvents.OnStartMenuPlayButtonFunc);
-		HostGame.Bind("Settings3D", CrossingEvents.OnStartMenuSettingButtonFunc);
-		HostGame.Bind("Heroes3D", CrossingEvents.OnStartMenuCharacterSelectionButtonFunc);
 	}
 
 	// the hero table: one item per hero of NGUI_CharacterItemS's list plus a spare; each item button is named after its hero
@@ -128,8 +126,8 @@ public static class MenuScene
 			Sprite("blue_highlight", item.transform, new Color(0f, 0.5f, 1f, 1f));
 			if (i == paths.Length) continue;
 			string hero = paths[i].Substring(paths[i].LastIndexOf('/') + 1);
-			HostGame.Bind("Hero " + hero, item.OnPressingDown);
-			HostGame.Bind("HeroHover " + hero, item.OnHoveringOver);
+			HostGame.Bind("Hero " + hero, item.gameObject, item.OnPressingDown);
+			HostGame.Bind("HeroHover " + hero, item.gameObject, item.OnHoveringOver);
 		}
 		return table;
 	}
@@ -151,17 +149,20 @@ public static class MenuScene
 		data.Name = name;
 		data.GoldPrice = price;
 		Sprite("blueHighlightSprite", item.transform, new Color(0f, 0.5f, 1f, 1f));
-		HostGame.Bind("World " + name, item.OnPressingDown);
+		HostGame.Bind("World " + name, item.gameObject, item.OnPressingDown);
 	}
 
-	// the 3D corner: best score and gold, play and settings buttons (the hero button is bound to its event)
-	static void CornerInfo()
+	// the 3D corner: best score and gold, play, settings and hero buttons, pressed through the 3D camera
+	static void CornerInfo(Camera main)
 	{
 		MenuTopCornerInfoManager corner = SceneKit.Add<MenuTopCornerInfoManager>("TopCornerInfo");
 		corner.PlayButton3D = SceneKit.Obj("Play3D", corner.transform).transform;
 		corner.settingButton3D = SceneKit.Obj("Setting3D", corner.transform).transform;
 		corner.GoldCoinNum = SceneKit.Add<EasyFontTextMesh>("Gold3D", corner.transform).gameObject;
 		corner.BestScoreNum = SceneKit.Add<EasyFontTextMesh>("Best3D", corner.transform).gameObject;
+		HostGame.Bind("Play3D", corner.PlayButton3D.gameObject, CrossingEvents.OnStartMenuPlayButtonFunc, main);
+		HostGame.Bind("Settings3D", corner.settingButton3D.gameObject, CrossingEvents.OnStartMenuSettingButtonFunc, main);
+		HostGame.Bind("Heroes3D", SceneKit.Obj("Heroes3D", corner.transform), CrossingEvents.OnStartMenuCharacterSelectionButtonFunc, main);
 	}
 
 	static Camera Cam(string name, Transform parent, string tag = null)

@@ -127,11 +127,12 @@ public class NGUI_CharacterTableHolderManager : MonoBehaviour {
 
 			if(restored_amount >0)
 			{
-		
+				_gameDataManager.UnlockACharacter(_listItemManager[i].itemName);
 			}
 		
 
 		}
+		loadSavedCharacters();
 	}
 
 	void OnItemPressed(string itemName, int Goldprice)
