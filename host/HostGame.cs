@@ -100,9 +100,10 @@ public static class HostGame
 	{
 		GameObject target = GameObject.Find(objectName);
 		if (target == null) throw new ArgumentException("no object " + objectName);
-		if (Camera.main == null) throw new ArgumentException("no camera to touch through");
+		Camera camera = Camera.main;
+		if (camera == null) throw new ArgumentException("no camera to touch through");
 		Vector3 point = target.GetComponent<Collider>() != null ? target.GetComponent<Collider>().bounds.center : target.transform.position;
-		Tap(Camera.main.WorldToScreenPoint(point));
+		Tap(camera.WorldToScreenPoint(point));
 	}
 
 	public static string Show()

@@ -14,6 +14,9 @@ public class MenuTests
 
 	static startMenuManager Menu() { return TestKit.Obj("MenuManager").GetComponent<startMenuManager>(); }
 
+	// the hero table's item of that hero
+	static Transform HeroItem(string path) { return TestKit.Obj("hero_item" + Array.IndexOf(NGUI_CharacterItemS.chracterArrayList_Path, path)).transform; }
+
 	static AudioSource Music() { return TestKit.Obj("AudioManager").GetComponents<AudioSource>()[5]; }
 
 	static void OpenMenu()
@@ -147,9 +150,8 @@ public class MenuTests
 		new GameDataManager().SetGameGold(1500);
 		OpenMenu();
 		GameDataManager data = new GameDataManager();
-		string[] paths = NGUI_CharacterItemS.chracterArrayList_Path;
-		Transform princes = TestKit.Obj("hero_item" + System.Array.IndexOf(paths, "/setHero01/Princes")).transform;
-		Transform bunny = TestKit.Obj("hero_item" + System.Array.IndexOf(paths, "/setHero01/Bunny_pink")).transform;
+		Transform princes = HeroItem("/setHero01/Princes");
+		Transform bunny = HeroItem("/setHero01/Bunny_pink");
 		UILabel message = TestKit.Obj("MessageBox_label").GetComponent<UILabel>();
 
 		HostGame.Click("Hero Princes");
@@ -234,8 +236,7 @@ public class MenuTests
 		HostGame.Wait(0.2f);
 		HostGame.Click("Restore");
 		Assert.True(new GameDataManager().getThisCharacterUnlockedState("/setHero01/Bunny_pink"));
-		Transform bunny = TestKit.Obj("hero_item" + Array.IndexOf(NGUI_CharacterItemS.chracterArrayList_Path, "/setHero01/Bunny_pink")).transform;
-		Assert.Equal("Select", bunny.FindChild("UILabel_gold").GetComponent<UILabel>().text);
+		Assert.Equal("Select", HeroItem("/setHero01/Bunny_pink").FindChild("UILabel_gold").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
