@@ -34,7 +34,7 @@ public static class Program
 					default: Console.WriteLine(Help); break;
 				}
 			}
-			catch (ArgumentException e)
+			catch (Exception e) when (e is ArgumentException || e is FormatException)
 			{
 				Console.WriteLine(e.Message);
 			}

@@ -1,6 +1,7 @@
 // The splash and the start menu's jobs (issue 7), played through the host's scenes and bindings; a button the
 // game hides or shows through a camera it turned off is refused (issue 15).
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,21 @@ public class MenuTests
 		Assert.True(TestKit.Obj("black").GetComponent<TweenAlpha>().enabled);
 		HostGame.Wait(0.5f);
 		Assert.Equal("game_startMenu", EngineHost.CurrentScene);
+	}
+
+	// the program's own command loop: a wait with no number or with a word is answered, and the splash still runs
+	[Fact]
+	public void TheProgramAnswersAWaitWithoutANumber()
+	{
+		TextReader input = Console.In;
+		TextWriter output = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetIn(new StringReader("wait\nwait x\nwait 4\nshow\nquit\n"));
+		Console.SetOut(printed);
+		try { Assert.Equal(0, Program.Main(new string[0])); }
+		finally { Console.SetIn(input); Console.SetOut(output); }
+		Assert.Contains("not in a correct format", printed.ToString());
+		Assert.Contains("scene: game_startMenu", printed.ToString());
 	}
 
 	[Fact]

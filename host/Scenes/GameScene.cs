@@ -26,6 +26,7 @@ public static partial class GameScene
 		GameObject rig = SceneKit.Obj("CameraManagerObj", null, new Vector3(CameraSize / 2f, 0f, 0f));   // player a quarter up the view
 		Camera cam = SceneKit.Add<Camera>("Main Camera", rig.transform, new Vector3(0f, 500f, 0f), "MainCamera");
 		cam.transform.localRotation = Quaternion.Euler(90f, 90f, 0f);
+		cam.orthographic = true;
 		cam.orthographicSize = CameraSize;
 		SceneKit.Add<CameraTileSpawnManager>("CameraTileSpawnManager", rig.transform, new Vector3(CameraSize + Step, 300f, 0f));
 		Trigger(SceneKit.Obj("gc", rig.transform, new Vector3(-CameraSize - 180f, 0f, 0f), "gc"));   // frees a tile once all of it is off screen

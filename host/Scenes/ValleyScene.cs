@@ -16,6 +16,7 @@ public static class ValleyScene
 	{
 		Camera cam = SceneKit.Add<Camera>("Main Camera", null, new Vector3(0f, 500f, Lane), "MainCamera");   // TouchManagerLogic's ray
 		cam.transform.rotation = Quaternion.Euler(90f, 90f, 0f);
+		cam.orthographic = true;
 		cam.orthographicSize = 150f;
 		SceneKit.Obj("arrow", null, Vector3.zero, "arrow").transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 
