@@ -78,4 +78,20 @@ public class ValleyTests
 		Assert.Equal(1, falls);
 		Assert.InRange(player.transform.position.z - z, 39f, 41f);
 	}
+
+	// the character and its top object are in no host scene: built here, beside the valley
+	[Fact]
+	public void ACarHittingTheCharacterTopSquashesTheCharacterUnderIt()
+	{
+		GameObject top = SceneKit.Obj("CharacterTop", null, new Vector3(0f, 0f, 1000f), "Player");
+		SceneKit.Box(top, new Vector3(8f, 20f, 8f));
+		SceneKit.Body(top);
+		top.AddComponent<CharacterTopGameObjectScript>();
+		GameObject character = SceneKit.Obj("Character", top.transform);
+		SceneKit.Body(character);
+		character.AddComponent<CharacterManagerS>();
+		SceneKit.Box(SceneKit.Add<CarManager>("Car", null, new Vector3(-20f, 0f, 1000f)).gameObject, new Vector3(8f, 8f, 8f), true);
+		HostGame.Wait(1f);
+		Assert.Equal(0.3f, character.transform.localScale.y, 2);
+	}
 }

@@ -929,9 +929,9 @@ public class PlayerManagerOpt1 : MonoBehaviour
 {
 		if (_isRotating) {
             
-				rotationTime =inverseRTimeFast;
+				rotationTime =inverseRTime;
 				if (_PlayerSpeedE ==PropSpeed.Fast) {
-						rotationTime = inverseRTime;
+						rotationTime = inverseRTimeFast;
 				}
 
 
@@ -1343,6 +1343,7 @@ if (!obstacleAhead && !CharacterIsDiabled) {
 						} else if (Input.
 								GetMouseButtonUp (0)) {
 
+									checkBlockAhead ();
 									jump ();
 							
 						}

@@ -636,6 +636,7 @@ public class PlayerManagerOpt : MonoBehaviour {
 			{
 				_angleEndMarkerV	= new Vector3(_angleStartMarkerV.x, 270, _angleStartMarkerV.z);
 				endMarker			= gameObject.transform.localPosition + gameObject.transform.forward * 32;
+				checkBlockAhead(gameObject.transform.forward);
 				curSwipDirection 	= TOUCH_DIR.Up;
 				curCharacterRotation= curSwipDirection;
 			}

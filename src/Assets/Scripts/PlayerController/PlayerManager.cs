@@ -492,6 +492,7 @@ public class PlayerManager : TouchManagerLogic {
 		Is_InValley = true;
 	}
 	void CrossingEvents_OnPlayerExitDeepValley(){
+		Is_InValley = false;
 		//important part to sync tweening avoid tweening confusion
 			if(Is_Player_Alive){
 				int _x = Mathf.RoundToInt(this.transform.position.x);

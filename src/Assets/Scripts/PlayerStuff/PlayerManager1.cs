@@ -482,6 +482,7 @@ public class PlayerManager1: TouchManagerLogic {
 
     void CrossingEvents_OnPlayerExitDeepValley ()
     {
+        Is_InValley = false;
         if(Is_Player_Alive){
             int _x = Mathf.RoundToInt(transform.position.x);
             int _y = Mathf.RoundToInt(transform.position.y);

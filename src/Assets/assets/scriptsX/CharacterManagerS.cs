@@ -173,7 +173,7 @@ public class CharacterManagerS : TouchManagerLogic {
 			handleFour90Degrees=0;
 		}else if(handleFour90Degrees>170 && handleFour90Degrees<190){
 			handleFour90Degrees=180f;
-		}else if(handleFour90Degrees>88 && handleFour90Degrees<93){
+		}else if(handleFour90Degrees>80 && handleFour90Degrees<100){
 			handleFour90Degrees=90f;
 		}else if(handleFour90Degrees>260 && handleFour90Degrees<280){
 			handleFour90Degrees=270;

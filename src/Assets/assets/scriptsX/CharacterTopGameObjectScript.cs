@@ -8,7 +8,8 @@ public class CharacterTopGameObjectScript : MonoBehaviour {
 	/// to include this gameObject
 	/// </summary>
 	void getKilledByCar(){
-		gameObject.BroadcastMessage("getKilledByCar",SendMessageOptions.DontRequireReceiver);
+		foreach(Transform _child in transform)
+			_child.BroadcastMessage("getKilledByCar",SendMessageOptions.DontRequireReceiver);
 	}
 	void OnTriggerEnter (Collider other)
 	{

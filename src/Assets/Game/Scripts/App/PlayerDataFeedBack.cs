@@ -298,6 +298,7 @@ public class PlayerDataFeedBack : MonoBehaviour {
     #region showMotivationText functions
     private void showMotivateText(int _level)
     {
+        _lastT = Time.time;
         if (_level == 1)
         {
             _temp = _motivateArr_Level01;
