@@ -15,10 +15,11 @@ public class LottoTests
 			if (path != Hero) data.UnlockACharacter(path);
 	}
 
-	// the taps of a whole lotto: the gift box opens to the gold, the card goes in, the handle, the gift with a door
-	static int PlayTheLotto()
+	// the taps of a whole lotto: the gift box opens to the gold, the card goes in, the handle, the gift with a door;
+	// arrange run on the scene before its first frame
+	static int PlayTheLotto(System.Action arrange = null)
 	{
-		TestKit.Load("lotto_gift_scene");
+		TestKit.Load("lotto_gift_scene", arrange);
 		HostGame.Wait(3f);
 		HostGame.Tap();
 		HostGame.Wait(5f);
@@ -56,5 +57,13 @@ public class LottoTests
 		HostGame.Wait(1f);
 		Assert.Equal("game_scene", EngineHost.CurrentScene);
 		Assert.Equal("Princes", TestKit.Player.GetComponentInChildren<PlayerPrefabDataHolder>().Name);
+	}
+
+	[Fact]
+	public void ArrowMissingEveryBoxStopsTheMachineWithoutAnError()
+	{
+		PlayTheLotto(() => TestKit.Obj("arrow").transform.rotation = Quaternion.Euler(0f, 180f, 0f));	// its ray points away from the boxes
+		Assert.True(TestKit.Obj("yellow_sprite").activeSelf);
+		Assert.True(new GameDataManager().CanWePlayLotto());
 	}
 }

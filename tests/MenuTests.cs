@@ -205,6 +205,28 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void HeroAndWorldTablesTurnedOffAndOnAgainStillTakePresses()
+	{
+		new GameDataManager().SetGameGold(1500);
+		OpenMenu();
+		foreach (string table in new[] { "HeroTable", "WorldTable" })
+		{
+			TestKit.Obj(table).SetActive(false);
+			TestKit.Obj(table).SetActive(true);
+		}
+		HostGame.Click("Hero Bunny_pink");
+		HostGame.Click("Hero Princes");
+		Assert.Equal(Color.clear, HeroItem("/setHero01/Bunny_pink").FindChild("blue_highlight").GetComponent<UISprite>().color);
+		HostGame.Click("Unlock");
+		Assert.Equal(500, new GameDataManager().GetGameGold());
+
+		HostGame.Click("World Motor City");
+		Assert.Equal("Motor City", TestKit.Label("CurrentWorld"));
+		Assert.Equal(LEVEL_TYPE.MOTOR_CITY, new GameDataManager().GetCurrentWorld());
+		Assert.NotEqual(Color.clear, TestKit.Obj("world_item Motor City").transform.FindChild("blueHighlightSprite").GetComponent<UISprite>().color);
+	}
+
+	[Fact]
 	public void MarketSwitchesTheViewAndTheUnpaidStoreAddsNoGold()
 	{
 		OpenMenu();

@@ -437,10 +437,10 @@ public class LottoManager : MonoBehaviour {
 		StopCoroutine("moveBoxesVerticallyAnim");
 		
 		_currentPrizeGift = FindWinningPrize();
-		_currentPrizeGift.gameObject.layer = LayerMask.NameToLayer("world");
 		_NGUI_yellowSprite.SetActive(true);
 		
 		if(_currentPrizeGift != null){
+			_currentPrizeGift.gameObject.layer = LayerMask.NameToLayer("world");
 			_currentPrizeGift.parent = null;
 			foreach(Transform _tr in GiftBox_list){
 				if(_tr !=_currentPrizeGift){

@@ -312,7 +312,7 @@ public class CharacterSelection : TouchManagerLogic {
 
     void animateCenterCharacter(int i){
         HOTween.To((Transform)LoadedCharacters [i].transform, 3f, new TweenParms()
-            .Prop("eulerAngles",new Vector3(LoadedCharacters [3].transform.eulerAngles.x,(LoadedCharacters [3].transform.eulerAngles.y+360f),LoadedCharacters [3].transform.eulerAngles.z))
+            .Prop("eulerAngles",new Vector3(LoadedCharacters [i].transform.eulerAngles.x,(LoadedCharacters [i].transform.eulerAngles.y+360f),LoadedCharacters [i].transform.eulerAngles.z))
             .Loops(-1, LoopType.Restart)
             .Id("ch_center_rotating")
             .Ease(EaseType.Linear));
@@ -424,7 +424,7 @@ public class CharacterSelection : TouchManagerLogic {
             LoadedCharacters[_right].transform.position=right;
         }
 
-        HOTween.Pause("ch_center_rotating");
+        HOTween.Kill("ch_center_rotating");
         for(int i=0;i<7;i++){
             if(curArray[i]>=0 && curArray[i]<LoadedCharacters.Count){
                 if(i==3){

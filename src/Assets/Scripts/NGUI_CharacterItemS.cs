@@ -213,10 +213,12 @@ public class NGUI_CharacterItemS : MonoBehaviour {
     private bool is_started=false;
 
     string rotateAnimID = string.Empty;
-    void Start () {
+    void OnEnable () {
         CrossingEvents.OnItemPressed+=TurnOff_HighLight;
         CrossingEvents.OnItemPressed+=TurnOn_HighLight;
+    }
 
+    void Start () {
         blueHighlight = transform.FindChild("blue_highlight").GetComponent<UISprite>();
         _startColor=blueHighlight.color;
         blueHighlight.color=Color.clear;

@@ -29,16 +29,18 @@ public class NGUI_CharacterTableHolderManager : MonoBehaviour {
 	private bool _is_buying;
 
 
-	// Use this for initialization
-	void Start () {
-		_gameDataManager = new GameDataManager();
-		_amountOfCurrentGold = _gameDataManager.GetGameGold();
-
+	void OnEnable () {
 		CrossingEvents.OnItemPressed += OnItemPressed;
 		CrossingEvents.OnItemHoverOver += OnItemHoverOver;
 		CrossingEvents.OnItemDeselected += OnItemDeselected;
 		CrossingEvents.OnItemNumInTable += OnItemNumInTable;
 		CrossingEvents.OnRestorePurchases_BTNCharacterSel +=OnRestorePurchases_BTNCharacterSel;
+	}
+
+	// Use this for initialization
+	void Start () {
+		_gameDataManager = new GameDataManager();
+		_amountOfCurrentGold = _gameDataManager.GetGameGold();
 
 		int numerOfItemsInChracterList =  NGUI_CharacterItemS.chracterArrayList_Path.Length;
 

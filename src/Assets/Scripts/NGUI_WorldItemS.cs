@@ -22,11 +22,14 @@ public class NGUI_WorldItemS : MonoBehaviour {
 
 	private Color32 _startColor;
 
-	void Start()
+	void OnEnable()
 	{
 		CrossingEvents.OnWorldItemPressed += TurnOn_HighLight;
 		CrossingEvents.OnWorldItemPressed += TurnOff_HighLight;
+	}
 
+	void Start()
+	{
 		_worldData = gameObject.GetComponentInChildren<worldPrefabDataHolder>();
 		worldName = _worldData.Name;
 		gold_price = _worldData.GoldPrice;

@@ -9,13 +9,15 @@ public class NGUI_WorldTableHolderManager : MonoBehaviour {
 
 	private LEVEL_TYPE currentLevelType;
 
+	void OnEnable () {
+		CrossingEvents.OnWorldItemPressed+=CrossingEvents_OnWorldItemPressed;
+		CrossingEvents.OnWorldItemHoverOver += CrossingEvents_OnWorldItemHoverOver;
+	}
+
 	// Use this for initialization
 	void Start () {
 
 		_gameDataManager = new GameDataManager();
-
-		CrossingEvents.OnWorldItemPressed+=CrossingEvents_OnWorldItemPressed;
-		CrossingEvents.OnWorldItemHoverOver += CrossingEvents_OnWorldItemHoverOver;
 
 		setCurrentWorld_label(); 
 

@@ -427,6 +427,8 @@ public class startMenuManager : TouchManagerLogic {
 	}
 	void giveCoinsAfterRating()
 	{
+		if (_dataManager.GetRatingGiven ())
+			return;
 		Debug.Log ("Give money for rating");
 		OnGoldCoinAdded ("rating", 20000);
 		RatingButton.SetActive(false);
