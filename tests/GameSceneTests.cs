@@ -410,6 +410,25 @@ public class GameSceneTests
 	}
 
 	[Fact]
+	public void ThreeDTextFollowsTheCameraPastTheGamesHundredthSecond()
+	{
+		TestKit.PlayGame();
+		Transform early = new GameObject("early_text").AddComponent<Text3DManager>().transform;
+		HostGame.Wait(100f);
+		Transform late = new GameObject("late_text").AddComponent<Text3DManager>().transform;
+		HostGame.Wait(0.1f);
+		Transform cam = Camera.main.transform;
+		Vector3 earlyOff = cam.position - early.position, lateOff = cam.position - late.position, from = cam.position;
+
+		HostGame.Tap();
+		HostGame.Wait(1f);
+
+		Assert.True(cam.position.x > from.x + 10f);
+		Assert.True(Vector3.Distance(earlyOff, cam.position - early.position) < 0.01f);
+		Assert.True(Vector3.Distance(lateOff, cam.position - late.position) < 0.01f);
+	}
+
+	[Fact]
 	public void LeavingByTheSideEndsTheGame()
 	{
 		TestKit.PlayGame();

@@ -54,6 +54,24 @@ public class ValleyTests
 	}
 
 	[Fact]
+	public void AFloatingStoneStillBouncesAfterItIsDisabledAndEnabledAgain()
+	{
+		GameObject stone = TestKit.Obj("FloatingStone");
+		Transform look = TestKit.Obj("floatingStone01").transform;
+		stone.SetActive(false);
+		stone.SetActive(true);
+		HostGame.Swipe("up");
+		float lowest = 0f;
+		for (int i = 0; i < 20; i++)
+		{
+			EngineHost.Frames(1);
+			lowest = Mathf.Min(lowest, look.localPosition.y);
+		}
+		Assert.Same(stone.transform, player.transform.parent);
+		Assert.True(lowest < -10f);
+	}
+
+	[Fact]
 	public void TheRiverDropsThePlayerUnlessItLandsOnTheDriftingLog()
 	{
 		int falls = 0;

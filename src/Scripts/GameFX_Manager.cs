@@ -18,8 +18,11 @@ public class GameFX_Manager : MonoBehaviour {
 		
 		_data = new GameDataManager ();
 		_is_Audio_ON = _data.GetAllGameAudioSetting ();
-		CrossingEvents.On_GoldCoin_FX01_2D += CrossingEvents_On_GoldCoin_FX01_2D;
 		_audioSource = gameObject.GetComponent<AudioSource> ();
+	}
+
+	void OnEnable () {
+		CrossingEvents.On_GoldCoin_FX01_2D += CrossingEvents_On_GoldCoin_FX01_2D;
 	}
 
 	void OnDisable () {

@@ -263,8 +263,6 @@ public class VehicleManager : MonoBehaviour {
 
 	void defineSpecialVehicleSpeed ()
 	{
-		UnityEngine.Random.seed=(System.DateTime.Now.Second+System.DateTime.Now.Minute);
-
 		specialSpeed = 300f;
 		
 		switch (VehicleType) {

@@ -43,7 +43,7 @@ public class PWR_ChildManager : MonoBehaviour {
 
 			_partticle_obj.transform.parent = transform;
 
-			_partticle_obj.transform.localPosition = transform.localPosition;
+			_partticle_obj.transform.localPosition = Vector3.zero;
 			_partticle_obj.transform.localRotation =	Quaternion.Euler(new Vector3(-90,0,0));
 
 			_particle = _partticle_obj.GetComponent<ParticleSystem>();

@@ -221,6 +221,8 @@ public class RoadManager : MonoBehaviour
 
 			_Sp_Vehicle.transform.position = gameObject.transform.position;
 			_Sp_Vehicle.transform.parent = transform;
+		}else{
+			SpVehicle_reachedEnd(true);
 		}
 	}
 

@@ -13,10 +13,12 @@ public class CameraTileSpawnManager : MonoBehaviour {
 	
 	
 	bool _isPlayerAlive = true ;
-	void Start () {
+	void OnEnable () {
 		CrossingEvents.OnPlayerGotHit += CrossingEvents_OnPlayerGotHit ;
 		CrossingEvents.OnOneStepAhead += GameManagerScript_OnOneStepAhead ;
-		
+	}
+	
+	void Start () {
 		CheckUnderneath ();
 		
 	}

@@ -26,7 +26,10 @@ public class FloatingStoneManager : MonoBehaviour {
 		}else{	goingRight(); }
 		
 		_stone = gameObject.transform.FindChild("floatingStone01");
-		
+	}
+
+	void OnEnable()
+	{
 		CrossingEvents.OnSummonSkyCreature += SummonSkyCreature;
         CrossingEvents.OnPlayerLandingFromJump += CrossingEvents_OnPlayerLandingFromJump;
 	}

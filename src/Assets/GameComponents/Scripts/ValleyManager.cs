@@ -6,7 +6,7 @@ public class ValleyManager : MonoBehaviour {
 	private bool skyMonsterIsSummonen;
 	public  bool playerIsIn ;
 	// Use this for initialization
-	void Start () {	
+	void OnEnable () {	
 		CrossingEvents.OnSummonSkyCreature += SummonSkyCreature;
 	}
 	

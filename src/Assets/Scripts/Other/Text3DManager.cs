@@ -14,7 +14,7 @@ public class Text3DManager : MonoBehaviour {
 	
 	IEnumerator textAlign()
 	{
-		while (Time.time < 100)
+		while (true)
         {
             transform.position = Camera.main.transform.position - dis;
             yield return new WaitForEndOfFrame();

@@ -107,8 +107,8 @@ public class GameManagerScript : TouchManagerLogic
 
 	private KingdomChance _kingdomChance;
 
-	private float _w = Screen.width;
-	private float _h = Screen.height;
+	private float _w;
+	private float _h;
 	private string current_SP_Chance = string.Empty;
 
 
@@ -230,6 +230,8 @@ public class GameManagerScript : TouchManagerLogic
 
 	void Start()
 	{
+		_w = Screen.width;
+		_h = Screen.height;
 
 		string[] probability_name = new string[2] 
 		{ "EM", "PARTY" };
@@ -295,7 +297,7 @@ public class GameManagerScript : TouchManagerLogic
 		CrossingEvents.OnStart_KingdomCrossingGame += CrossingEvents_OnStart_KingdomCrossingGame;
 
 		//finding the start side walk tile to spawn next to
-		if(!IS_DEBUG)
+		if(!IS_DEBUG || StartGameTestMode)
 		{
 			LastOneToSpawnNextToScript = GameObject.FindGameObjectWithTag ("start_side_walk").GetComponent<GroundTile> ();
 		}
@@ -313,7 +315,7 @@ public class GameManagerScript : TouchManagerLogic
 
 
 		//creating object pooling
-		if(!IS_DEBUG)
+		if(!IS_DEBUG && !StartGameTestMode)
 		{
 			createObjectPool();
 			//creating initial tiles
