@@ -1,5 +1,6 @@
-// The game scene's hazards and power-ups, Kingdom City: each test plays a job of issue 10 through the host's scene and
-// input. Where the pool's random pick decides the tiles, a test fills the level's lists with the tile it needs.
+// The game scene's hazards and power-ups, Kingdom City: each test plays a job of issue 10 (or a case of issue 20) through
+// the host's scene and input. Where the pool's random pick decides the tiles, a test fills the level's lists with the tile
+// it needs. The scene's logs rest at their dip, so a lower log is built on its own.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -74,6 +75,14 @@ public class GameHazardsTests
 		Assert.True(TestKit.Until(() => light.intensity == 0f, 2f));
 		Assert.False(flame.isPlaying);
 		Assert.Equal(-900f, train.localPosition.z);
+
+		// disabled while the next train crosses, enabled and its engine started again: its trains come again
+		Assert.True(TestKit.Until(() => train.localPosition.z > -900f, 6f));
+		rail.gameObject.SetActive(false);
+		rail.gameObject.SetActive(true);
+		rail.startTrainEngine();
+		Assert.Equal(-900f, train.localPosition.z);
+		Assert.True(TestKit.Until(() => train.localPosition.z > 0f, 6f));
 	}
 
 	[Fact]
@@ -96,6 +105,31 @@ public class GameHazardsTests
 		Assert.True(TestKit.Until(() => !lights[0].gameObject.activeSelf, 2f));   // the train at its end of road
 		Assert.All(lights, l => Assert.Equal(0f, l.intensity));
 		Assert.True(TestKit.Until(() => Panel != null, 3f));
+	}
+
+	[Fact]
+	public void ATrainLaneStartedInTheSceneRunsOneTrainAndItsSignalGoesOffAtItsEnd()
+	{
+		GameObject prefab = null;
+		TestKit.PlayGame(arrange: level => prefab = level.RoadTileList.Single(t => t.name == "kc_trainLane"));
+		TrainSpawnManager lane = ((GameObject)UnityEngine.Object.Instantiate(prefab, Vector3.right * 1000f, Quaternion.identity)).GetComponentInChildren<TrainSpawnManager>();
+		Light[] lights = lane.TrainSignal.GetComponentsInChildren<Light>(true);
+		Assert.True(TestKit.Until(() => lights[0].gameObject.activeSelf, 5f));
+		Assert.True(TestKit.Until(() => !lights[0].gameObject.activeSelf, 3f));   // the train at its end of road
+	}
+
+	[Fact]
+	public void ALogLowerThanItsDipEndsItsBounceThere()
+	{
+		TestKit.Boot();
+		GameObject log = SceneKit.Obj("wood_log", null, Vector3.up * 2f);
+		log.AddComponent<TreeTrunkManager>();
+		log.SendMessage("WoodTrunkBounc");
+		HostGame.Wait(0.5f);
+		Assert.Equal(2f, log.transform.position.y);
+		log.transform.position = Vector3.up * 3f;   // its bounce is over: nothing holds it any more
+		HostGame.Wait(0.1f);
+		Assert.Equal(3f, log.transform.position.y);
 	}
 
 	[Fact]
@@ -157,11 +191,17 @@ public class GameHazardsTests
 		Assert.True(TestKit.Until(() => Panel != null, 2f));
 	}
 
+	// the game with spike traps for its sidewalks; the first trap
+	static SpikeTrapHeadManager SpikeTrap()
+	{
+		TestKit.PlayGame(arrange: level => { level.GroundTilesList = Only(level.GroundTilesList, "kc_spikeTrap"); level.RoadTileList = Plain(level.RoadTileList); });
+		return First<SpikeTrapHeadManager>();
+	}
+
 	[Fact]
 	public void ASpikeTrapPushesItsSpikesUpUnderThePlayerAndItFliesOff()
 	{
-		TestKit.PlayGame(arrange: level => { level.GroundTilesList = Only(level.GroundTilesList, "kc_spikeTrap"); level.RoadTileList = Plain(level.RoadTileList); });
-		SpikeTrapHeadManager trap = First<SpikeTrapHeadManager>();
+		SpikeTrapHeadManager trap = SpikeTrap();
 		SpikeManager[] spikes = trap.GetComponentsInChildren<SpikeManager>();
 		float rest = spikes[0].transform.position.y;
 		HostGame.Tap();
@@ -179,6 +219,33 @@ public class GameHazardsTests
 		Assert.True(TestKit.Player.position.y > 100f);   // off to the screen's corner
 		Assert.All(spikes, s => Assert.True(TestKit.Until(() => Mathf.Abs(s.transform.position.y - rest) < 0.01f, 1f)));   // down once it is gone
 		Assert.True(TestKit.Until(() => Panel != null, 2f));
+	}
+
+	[Fact]
+	public void ASpikeTrapReenteredAtOnceFiresOneSpikeAtATimeAndItsReusedSpikesHitAgain()
+	{
+		SpikeTrapHeadManager trap = SpikeTrap();
+		SpikeManager[] spikes = trap.GetComponentsInChildren<SpikeManager>();
+		float rest = spikes[0].transform.position.y;
+		int hits = 0;
+		CrossingEvents.OnPlayerFeelSharpSpike += () => hits++;
+		GameObject body = SceneKit.Obj("body", null, trap.transform.position, "Player");   // the player's shape on the trap
+		SceneKit.Box(body, new Vector3(20f, 30f, 20f), true).center = new Vector3(0f, 15f, 0f);
+		SceneKit.Body(body);
+		EngineHost.Frames(6);
+		body.transform.position += Vector3.up * 200f;   // out and in again
+		EngineHost.Frames(3);
+		body.transform.position -= Vector3.up * 200f;
+		HostGame.Wait(0.5f);
+		Assert.Equal(2, spikes.Count(s => s.transform.position.y > rest + 0.5f));   // one each 0.3 s
+
+		HostGame.Wait(1f);
+		Assert.Equal(4, hits);   // each spike once
+		GroundTile tile = trap.transform.parent.GetComponent<GroundTile>();
+		tile.Is_Free = true;   // the pool reuses the tile
+		EngineHost.Frames(3);
+		tile.Is_Free = false;
+		Assert.True(TestKit.Until(() => hits > 4, 1.5f));
 	}
 
 	// the first road's power-up box, its pick made the given one on the player's way (z 0); the player on it

@@ -18,6 +18,7 @@ public class SpikeManager : MonoBehaviour {
 
 	private void Init(){
 		_isActive = true;
+		_isDetectedPlayer = false;
 		_startMarker = transform.localPosition;
         _endMarker = _startMarker + (transform.right * _pushUpHeight);
 
@@ -29,6 +30,7 @@ public class SpikeManager : MonoBehaviour {
 
 	void OnDisable(){
 		HOTween.Kill(_tweenHashCode);
+		transform.localPosition = _startMarker;
 		_isActive = false;
 	}
 

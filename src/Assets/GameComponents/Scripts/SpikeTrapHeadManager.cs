@@ -62,7 +62,7 @@ public class SpikeTrapHeadManager : MonoBehaviour {
         else
         {
             _isTrapActive = false;
-            StopCoroutine("PushUpSpike");
+            StopAllCoroutines();
 
             foreach (SpikeManager spike in _spikes)
             {

@@ -107,6 +107,7 @@ public class TrainSpawnManager : MonoBehaviour {
 	void OnEnable()
 	{
 		anim_is_on = true;
+		StopCoroutine("startTrainAnimation");
 		StartCoroutine("startTrainAnimation");
 	}
 	

@@ -77,10 +77,7 @@ public class RailRoadManager : MonoBehaviour
                                     .IntId(trainTweenID)
                                         .OnComplete(delegate()
                                         {
-                                            if (gameObject.activeSelf)
-                                            {
-                                                StopTrainComingWarning();
-                                            }
+                                            StopTrainComingWarning();
                                         }));
     }
 
@@ -114,14 +111,17 @@ public class RailRoadManager : MonoBehaviour
 
     void StopTrainComingWarning()
     {
-        if (Is_trainPassing && gameObject.activeSelf)
+        if (Is_trainPassing)
         {
             StopAllCoroutines();
             _flameParticle.Stop();
             _flameLight.intensity = 0;
             _train.transform.position = _parentVector3;
             Is_trainPassing = false;
-            StartCoroutine("TrackTimer");
+            if (gameObject.activeSelf)
+            {
+                StartCoroutine("TrackTimer");
+            }
         }
     }
 

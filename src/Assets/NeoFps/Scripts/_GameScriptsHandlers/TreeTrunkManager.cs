@@ -97,7 +97,7 @@ public class TreeTrunkManager : MonoBehaviour
 
                 transform.position = new Vector3(transform.position.x, startBounceValue, transform.position.z);
 
-                if (startBounceValue >= goingDownRatio)
+                if (startBounceValue >= groundPos.y)
                 {
                     startBounceValue = 0;
 
