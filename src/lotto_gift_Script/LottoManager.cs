@@ -739,7 +739,7 @@ public class LottoManager : MonoBehaviour {
 			if(!_is_touched){
 				if (Input.GetKeyUp(KeyCode.W) || Input.GetKeyUp(KeyCode.UpArrow) || Input.GetKeyUp(KeyCode.S)|| Input.GetKeyUp(KeyCode.DownArrow)
 				    ||Input.GetKeyUp(KeyCode.A)|| Input.GetKeyUp(KeyCode.LeftArrow)||Input.GetKeyUp(KeyCode.D)|| Input.GetKeyUp(KeyCode.RightArrow)
-				    ||Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1) || Input.anyKey) {
+				    ||Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1) || Input.anyKeyDown) {
 					
 					_is_touched = true;
 					OnTouchBegin();			

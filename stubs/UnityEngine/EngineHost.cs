@@ -162,7 +162,7 @@ namespace UnityEngine
 			Input.QueueMouse(screenPos, down, up);
 		}
 
-		// Next frame: GetKeyDown(key) and anyKey; the frame after: GetKeyUp(key).
+		// Next frame: GetKeyDown(key) and anyKeyDown; the frame after: GetKeyUp(key).
 		public static void Key(KeyCode key)
 		{
 			Input.QueueKey(key);

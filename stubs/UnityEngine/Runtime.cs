@@ -111,7 +111,7 @@ namespace UnityEngine
 		static readonly Queue<KeyCode> keyQueue = new Queue<KeyCode>();
 		static Touch[] s_Touches = Array.Empty<Touch>();
 		static Vector3 s_MousePosition;
-		static bool s_MouseDown, s_MouseUp, s_MouseHeld;
+		static bool s_MouseDown, s_MouseUp;
 		static KeyCode s_KeyDown = KeyCode.None, s_KeyUp = KeyCode.None;
 
 		internal static void Reset()
@@ -121,7 +121,7 @@ namespace UnityEngine
 			keyQueue.Clear();
 			s_Touches = Array.Empty<Touch>();
 			s_MousePosition = Vector3.zero;
-			s_MouseDown = s_MouseUp = s_MouseHeld = false;
+			s_MouseDown = s_MouseUp = false;
 			s_KeyDown = s_KeyUp = KeyCode.None;
 		}
 
@@ -149,8 +149,6 @@ namespace UnityEngine
 		{
 			s_Touches = touchQueue.Count > 0 ? new Touch[] { touchQueue.Dequeue() } : Array.Empty<Touch>();
 
-			if (s_MouseUp)
-				s_MouseHeld = false;
 			s_MouseDown = s_MouseUp = false;
 			if (mouseQueue.Count > 0)
 			{
@@ -158,8 +156,6 @@ namespace UnityEngine
 				s_MousePosition = e.position;
 				s_MouseDown = e.down;
 				s_MouseUp = e.up;
-				if (e.down)
-					s_MouseHeld = true;
 			}
 
 			s_KeyUp = s_KeyDown;
@@ -208,10 +204,10 @@ namespace UnityEngine
 			return key != KeyCode.None && s_KeyUp == key;
 		}
 
-		// A key or the mouse button is held.
-		public static bool anyKey
+		// A key or the mouse button went down this frame.
+		public static bool anyKeyDown
 		{
-			get { return s_KeyDown != KeyCode.None || s_MouseHeld; }
+			get { return s_KeyDown != KeyCode.None || s_MouseDown; }
 		}
 	}
 
