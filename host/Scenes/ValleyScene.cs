@@ -34,7 +34,7 @@ public static class ValleyScene
 		SceneKit.Obj("hero_model", player.transform, Vector3.zero, "player_fab").transform.localRotation = Quaternion.Euler(0f, 270f, 0f);   // facing up
 		GameObject head = SceneKit.Obj("SensorsHead", player.transform);   // unturned in the world: its children sit one step off
 		SceneKit.Body(head);   // its own body: the sensors' triggers reach the sensors, not the player
-		head.AddComponent<PlayerSensorManger>();
+		head.AddComponent<PlayerSensorManager>();
 		Sensor("SensorFront", head, new Vector3(Step, 0f, 0f));
 		Sensor("SensorBack", head, new Vector3(-Step, 0f, 0f));
 		Sensor("SensorLeft", head, new Vector3(0f, 0f, Step));

@@ -64,7 +64,7 @@ public class PlayerManager : TouchManagerLogic {
 	// Use this for initialization
 	void Start () { 	spawnPlayer();
 		Is_Player_Alive = true;
-		_SensorManager = transform.FindChild("SensorsHead").GetComponent<PlayerSensorManger>();
+		_SensorManager = transform.FindChild("SensorsHead").GetComponent<PlayerSensorManager>();
 		
 		Holoville.HOTween.HOTween.Init(true, true, true);
 		_player = GameObject.FindGameObjectWithTag("player_fab");
@@ -102,7 +102,7 @@ public class PlayerManager : TouchManagerLogic {
 		CurrentCharacter.transform.parent = this.gameObject.transform;
 	}
 	
-	PlayerSensorManger _SensorManager;
+	PlayerSensorManager _SensorManager;
 	
 	
 	void OnDisable(){

@@ -65,7 +65,7 @@ public class PlayerManager1: TouchManagerLogic {
         }
     }
     private bool _isInValley = false;
-    private PlayerSensorManger _SensorManager;
+    private PlayerSensorManager _SensorManager;
 
     /////////////////////
     ///  Character  /////
@@ -104,7 +104,7 @@ public class PlayerManager1: TouchManagerLogic {
     private void Start () {
         spawnPlayer();
         Is_Player_Alive = true;
-        _SensorManager = transform.FindChild("SensorsHead").GetComponent<PlayerSensorManger>();
+        _SensorManager = transform.FindChild("SensorsHead").GetComponent<PlayerSensorManager>();
         HOTween.Init(true,true,true);
         _player = GameObject.FindGameObjectWithTag("player_fab");
         _playerTransform = _player.transform;

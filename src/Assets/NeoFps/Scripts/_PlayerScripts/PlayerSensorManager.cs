@@ -4,7 +4,7 @@ using UnityEngine;
 /// Manages all players side sensors. This script attaches on Player parent game object
 /// </summary>
 
-public class PlayerSensorManger : MonoBehaviour
+public class PlayerSensorManager : MonoBehaviour
 {
     private PlayerSensor Left_Sensor_S;
     private PlayerSensor Right_Sensor_S;
