@@ -549,7 +549,7 @@ public class PlayerManagerOpt1 : MonoBehaviour
 				}
 		}
 
-		void ttt ()
+		void reEnableCharacter ()
 		{
 				CharacterIsDiabled =
 						false;

@@ -215,7 +215,7 @@ public class GroundTile : MonoBehaviour
 		
 	}
 	
-	private void A1()
+	private void raiseTile()
 	{
 		gameObject.SetActive(false);
 		

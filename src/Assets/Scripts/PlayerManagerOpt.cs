@@ -459,7 +459,7 @@ public class PlayerManagerOpt : MonoBehaviour {
 
 	#region ================ HELPERS ================ 	
 	
-	void ttt()
+	void reEnableCharacter()
 	{
 		CharacterIsDiabled = false;
 	}
