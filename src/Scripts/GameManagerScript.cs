@@ -607,9 +607,7 @@ public class GameManagerScript : TouchManagerLogic
 
 	private int getBonusGold()
 	{
-		int _value = 0;
-		_value = score/ScoreGoldDivisionFactor;
-		return _value;
+		return score/ScoreGoldDivisionFactor;
 	}
 
 	private void CalculateFinalGoldEarned()

@@ -112,8 +112,6 @@ public class GameResourceManager : MonoBehaviour {
 			
 			_WE_HAVE_A_PREFAB = true;
 			_thisResource = GAME_RESOURCE.GOLD_COIN;
-
-			_WE_HAVE_A_PREFAB = true;
 		}
 
 		

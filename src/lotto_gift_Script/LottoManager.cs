@@ -354,7 +354,6 @@ public class LottoManager : MonoBehaviour {
 			Celeb_FX02.loop = false;
 			isHandlePulled =true;
 			
-			Vector3 _angleVec = new Vector3(55f,0,0);
 			HOTween.To(_handle.transform,0.56f, new TweenParms().Prop("localRotation",Quaternion.Euler(new Vector3(55f,0,0)))
 				.OnComplete(delegate(){
 					test = "Handle pull02";
@@ -633,7 +632,6 @@ public class LottoManager : MonoBehaviour {
 		if(Character_gifted_child.gameObject !=null){
 			
 			Vector3 _viewPortCenter = _CameraMaskOverNGUI.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0.5f));
-			_viewPortCenter= new Vector3(_viewPortCenter.x,_viewPortCenter.y,_viewPortCenter.z);
 
 			HOTween.To(Character_gifted_child,2f,new TweenParms()
 			           .Prop("position",_viewPortCenter)

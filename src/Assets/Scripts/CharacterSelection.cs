@@ -132,7 +132,6 @@ public class CharacterSelection : TouchManagerLogic {
         _gold_scriptEasyFont.Text =string.Format("{0:00}",_dataManager.GetGameGold());
 
 
-        _chUnlockedList=new Dictionary<string, bool>();
         _chUnlockedList=_dataManager.GetCharacterData(chracterArrayList);
 
 
@@ -311,7 +310,7 @@ public class CharacterSelection : TouchManagerLogic {
 
 
     void animateCenterCharacter(int i){
-        HOTween.To((Transform)LoadedCharacters [i].transform, 3f, new TweenParms()
+        HOTween.To(LoadedCharacters [i].transform, 3f, new TweenParms()
             .Prop("eulerAngles",new Vector3(LoadedCharacters [i].transform.eulerAngles.x,(LoadedCharacters [i].transform.eulerAngles.y+360f),LoadedCharacters [i].transform.eulerAngles.z))
             .Loops(-1, LoopType.Restart)
             .Id("ch_center_rotating")
@@ -362,7 +361,7 @@ public class CharacterSelection : TouchManagerLogic {
         }else if(_arrowDir==TOUCH_DIR.LEFT){
             _arrowAnimAngle=30;
         }
-        HOTween.To((Transform)_tr, 0.1f, new TweenParms()
+        HOTween.To(_tr, 0.1f, new TweenParms()
                    .Prop("eulerAngles",new Vector3(_tr.eulerAngles.x,(_tr.eulerAngles.y+_arrowAnimAngle),_tr.eulerAngles.z))
                    .Loops(2, LoopType.Yoyo)
                    .Id("arrow_tween")
@@ -436,7 +435,7 @@ public class CharacterSelection : TouchManagerLogic {
                 }
 
                 LoadedCharacters [curArray[i]].transform.rotation=startRot;
-                HOTween.To((Transform)LoadedCharacters [curArray[i]].transform, 0.25f, new TweenParms()
+                HOTween.To(LoadedCharacters [curArray[i]].transform, 0.25f, new TweenParms()
                     .Prop("position",new Vector3(InventoryPos[i].x,InventoryPos[i].y,InventoryPos[i].z))
                     .Loops(1, LoopType.Yoyo)
                     .Id("ch")

@@ -298,7 +298,7 @@ public class NGUI_CharacterItemS : MonoBehaviour {
 
     void resetRotation(){
         if(!is_reseted){
-            HOTween.To((Transform)_model3D,0.2f, new TweenParms()
+            HOTween.To(_model3D,0.2f, new TweenParms()
                 .Prop("rotation",_model3DStartRotation)
                 .Loops(1,LoopType.Yoyo)
                 .OnComplete(delegate() {

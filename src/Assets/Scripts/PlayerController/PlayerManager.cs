@@ -185,7 +185,7 @@ public class PlayerManager : TouchManagerLogic {
 	void anticipateAnim(){
 		HOTween.To
 			(
-				((Transform)this._playerTransform).transform, 
+				_playerTransform, 
 				aniticipateTime, 
 				new TweenParms()
 				.Prop("localScale", _playerAnticipateScale)
@@ -202,7 +202,7 @@ public class PlayerManager : TouchManagerLogic {
 		HOTween.Complete("anticipate");
 		HOTween.To
 			(
-				((Transform)this._playerTransform).transform
+				_playerTransform
 			, 0.03f
 			, new TweenParms()
 				         .Prop("localScale", _playerStartScale)
@@ -238,7 +238,7 @@ public class PlayerManager : TouchManagerLogic {
 		_rot = new Vector3(_rot.x, 270, _rot.z);
 		HOTween.To
 								(
-									((Transform)this._playerTransform).transform, TweenTimePlayerTurnAnim
+									_playerTransform, TweenTimePlayerTurnAnim
 								, new TweenParms().Prop("localRotation", _rot)
 									.Id("rot")
 									.Loops(1, LoopType.Yoyo)
@@ -254,7 +254,7 @@ public class PlayerManager : TouchManagerLogic {
 			_rot = new Vector3(_rot.x, 270, _rot.z);
 			HOTween.To
 									(
-										((Transform)this._playerTransform).transform, TweenTimePlayerTurnAnim
+										_playerTransform, TweenTimePlayerTurnAnim
 									, new TweenParms().Prop("localRotation", _rot)
 										.Id("rot")
 										.Loops(1, LoopType.Yoyo)
@@ -271,7 +271,7 @@ public class PlayerManager : TouchManagerLogic {
 		_rot = new Vector3(_rot.x, 90, _rot.z);
 		HOTween.To
 								(
-									((Transform)this._playerTransform).transform, 
+									_playerTransform, 
 									TweenTimePlayerTurnAnim,
 									new TweenParms()
 										.Prop("localRotation", _rot)
@@ -287,7 +287,7 @@ public class PlayerManager : TouchManagerLogic {
 		_rot = new Vector3(_rot.x, 0, _rot.z);
 		HOTween.To
 								(
-									((Transform)this._playerTransform).transform, TweenTimePlayerTurnAnim
+									_playerTransform, TweenTimePlayerTurnAnim
 		                , new TweenParms()
 									         .Prop("localRotation", _rot)
 									         .Id("rot")
@@ -302,7 +302,7 @@ public class PlayerManager : TouchManagerLogic {
 		_rot = new Vector3(_rot.x, 180, _rot.z);
 		HOTween.To
 								(
-									((Transform)this._playerTransform).transform, TweenTimePlayerTurnAnim
+									_playerTransform, TweenTimePlayerTurnAnim
 							  , new TweenParms()
 									         .Prop("localRotation", _rot)
 									         .Id("rot")
@@ -537,7 +537,7 @@ public class PlayerManager : TouchManagerLogic {
 						, 0.2f
 					, new TweenParms()
 						         .Prop("position"
-						       , new Vector3((float)_x,0,(float)_z)
+						       , new Vector3(_x,0,_z)
 						       )
 						       .Loops(1, LoopType.Yoyo)
 						       .Ease(EaseType.Linear)

@@ -516,8 +516,6 @@ public class PlayerManager1: TouchManagerLogic {
                 .Ease(EaseType.EaseInExpo)
                 .OnComplete(()=>{
                 gameObject.transform.localPosition = new Vector3(_x,0f,_z);
-
-                gameObject.transform.localPosition = new Vector3(_x,0f,_z);
             }));
         }
     }

@@ -19,9 +19,6 @@ public class KingdomChance {
 	
 	public KingdomChance (string[] _names , int[] percentages)
 	{
-		nameOfChances   = new string[_names.Length];
-		amountOfChances = new int[percentages.Length];
-		
 		nameOfChances = 	_names;
 		amountOfChances  = percentages;
 		
@@ -65,8 +62,6 @@ public class KingdomChance {
 	
 	public string TryYourChance ()
 	{
-		currentChance = shuffleArr[0];
-		
 		_rand = Random.Range (0, 100);
 		
 		currentChance = shuffleArr[_rand];

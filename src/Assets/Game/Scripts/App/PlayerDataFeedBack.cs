@@ -333,8 +333,7 @@ public class PlayerDataFeedBack : MonoBehaviour {
 
     private string multiplyStringText(int _step, int _count)
     {
-        string _t = string.Empty;
-        _t = _step.ToString();
+        string _t = _step.ToString();
         _t = GetMotivation_str() + " " + _t + " ";
         for (int i = 0; i < _count * .5; i++)
         {
@@ -413,15 +412,13 @@ public class PlayerDataFeedBack : MonoBehaviour {
 
     private float getCureent_Xvalue(int _currentStepToReach)
     {
-        float posX = 0;
         int _loop_step = _currentStepToReach / 50 - 1 - ((creationStep - 1) * 50);
         if (_loop_step >= X_pos_arr.Length)
         {
             setUp_Xpositions();
             _loop_step = 0;
         }
-        posX = X_pos_arr[_loop_step];
-        return posX;
+        return X_pos_arr[_loop_step];
     }
 
     public void Init(int bestScore, GameObject TextDataPrefab)

@@ -198,7 +198,7 @@ public class startMenuManager : TouchManagerLogic {
 		SceneCameraUIList = new List<UICamera>();
 		foreach(Camera c in SceneCameraList)
 		{
-			SceneCameraUIList.Add(c.GetComponent<UICamera>() as UICamera);
+			SceneCameraUIList.Add(c.GetComponent<UICamera>());
 		}
 		BigMarketCameraUI = BigMarketCamera.GetComponent<UICamera>();
 		BigMarketCameraUI.enabled = false;
