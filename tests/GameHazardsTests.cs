@@ -1,5 +1,5 @@
-// The game scene's hazards and power-ups, Kingdom City: each test plays a job of issue 10 (or a case of issue 20) through
-// the host's scene and input. Where the pool's random pick decides the tiles, a test fills the level's lists with the tile
+// The game scene's hazards and power-ups, Kingdom City: each test plays a hazard's job (or a case a job rests on)
+// through the host's scene and input. Where the pool's random pick decides the tiles, a test fills the level's lists with the tile
 // it needs. The scene's logs rest at their dip, so a lower log is built on its own.
 using System;
 using System.Collections.Generic;

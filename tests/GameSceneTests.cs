@@ -1,4 +1,4 @@
-// The game scene (game_scene), Kingdom City: each test plays a job of issue 9 through the host's scene and input.
+// The game scene (game_scene), Kingdom City: each test plays one of its jobs through the host's scene and input.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ public class GameSceneTests
 		Assert.True((TestKit.Player.position - new Vector3(row, 0f, -side) * GameScene.Step).magnitude < 0.01f, "player at " + TestKit.Player.position);
 	}
 
-	// the game played in Kingdom City as issue 9 has it: its sidewalks and roads only (the hazards have their own tests)
+	// the game played in Kingdom City: its sidewalks and roads only (the hazards have their own tests)
 	static void PlayCity(Action before = null)
 	{
 		TestKit.PlayGame(before, level =>

@@ -1,4 +1,4 @@
-// The lotto gift scene's jobs (issue 12), played through the host's scene and bindings.
+// The lotto gift scene's jobs, played through the host's scene and bindings.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,5 @@
-// The splash and the start menu's jobs (issue 7), played through the host's scenes and bindings; a button the
-// game hides or shows through a camera it turned off is refused (issue 15).
+// The splash and the start menu's jobs, played through the host's scenes and bindings; a button the
+// game hides or shows through a camera it turned off is refused.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Motor City in the game scene: each test plays a job of issue 11 (part A) through the host's scenes and input.
+// Motor City in the game scene: each test plays one of its jobs through the host's scenes and input.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// The valley level's jobs (issue 11 B), played through the host's valley scene with swipes.
+// The valley level's jobs, played through the host's valley scene with swipes.
 using UnityEngine;
 using Xunit;
 
