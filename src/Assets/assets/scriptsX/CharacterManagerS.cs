@@ -20,7 +20,7 @@ public class CharacterManagerS : TouchManagerLogic {
 	bool LastPosition;
 	bool CanWeJump;
 	//this global arrow is the parent game object which holds
-	//the wall, arrows, findTheHua, and character game objects 
+	//the wall, arrows and character game objects 
 	GameObject GlobalArrow;
 	//very important value which lets us know where our character is moving in the game.
 	float GlobalArrowDotProduct_Right;

@@ -108,7 +108,7 @@ public class PlayerDataFeedBack : MonoBehaviour {
 													   {255, 249, 38},//yellow  
 													   {255, 123, 38 },//orange  
 													   {113, 101, 255 },//violet  
-													   {159, 255, 103 },//professorprofessor
+													   {159, 255, 103 },//lightGreen
 													   {240,101,255},//purple
 													   {255, 84, 144},//pink  
 													   {230, 0, 255 },//fuchsia
