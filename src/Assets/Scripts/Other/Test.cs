@@ -14,16 +14,16 @@ public class Test : TouchManagerLogic
 	}
 
 
-	int aa = 0;
+	int touchCount = 0;
 	string touchState = "None" ;
-	Vector3 t =Vector3.zero;
+	Vector3 touchPos =Vector3.zero;
 	void OnGUI()
 	{
 
 		OnGUITouch();
 
 
-		GUI.Label(new Rect(420,320,300,300),t.ToString() + "  " + aa.ToString());
+		GUI.Label(new Rect(420,320,300,300),touchPos.ToString() + "  " + touchCount.ToString());
 
 	}
 
@@ -31,14 +31,14 @@ public class Test : TouchManagerLogic
 	{
 
 
-        t = pos;
-        aa++;
+        touchPos = pos;
+        touchCount++;
 
     }
 	void testFunction()
 	{
 
-		aa++;
+		touchCount++;
   
 	}
 
